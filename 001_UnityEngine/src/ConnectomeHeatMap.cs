@@ -1,0 +1,61 @@
+using UnityEngine;
+
+
+public class ConnectomeHeatMap : MonoBehaviour {
+
+	GraphMLView gv;
+	GazeListener gl; 
+
+	[HideInInspector]
+	public GraphViewerController cc;
+	GraphModel gm;
+
+	bool datasetChanged;
+
+	static bool lockRender = false;
+	public static bool IsRenderLocked () { return lockRender; }
+
+	bool edges;
+	float timeShowEdges;
+	bool showEdges;
+
+	void Awake ()
+	{
+		gl = GameObject.Find("Sensors").GetComponent<GazeListener>() as GazeListener;
+	}
+
+
+
+
+	void HandlegazeRegion()
+	{
+		MapGazing.Map ("frontal_left");
+	}
+
+
+		void Update () {
+
+		HandlegazeRegion ();
+
+		if (!datasetChanged)
+		{
+			cc.Init("Freesurfer", "GazeHeatMapGeometryProvider");
+
+			lockRender = false;
+			timeShowEdges = Time.time;
+			showEdges = true;
+			
+			cc.ResetColors();
+			datasetChanged = true;
+		}
+
+		if (Time.time - timeShowEdges > 0.4f && showEdges)
+		{
+			
+			cc.SetEdgesParameters(0.0f, 1.0f, 0.03f);
+			cc.DisplayEdges (true);
+			showEdges = false;
+		}
+		
+	}
+}

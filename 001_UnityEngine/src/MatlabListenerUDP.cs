@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Threading;
+using System.Text;
+using System;
+using System.Net;
+using System.Net.Sockets;
+
+/// <summary>
+/// Subscribers receive each datagram as a string, called on the listener thread, not on the Unity
+/// main thread.
+/// </summary>
+public delegate void MatlabEventHandlerUDP(string data);
+
+public class MatlabListenerUDP : MonoBehaviour
+{
+	Thread matlabThread;
+	[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)] private MatlabEventHandlerUDP dc;
+	UdpClient client;
+	IPEndPoint remoteIpEndPoint;
+
+	bool run=true;
+
+	public int recievePortUDP=9092;
+
+	/// <summary>
+	/// Subscription uses a compare-and-swap loop so handlers added or removed from several threads
+	/// are never lost; the loop retries until no other thread changed the delegate in between.
+	/// </summary>
+	public event MatlabEventHandlerUDP MatlabData {
+		add { MatlabEventHandlerUDP handler = dc; MatlabEventHandlerUDP assumed;
+			do {
+				assumed = handler;
+				handler = System.Threading.Interlocked.CompareExchange<MatlabEventHandlerUDP> (ref dc, (System.Delegate.Combine (assumed, value) as MatlabEventHandlerUDP), assumed);
+			} while (handler != assumed);
+		}
+		remove { MatlabEventHandlerUDP handler2 = dc; MatlabEventHandlerUDP assumed2;
+			do {
+				assumed2 = handler2;
+				handler2 = System.Threading.Interlocked.CompareExchange<MatlabEventHandlerUDP> (ref dc, (System.Delegate.Remove (assumed2, value) as MatlabEventHandlerUDP), assumed2);
+			} while (handler2 != assumed2);
+		}
+	}
+
+	void Start ()
+	{
+		// Binding the port here throws if another process already holds it, and then the listener
+		// thread never starts.
+		client=new UdpClient(recievePortUDP);
+		remoteIpEndPoint = new IPEndPoint(IPAddress.Any, recievePortUDP);
+		matlabThread = new Thread (new ThreadStart (listenMatlabUDPThread));
+		matlabThread.Name = "matlab UDP listen thread";
+		matlabThread.Start ();
+	}
+
+	void OnDestroy(){
+		run=false;
+		if (matlabThread != null) {
+			// Receive blocks, so clearing the flag alone would not stop the thread; it is aborted,
+			// and closing the client also ends a pending Receive.
+			matlabThread.Abort ();
+		}if(client!=null){
+			client.Close();
+		}
+
+	}
+
+	/// <summary>
+	/// Sends to the local port 9091 while listening on recievePortUDP, so the two directions use
+	/// separate ports. param is not included in the datagram.
+	/// </summary>
+	public static void sendCommandToMatlab (string command, string param="")
+	{
+
+		UdpClient client = new UdpClient();
+		IPEndPoint ep = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9091);
+		byte[] sendbuf = Encoding.ASCII.GetBytes(command);
+		client.Send(sendbuf, sendbuf.Length, ep);
+
+
+	}
+
+	private void listenMatlabUDPThread ()
+	{
+
+		while (run) {
+
+			try{
+				// Blocks until a datagram arrives; remoteIpEndPoint is overwritten with the
+				// sender's address.
+				byte[] recieveBytes =client.Receive(ref remoteIpEndPoint);
+
+				if(recieveBytes!=null && recieveBytes.Length >0){
+
+					string returnData=ExtractString(recieveBytes,0,recieveBytes.Length);
+					if(dc!=null)
+						dc(returnData);
+				}
+			}
+			catch(System.Exception e){
+				// Errors are logged and the loop continues, so one bad receive does not end
+				// listening.
+				Debug.Log(e.ToString());
+			}
+
+		}
+
+	}
+	/// <summary>
+	/// Each byte becomes one char, so only single-byte text survives intact; start and length are
+	/// not used and the whole packet is converted.
+	/// </summary>
+	string ExtractString(byte[] packet, int start, int length)
+	{
+		StringBuilder myString = new StringBuilder();
+		for (int i = 0; i < packet.Length; i++ )
+		{
+			myString.Append((char)packet[i]);
+		}
+
+		return myString.ToString();
+	}
+
+}

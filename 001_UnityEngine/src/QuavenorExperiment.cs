@@ -1,0 +1,6 @@
+using UnityEngine;
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class QuavenorExperiment : MonoBehaviour {
+}

@@ -1,0 +1,142 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Threading;
+using System.Text;
+using System;
+using System.Net;
+using System.Net.Sockets;
+
+public delegate void WiiMoteControlEventHandlerUDP (string data);
+
+/// <summary>
+/// Holds the controller state. Axes and pointer coordinates start at 0.5, the middle of a 0 to 1
+/// range, so an idle controller reads as centred.
+/// </summary>
+public class WiiMoteControlls
+{
+	
+	public bool BUTTON_A;
+	public bool BUTTON_B;
+	public bool BUTTON_C;
+	public bool BUTTON_Z;
+	public bool BUTTON_UP;
+	public bool BUTTON_DOWN;
+	public bool BUTTON_LEFT;
+	public bool BUTTON_RIGHT;
+	
+	public float POS_X=0.5f;
+	public float POS_Y=0.5f;
+	
+	public float NUNCHUK_JOY_X=0.5f;
+	public float NUNCHUK_JOY_Y=0.5f;
+	
+	public float IR_X=0.5f;
+	public float IR_Y=0.5f;
+}
+
+public class WiiMoteListener: MonoBehaviour
+{
+	Thread WiiMoteThread;
+	[System.Diagnostics.DebuggerBrowsableAttribute (System.Diagnostics.DebuggerBrowsableState.Never)]
+	WiiMoteControlEventHandlerUDP df;
+	UdpClient client;
+	IPEndPoint remoteIpEndPoint;
+	
+	bool run = true;
+	
+	/// <summary>
+	/// Fixed port that the controller bridge has to send to; it cannot be set in the Inspector.
+	/// </summary>
+	int receivePortUDP=6909;
+	
+	/// <summary>
+	/// The compare-and-swap loop keeps concurrent subscribe and unsubscribe calls from overwriting
+	/// each other.
+	/// </summary>
+	public event WiiMoteControlEventHandlerUDP WiiMoteData {
+		add {
+			WiiMoteControlEventHandlerUDP handler = df;
+			WiiMoteControlEventHandlerUDP assumed;
+			do {
+				assumed = handler;
+				handler = System.Threading.Interlocked.CompareExchange<WiiMoteControlEventHandlerUDP> (ref df, (System.Delegate.Combine (assumed, value) as WiiMoteControlEventHandlerUDP), assumed);
+			} while (handler != assumed);
+		}
+		remove {
+			WiiMoteControlEventHandlerUDP handler2 = df;
+			WiiMoteControlEventHandlerUDP assumed2;
+			do {
+				assumed2 = handler2;
+				handler2 = System.Threading.Interlocked.CompareExchange<WiiMoteControlEventHandlerUDP> (ref df, (System.Delegate.Remove (assumed2, value) as WiiMoteControlEventHandlerUDP), assumed2);
+			} while (handler2 != assumed2);
+		}
+	}
+	
+	void Start ()
+	{
+		Debug.Log("Start WiiMote remote listener");
+		// Throws if the port is in use, and in that case no listener thread is created.
+		client = new UdpClient(receivePortUDP);
+		remoteIpEndPoint = new IPEndPoint(IPAddress.Any, receivePortUDP);
+		WiiMoteThread = new Thread (new ThreadStart (listenWiiMoteUDPThread));
+		WiiMoteThread.Name = "WiiMote UDP listen thread";
+		WiiMoteThread.Start ();
+	}
+	
+	void OnDestroy ()
+	{
+		run = false;
+		if (WiiMoteThread != null) {
+			// Abort is needed because the thread can be blocked in Receive and would never check
+			// run again.
+			WiiMoteThread.Abort ();
+		}
+		if (client != null) {
+			client.Close ();
+		}
+		
+	}
+
+	
+	private void listenWiiMoteUDPThread ()
+	{
+		
+		while (run) {
+			
+			try {
+				// Blocks until a packet arrives, so the loop condition is checked only between
+				// packets.
+				byte[] recieveBytes = client.Receive (ref remoteIpEndPoint);
+				
+				if (recieveBytes != null && recieveBytes.Length > 0) {
+					
+					string returnData = ExtractString (recieveBytes, 0, recieveBytes.Length);
+					// Handlers run on this background thread, so they must not touch Unity objects
+					// directly.
+					if (df != null)
+						df (returnData);
+				}
+			} catch (System.Exception e) {
+				// Exceptions, including those raised when the socket closes, are logged and the
+				// loop keeps running while run is true.
+				Debug.Log (e.ToString ());
+			}
+			
+		}
+		
+	}
+	/// <summary>
+	/// Casting each byte to char keeps only single-byte text intact. The whole packet is used,
+	/// whatever start and length say.
+	/// </summary>
+	string ExtractString (byte[] packet, int start, int length)
+	{
+		StringBuilder myString = new StringBuilder ();
+		for (int i = 0; i < packet.Length; i++) {
+			myString.Append ((char)packet [i]);
+		}
+		
+		return myString.ToString ();
+	}
+	
+}
