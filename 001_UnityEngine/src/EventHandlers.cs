@@ -19,3 +19,17 @@ public delegate void UdpInHandler(string message);
 public delegate void WiiMoteControlEventHandlerUDP(string msg);
 
 public delegate void iPadControlEventHandlerUDP(string msg);
+
+public delegate void KinectEventHandler(Bottle bottle);
+
+// The extra "t" is the name that EyeTrackerListener and CompositionEngine use.
+public delegate void EyeTrackertEventHandler(Bottle bottle);
+
+public delegate void LeapEventHandler(Bottle bottle);
+
+public delegate void FfeEventHandler(Bottle bottle);
+
+public delegate void CSAEventHandler(Bottle bottle);
+
+// GazeListener raises it as gazeRegion(), without the bottle.
+public delegate void GazeEventHandler();

@@ -10,7 +10,6 @@ using System.Net.Sockets;
 /// Subscribers receive each datagram as a string, called on the listener thread, not on the Unity
 /// main thread.
 /// </summary>
-public delegate void MatlabEventHandlerUDP(string data);
 
 public class MatlabListenerUDP : MonoBehaviour
 {

@@ -1,12 +1,7 @@
 using UnityEngine;
 using System.Threading;
 using System;
-using SimpleJSON;
 
-/// <summary>
-/// Event related to the speech listener event handler
-/// </summary>
-public delegate void SpeechListenerEventHandler (Bottle b);
 
 
 

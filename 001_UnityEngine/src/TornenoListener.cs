@@ -2,10 +2,6 @@ using System;
 using UnityEngine;
 using System.Threading;
 
-/// <summary>
-/// Event related to the Torneno Event handler
-/// </summary>
-public delegate void TornenoEventHandler (Bottle b);
 
 
 /// <summary>

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 
-public delegate void UdpInHandler(string message);
 /// <summary>
 /// Listens on a background thread and raises UdpInEvent on that thread, not on Unity's main thread,
 /// so handlers must not call the Unity API directly.

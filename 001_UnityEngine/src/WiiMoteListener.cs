@@ -6,7 +6,6 @@ using System;
 using System.Net;
 using System.Net.Sockets;
 
-public delegate void WiiMoteControlEventHandlerUDP (string data);
 
 /// <summary>
 /// Holds the controller state. Axes and pointer coordinates start at 0.5, the middle of a 0 to 1

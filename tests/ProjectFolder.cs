@@ -1,0 +1,23 @@
+using System;
+using System.IO;
+using Xunit;
+
+// The engine stand-in's scene is static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>The Unity project folder, where the start runs and ./Assets resolves.</summary>
+static class ProjectFolder
+{
+    public static readonly string Path = Find();
+
+    static string Find()
+    {
+        var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+        while (!Directory.Exists(System.IO.Path.Combine(dir.FullName, "001_UnityEngine", "Assets")))
+            dir = dir.Parent ?? throw new DirectoryNotFoundException("No 001_UnityEngine/Assets above " + AppDomain.CurrentDomain.BaseDirectory);
+        return System.IO.Path.Combine(dir.FullName, "001_UnityEngine");
+    }
+
+    /// <summary>Works from the project folder, as the README's start command does.</summary>
+    public static void Enter() => Directory.SetCurrentDirectory(Path);
+}
