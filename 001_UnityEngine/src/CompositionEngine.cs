@@ -202,7 +202,7 @@ public class CompositionEngine : MonoBehaviour
 		speechEngine = GameObject.Find("Effectors").GetComponent ("SpeechEngine") as SpeechEngine;
 		iqr = GameObject.Find("Effectors").GetComponent ("IqrSender") as IqrSender;
 		selection = GameObject.Find ("Interaction").GetComponent<Selection> ();
-        if (sonification != null)
+        if (sonification == null)
         {
             sonification = GameObject.Find ("Sonification").GetComponent ("Sonification") as Sonification;
         }
@@ -253,7 +253,7 @@ public class CompositionEngine : MonoBehaviour
         }
         if(activityListener != null)
         {
-            activityListener.activityData += new ActivityEventHandlerUDP(activityDataHandler);
+            activityListener.activityData += new ActivityListener.ActivityEventHandlerUDP(activityDataHandler);
         }
         if(WiiListener != null)
         {
@@ -508,7 +508,7 @@ public class CompositionEngine : MonoBehaviour
 			Application.Quit();
         }
 
-        if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.KINECT2)
+        if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.SSI_KINECT_POINTING)
         {
             if (kinectNewMsg)
             {
@@ -1097,7 +1097,7 @@ public class CompositionEngine : MonoBehaviour
 
     void OnGUI()
     {
-        if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.KINECT2)
+        if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.SSI_KINECT_POINTING)
         {
             if (skeleton.HIP_CENTER.z < 0.5f || !receivingKinect)
                 GUI.DrawTexture(new Rect(0, Screen.height - Screen.height / 30, Screen.width, Screen.height / 30), textureWarningKinect);
@@ -1185,6 +1185,28 @@ public class CompositionEngine : MonoBehaviour
     public void MapPisaEyetracker(ref Vector2 _gaze, ref bool _pointer_active) 
     {
         _gaze.x = ((Screen.width / 4) * (screenNumber - 2) + (Screen.width / 4) * eyeGaze.x);
+        _gaze.y = Screen.height * eyeGaze.y;
+        _pointer_active = true;
+    }
+
+    // The Leap pointer, the WiiMote's IR point and the Tobii gaze arrive as 0 to 1 screen fractions.
+    public void Map_R_Pointer_Leap(ref Vector2 _pointer, ref bool _pointer_active)
+    {
+        _pointer.x = Screen.width * leapStreamPointer.x;
+        _pointer.y = Screen.height * leapStreamPointer.y;
+        _pointer_active = true;
+    }
+
+    public void Map_R_Pointer_WiiMote(ref Vector2 _pointer, ref bool _pointer_active)
+    {
+        _pointer.x = Screen.width * WiiMote.IR_X;
+        _pointer.y = Screen.height * WiiMote.IR_Y;
+        _pointer_active = true;
+    }
+
+    public void MapTobiiEyetracker(ref Vector2 _gaze, ref bool _pointer_active)
+    {
+        _gaze.x = Screen.width * eyeGaze.x;
         _gaze.y = Screen.height * eyeGaze.y;
         _pointer_active = true;
     }

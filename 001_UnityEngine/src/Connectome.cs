@@ -44,10 +44,8 @@ public class Connectome : MonoBehaviour {
 
 		cc = ScriptableObject.CreateInstance("GraphViewerController") as GraphViewerController;
 
-		// The model is set before parsing replaces gm_level998, so cc and gm still hold the
-		// previous inspector value here.
-		SetGM(gm_level998);
             gm_level998 = GraphMLParser.Parse("./Assets/Connectome/Resources/DataSets/ConnectomeFiles/Hagmann_998.graphml");
+		SetGM(gm_level998);
 
 
 

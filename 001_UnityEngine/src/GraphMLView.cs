@@ -135,7 +135,7 @@ public class GraphMLView : MonoBehaviour
             
             if (CurrentNodeSelected != index) {
                 CurrentNodeSelected = index;
-                if (InteractionGUI.navigation_level == InteractionGUI.NAVIGATION_LEVEL.Brain) {
+                if (InteractionGUI.navigation_level == InteractionGUI.NAVIGATION_LEVEL.REGION) {
                     CurrentMacroRegionSelected = gm.GetSelectedRegion (index);
                 }
             }
@@ -166,7 +166,8 @@ public class GraphMLView : MonoBehaviour
 		// Destroy is deferred to the end of the frame, so the new provider is added a frame later.
 		yield return null; //BS, because Destroy() updates reference doing Unity magic in background
 
-		gp = gameObject.AddComponent<NeuroscienceOldGeometryProvider> ();
+		Type gpType = Type.GetType (gpName);
+		gp = gpType == null ? null : gameObject.AddComponent (gpType) as IGeometryProvider;
 
 		if (gp != null) {
 			yield return null;

@@ -887,7 +887,7 @@ public class Legend : MonoBehaviour {
             outHand = false;
         }
          
-        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.IDLE && outHand == false)
+        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.DEFAULT && outHand == false)
         {
             outHand = true;
         }

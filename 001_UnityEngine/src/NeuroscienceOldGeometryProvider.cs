@@ -6,7 +6,6 @@ using System.Text;
 using System.Text.RegularExpressions;
 using Vectrosity;
 using System;
-using Rmemory;
 using System.Linq;
 using UnityEngine.UI;
 

@@ -103,7 +103,7 @@ public class Selection : MonoBehaviour {
         }
 
 
-        if (CompositionEngine.handStateNav == CompositionEngine.HAND_STATES_NAV.ONE)
+        if (CompositionEngine.handStateNav == CompositionEngine.HAND_STATES_NAV.DEFAULT)
         {
             grab = false;
 

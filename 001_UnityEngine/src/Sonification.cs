@@ -193,7 +193,7 @@ public class Sonification : MonoBehaviour
 			}
 
 
-			if (Singleton<HCI_Hub>.Instance.hciMode == HCI_Model.HciConfig.JOYSTICK)
+			if (Singleton<HCI_Hub>.Instance.hciMode == HCI_Hub.HCI_MODES.WIIMOTE)
 			{
 				SetSonificationController ("x" , Singleton<HCI_Hub>.Instance.controllers.x_axis);
 				SetSonificationController ("y" , Singleton<HCI_Hub>.Instance.controllers.y_axis);

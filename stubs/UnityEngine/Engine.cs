@@ -36,6 +36,8 @@ namespace UnityEngine
         /// <summary>Forgets the scene, for a start program or a test that builds another.</summary>
         public static void Reset()
         {
+            // Unloading a scene destroys its objects, so their scripts close what they opened.
+            foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
             objects.Clear(); scriptables.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear();
             QuitRequested = false; Time.time = 0; Time.frameCount = 0; Time.deltaTime = 0;
             Input.Reset(); GuiDraws = new List<string>(); lastFrame = clock.Elapsed.TotalSeconds;
