@@ -62,6 +62,7 @@ public static class Scenes
         Add<VisualizationProperties>(connectome);
         connectome.AddComponent<AudioSource>();
         Add<Connectome>(connectome);
+        connectome.AddComponent<SimulationController>();
 
         var sensors = new GameObject("Sensors");
         foreach (Type t in new[] { typeof(KinectListener), typeof(EyeTrackerListener), typeof(MatlabListener), typeof(MatlabListenerUDP),

@@ -6,7 +6,7 @@ using Xunit;
 public class MainSceneTests
 {
     [Fact]
-    public void MainSceneReachesNeuroscienceWithTheConnectomeNodes()
+    public void MainSceneReachesNeuroscienceWithTheConnectomeNodesAndEdges()
     {
         ProjectFolder.Enter();
         var output = new StringWriter();
@@ -17,5 +17,6 @@ public class MainSceneTests
         Assert.Equal(CompositionEngine.SCENE_STATES.NEUROSCIENCE, CompositionEngine.currentScene);
         Transform root = GameObject.Find("ConnectomeRoot").transform;
         Assert.Equal(998, root.GetComponentsInChildren<Transform>(true).Count(t => t.name.StartsWith("node_")));
+        Assert.Contains(Engine.Objects, g => g.GetComponent<Vectrosity.LineRecord>() != null);
     }
 }

@@ -17,7 +17,8 @@ public static class GraphMLParser
 	/// Node ids are one letter and the key ("n12" is node 12); nodes are added in ascending key
 	/// order. A node's "coordinates" data is "x y z" in mm with x to the right, y to the front and
 	/// z up, and becomes (x, z, y), Unity's y being up. An edge's "weight" data is its Weight (1 if
-	/// absent). With edgedefault="undirected", each edge is also listed from its target to its
+	/// absent), and a node's "totalWeight" data its totalWeight (the weighted degree if absent). With
+	/// edgedefault="undirected", each edge is also listed from its target to its
 	/// source in the nodes' EdgesTo and EdgesFrom, while Edges holds it once.
 	/// </summary>
 	public static GraphModel Parse (string graphmlPath)
@@ -34,9 +35,11 @@ public static class GraphMLParser
 		GraphModel gm = ScriptableObject.CreateInstance<GraphModel> ();
 
 		SortedDictionary<int, Vector3> coordinates = new SortedDictionary<int, Vector3> ();
+		Dictionary<int, string> strengths = new Dictionary<int, string> ();
 		foreach (XElement node in graph.Elements (g + "node")) {
 			string coord = Data (node, g, keyNames, "coordinates");
 			coordinates.Add (NodeKey ((string)node.Attribute ("id")), coord == null ? Vector3.zero : ConvertCoordinates (coord));
+			strengths [NodeKey ((string)node.Attribute ("id"))] = Data (node, g, keyNames, "totalWeight");
 		}
 		foreach (KeyValuePair<int, Vector3> entry in coordinates)
 			gm.addNode (entry.Key, entry.Value);
@@ -56,6 +59,13 @@ public static class GraphMLParser
 				gm.Nodes [to].EdgesTo.Add (back);
 				gm.Nodes [from].EdgesFrom.Add (back);
 			}
+		}
+		foreach (GraphModel.Node n in gm.Nodes.Values) {
+			if (strengths [n.index] != null)
+				n.totalWeight = float.Parse (strengths [n.index], CultureInfo.InvariantCulture);
+			else
+				foreach (GraphModel.Edge e in n.EdgesTo)
+					n.totalWeight += e.Weight;
 		}
 		return gm;
 	}

@@ -269,18 +269,10 @@ public partial class GraphModel : ScriptableObject
 		}
 
 		/// <summary>
-		/// The weighted degree: the sum of the weights of EdgesTo.
+		/// The node's connection strength on the views' scale (line widths map 1..14, the cluster
+		/// view 0..19): the GraphML's totalWeight data, else the sum of the weights of EdgesTo.
 		/// </summary>
-		public float totalWeight
-		{
-			get
-			{
-				float sum = 0f;
-				foreach (Edge e in EdgesTo)
-					sum += e.Weight;
-				return sum;
-			}
-		}
+		public float totalWeight;
 	}
 
 	public class Edge
