@@ -54,6 +54,12 @@ public static class Scenes
         camera.tag = "MainCamera";
         camera.transform.localPosition = new Vector3(0, 0, -250);
         selector.desktop = camera.GetComponent<Camera>();
+        // The XIM room's screens, on in the XIM display mode.
+        var ximCameras = Child("XIM_Cameras", center, typeof(Camera));
+        ximCameras.tag = "MainCamera";
+        ximCameras.transform.localPosition = new Vector3(0, 0, -250);
+        ximCameras.SetActive(false);
+        selector.xim = ximCameras;
         var navigate = Add<CameraNavigation>(center);
         var floorCamera = Child("FloorCamera", main, typeof(Camera));
         floorCamera.SetActive(false);
@@ -80,7 +86,7 @@ public static class Scenes
         Add<Legend>(gui).enabled = false;
         Add<PointerNeuroscience>(gui).enabled = false;
         Add<FobiaGUI>(gui).enabled = false;
-        Add<DisplayModeGUI>(gui);
+        Add<DisplayModeGUI>(gui).guiOn = true;
         Add<HelpGUI>(gui);
 
         var canvasDesktop = new GameObject("CanvasDesktop", typeof(RectTransform));
@@ -92,6 +98,11 @@ public static class Scenes
         Child("Brodmann", canvasDesktop, typeof(RectTransform));
         Add<DatasetAnalysis>(new GameObject("Datasets"));
         new GameObject("Point_light", typeof(Light));
+        Child("simulationCtr", canvasDesktop, typeof(RectTransform), typeof(Text));
+        Add<QuitScript>(Child("QuitButton", canvasDesktop, typeof(RectTransform), typeof(Button)));
+        // The brain's surface, which F8 hides and shows.
+        Add<ShowHideGameObject>(new GameObject("Complete_Mesh", typeof(MeshFilter), typeof(MeshRenderer)));
+        Add<ScreenCapture>(main);
         Add<SpecsDB>(new GameObject("SpecsDB"));
         var canvasXim = new GameObject("CanvasXIM", typeof(RectTransform));
 

@@ -21,3 +21,19 @@ static class ProjectFolder
     /// <summary>Works from the project folder, as the README's start command does.</summary>
     public static void Enter() => Directory.SetCurrentDirectory(Path);
 }
+
+/// <summary>The player's main scene, run through its Host with the given commands.</summary>
+static class MainScene
+{
+    public static string Run(string commands)
+    {
+        ProjectFolder.Enter();
+        // A new process would start the scene state machine afresh.
+        CompositionEngine.currentScene = CompositionEngine.SCENE_STATES.START;
+        var output = new StringWriter();
+        var host = new Host(output, realTime: false);
+        Scenes.Build("main");
+        host.Run(new StringReader(commands));
+        return output.ToString();
+    }
+}

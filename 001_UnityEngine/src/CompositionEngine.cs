@@ -533,6 +533,7 @@ public class CompositionEngine : MonoBehaviour
             {
                 xim = DISPLAY_TYPE.DESKTOP;
                 environmentGO.SetActive(false);
+                environmentDesktopGO.SetActive(true);
                 XIM_CameraSelector camera = GameObject.Find("Main").GetComponent<XIM_CameraSelector>();
                 camera.switchXimMode(2);
                 GameObject.Find("GUI").GetComponent<DisplayModeGUI>().ShowLabel();
@@ -540,27 +541,25 @@ public class CompositionEngine : MonoBehaviour
             else
             {
                 xim = DISPLAY_TYPE.XIM;
-                environmentDesktopGO.SetActive(true);
+                environmentGO.SetActive(true);
+                environmentDesktopGO.SetActive(false);
                 XIM_CameraSelector camera = GameObject.Find("Main").GetComponent<XIM_CameraSelector>();
                 camera.switchXimMode(0);
                 GameObject.Find("GUI").GetComponent<DisplayModeGUI>().ShowLabel();
             }
             guiGO.GetComponent<Legend>().enabled = true;
         }
-        if (xim == DISPLAY_TYPE.XIM && Input.GetKeyUp(KeyCode.X))
+        if (Input.GetKeyUp(KeyCode.X))
         {
             xim = (DISPLAY_TYPE)(((int)xim - (int)DISPLAY_TYPE.XIM + 1) % 3 + (int)DISPLAY_TYPE.XIM);
             XIM_CameraSelector camera = GameObject.Find("Main").GetComponent<XIM_CameraSelector>();
-            camera.switchXimMode(2);
+            camera.switchXimMode(xim == DISPLAY_TYPE.XIM ? 0 : 2);
           
             GameObject.Find("GUI").GetComponent<DisplayModeGUI>().ShowLabel();
 
-            if (xim == DISPLAY_TYPE.XIM)
-                environmentGO.SetActive(true);
-            if (xim == DISPLAY_TYPE.PXIM_QUAVENOR)
-                environmentPximGO.SetActive(true);
-            if (xim == DISPLAY_TYPE.DESKTOP)
-                environmentDesktopGO.SetActive(false);
+            environmentGO.SetActive(xim == DISPLAY_TYPE.XIM);
+            environmentPximGO.SetActive(xim == DISPLAY_TYPE.PXIM_QUAVENOR);
+            environmentDesktopGO.SetActive(xim == DISPLAY_TYPE.DESKTOP);
 
             guiGO.GetComponent<Legend>().enabled = true;
         }
@@ -579,7 +578,7 @@ public class CompositionEngine : MonoBehaviour
             if (xim == DISPLAY_TYPE.PXIM_QUAVENOR)
                 environmentPximGO.SetActive(true);
             if (xim == DISPLAY_TYPE.DESKTOP)
-                environmentDesktopGO.SetActive(false);
+                environmentDesktopGO.SetActive(true);
 
             guiGO.GetComponent<Legend>().enabled = true;
             guiGO.GetComponent<PointerNeuroscience>().enabled = true;
@@ -600,6 +599,7 @@ public class CompositionEngine : MonoBehaviour
             {
                 switchIpadVersion();
             }
+            KeyHandler();
         }
 		if (calculateModularity) 
 		{

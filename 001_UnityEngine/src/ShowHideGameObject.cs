@@ -3,7 +3,8 @@ using UnityEngine;
 public class ShowHideGameObject : MonoBehaviour
 {
 	/// <summary>
-	/// Tracks the requested state; starts true, matching a visible object.
+	/// Tracks the requested state; starts true, matching a visible object. Hiding turns off the
+	/// object's renderers rather than the object, so that this script still sees F8 to show it.
 	/// </summary>
 	bool active = true;
 
@@ -20,7 +21,8 @@ public class ShowHideGameObject : MonoBehaviour
 		if(Input.GetKeyUp(KeyCode.F8))
 		{
 			active = !active;
-			gameObject.SetActive(active);
+			foreach (Renderer r in GetComponentsInChildren<Renderer>(true))
+				r.enabled = active;
 		}
 	}
 }

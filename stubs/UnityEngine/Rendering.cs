@@ -234,11 +234,39 @@ namespace UnityEngine
 
     public static class ScreenCapture
     {
-        /// <summary>Nothing is rendered here, so the shot is a blank image of the screen's size.</summary>
+        /// <summary>Nothing is rendered here, so the shot is a blank (black) PNG of the screen's size.</summary>
         public static void CaptureScreenshot(string filename)
         {
-            Debug.Log("CaptureScreenshot " + filename);
-            System.IO.File.WriteAllBytes(filename, new byte[0]);
+            int w = Screen.width, h = Screen.height;
+            var raw = new System.IO.MemoryStream();
+            using (var z = new System.IO.Compression.DeflateStream(raw, System.IO.Compression.CompressionLevel.Fastest, true))
+            {
+                var row = new byte[1 + w * 3];
+                for (int y = 0; y < h; y++) z.Write(row, 0, row.Length);
+            }
+            uint adler = (uint)((long)h * (1 + 3 * w) % 65521) << 16 | 1; // the adler-32 of that many zero bytes
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            Chunk(png, "IHDR", BigEndian((uint)w).Concat(BigEndian((uint)h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+            Chunk(png, "IDAT", new byte[] { 0x78, 0x01 }.Concat(raw.ToArray()).Concat(BigEndian(adler)).ToArray());
+            Chunk(png, "IEND", new byte[0]);
+            System.IO.File.WriteAllBytes(filename, png.ToArray());
+        }
+
+        static byte[] BigEndian(uint v) => new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+
+        static void Chunk(System.IO.Stream s, string type, byte[] data)
+        {
+            byte[] head = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            uint crc = 0xffffffff;
+            foreach (byte b in head)
+            {
+                crc ^= b;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320 ^ (crc >> 1) : crc >> 1;
+            }
+            s.Write(BigEndian((uint)data.Length), 0, 4);
+            s.Write(head, 0, head.Length);
+            s.Write(BigEndian(~crc), 0, 4);
         }
     }
 
