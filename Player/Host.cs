@@ -88,7 +88,8 @@ public class Host
                 case "send":
                     GameObject target = FindAny(w[1]);
                     if (target == null) output.WriteLine("no object " + w[1]);
-                    else target.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
+                    else target.SendMessage(w[2], w.Length == 6 && w.Skip(3).All(IsNumber) ? (object)new Vector3(F(w[3]), F(w[4]), F(w[5]))
+                        : w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                     break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
@@ -104,6 +105,7 @@ public class Host
     }
 
     static float F(string s) => float.Parse(s, CultureInfo.InvariantCulture);
+    static bool IsNumber(string s) => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
 
     /// <summary>An object by name or path, active or not.</summary>
     static GameObject FindAny(string name) =>

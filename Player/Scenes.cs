@@ -15,7 +15,10 @@ public static class Scenes
         {
             case "main": MainScene(); break;
             case "calibration": Calibration(); break;
-            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration)");
+            case "intro": Intro(); break;
+            case "heatmap": HeatMap(); break;
+            case "path": UserPath(); break;
+            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, intro, heatmap, path)");
         }
     }
 
@@ -137,5 +140,39 @@ public static class Scenes
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         var points = new GameObject("CalibrationPoints").AddComponent<CalibrationPoints>();
         points.pointTex = new Texture2D { name = "point" };
+    }
+
+    /// <summary>The intro: the 589-node graph with flickering nodes (IntroAnim) and its splash.</summary>
+    static void Intro()
+    {
+        var intro = new GameObject("Intro");
+        Add<VisualizationProperties>(intro);
+        Add<IntroAnim>(intro);
+        Add<IntroGui>(intro);
+    }
+
+    /// <summary>
+    /// The gaze heat map: the connectome (ConnectomeHeatMap), the listener of the eye tracker's
+    /// fixations, and the sixteen parcels of "BrainLR" that MapGazing colours by them.
+    /// </summary>
+    static void HeatMap()
+    {
+        new GameObject("Sensors").AddComponent<GazeListener>();
+        var connectome = new GameObject("ConnectomeRoot");
+        Add<VisualizationProperties>(connectome);
+        Add<ConnectomeHeatMap>(connectome);
+        var brain = new GameObject("BrainLR");
+        foreach (string area in new[] { "cereb", "corpus", "pitua", "stem" }.SelectMany(a => new[] { a + "_L", a + "_R" })
+            .Concat(new[] { "frontal", "occipital", "parietal", "temporal" }.SelectMany(a => new[] { a + "_left", a + "_right" })))
+            Child(area, brain, typeof(MeshFilter), typeof(MeshRenderer));
+        Add<MapGazing>(brain).HeatMap = VisualizationProperties.sHeatMap;
+    }
+
+    /// <summary>The user's path: TaskPath draws the positions sent to its PushNode.</summary>
+    static void UserPath()
+    {
+        var path = new GameObject("Path");
+        Add<VisualizationProperties>(path);
+        Add<TaskPath>(path);
     }
 }

@@ -22,11 +22,24 @@ public class ConnectomeHeatMap : MonoBehaviour {
 	void Awake ()
 	{
 		gl = GameObject.Find("Sensors").GetComponent<GazeListener>() as GazeListener;
+		gl.gazeRegion += HandlegazeRegion;
+
+		gv = gameObject.AddComponent<GraphMLView>();
+		cc = ScriptableObject.CreateInstance("GraphViewerController") as GraphViewerController;
+		gm = GraphMLParser.Parse("./Assets/Connectome/Resources/DataSets/ConnectomeFiles/Hagmann_998.graphml");
+		GraphMLParser.ParseAtlas("./Assets/Connectome/Resources/DataSets/Atlases/Freesurfer.xml", "Freesurfer", ref gm);
+		cc.currentCm = gm;
+		cc.SuscribeViewComponent(gv);
+		gv.SuscribeModelComponent(gm);
 	}
 
 
 
 
+	/// <summary>
+	/// Called on the listener's thread for each fixation that arrives; the bottle is not passed on,
+	/// so MapGazing picks the region.
+	/// </summary>
 	void HandlegazeRegion()
 	{
 		MapGazing.Map ("frontal_left");
@@ -34,8 +47,6 @@ public class ConnectomeHeatMap : MonoBehaviour {
 
 
 		void Update () {
-
-		HandlegazeRegion ();
 
 		if (!datasetChanged)
 		{

@@ -79,12 +79,11 @@ public class GazeHeatMapGeometryProvider : MonoBehaviour, IGeometryProvider
 				foreach(Transform glow in node)
 				{
 					
-					float f_isglow=0;
+					float f_isglow=0.0015f;
 					Color c1 = gm.Nodes[tmp].DefaultColor;
 					
 					glow.GetComponent<Renderer>().material.SetColor("_OutlineColor", c1);
-					// Outline width is forced to zero every frame, so the tint only takes effect
-					// if the shader draws at zero width.
+					// The glow's outline has the other providers' width, tinted by the node's colour.
 					glow.GetComponent<Renderer>().material.SetFloat("_Outline", f_isglow);
 				}
 				// Nodes follow the model's current coordinates each frame, so the glow children

@@ -105,10 +105,9 @@ public class IntroGeometryProvider : MonoBehaviour, IGeometryProvider
             foreach (Transform sphere in child)
             {
                 
-                // time stays 0 and is passed as the modulation, so NORMAL and EXCITED both get a
-                // black fill and only the outline differs: 0.7 grey versus white, each scaled by
-                // Clamp01(1.8 - 0) = 1.
-                float time = 0;
+                // A modulation of 1 gives each state's own fill, with the outline scaled by
+                // Clamp01(1.8 - 1) = 0.8.
+                float time = 1;
                 visualStates = SphereVisualStates.NORMAL; 
                 // Each sphere is rerolled on every frame with a 15% chance of EXCITED, which gives
                 // the flicker; no state carries over between frames.

@@ -123,9 +123,9 @@ public class MapGazing : MonoBehaviour {
 		}
 		
 		cont++;
-		key = _regionindex;
+		key = regionindex ?? _regionindex;
 		
-		if( areasFixs.ContainsKey(key) ){
+		if( areasFixs != null && areasFixs.ContainsKey(key) ){
 			areasFixs[key] = areasFixs[key]+50;
 		}
 		

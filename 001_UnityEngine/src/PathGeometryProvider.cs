@@ -90,9 +90,8 @@ public class PathGeometryProvider : MonoBehaviour, IGeometryProvider
             {
                 continue;
             }
-            // Modulation is always 0 here, so ApplyVisualState yields a black fill and an outline
-            // scaled by Clamp01(1.8) = 1.
-            float modulation = 0;
+            // A modulation of 1 gives the NORMAL fill, with the outline scaled by Clamp01(0.8).
+            float modulation = 1;
 
             PathGeometryProvider.SphereVisualStates visualState = SphereVisualStates.NORMAL;
 
@@ -392,9 +391,10 @@ public class PathGeometryProvider : MonoBehaviour, IGeometryProvider
                 toDestroy.Enqueue(child.gameObject);
             }
         }
+        // They go at once, so the node objects ReloadModel adds next are the only ones by name.
         while (toDestroy.Count != 0)
         {
-            Destroy(toDestroy.Dequeue());
+            DestroyImmediate(toDestroy.Dequeue());
         }
     }
 

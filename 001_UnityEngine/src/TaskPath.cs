@@ -37,12 +37,15 @@ public class TaskPath : MonoBehaviour {
         } else
         {
             path.addNode(id + 1, coord);
+            path.Edges.Add(new GraphModel.Edge(id, id + 1, 1f));
         }
             
 
-        // The whole view is rebuilt and instantiated on every push.
+        // The whole view is rebuilt and instantiated on every push; until the provider has
+        // arrived (a few frames after Start), it instantiates the nodes itself.
         pathRenderer.ReloadModel(path, true);
-        pathRenderer.Instantiate();
+        if (pathRenderer.gp != null)
+            pathRenderer.Instantiate();
         pathRenderer.ShowEdges();
            
     }
