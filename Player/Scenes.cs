@@ -15,7 +15,8 @@ public static class Scenes
         {
             case "main": MainScene(); break;
             case "calibration": Calibration(); break;
-            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration)");
+            case "signals": Signals(); break;
+            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, signals)");
         }
     }
 
@@ -72,7 +73,8 @@ public static class Scenes
 
         var sensors = new GameObject("Sensors");
         foreach (Type t in new[] { typeof(KinectListener), typeof(EyeTrackerListener), typeof(MatlabListener), typeof(MatlabListenerUDP),
-            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener) })
+            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener),
+            typeof(GloveListener), typeof(LeftGloveListener), typeof(TornenoListener), typeof(FfeListener), typeof(CSAReceiver) })
             sensors.AddComponent(t);
         var effectors = new GameObject("Effectors");
         Add<SpeechEngine>(effectors);
@@ -105,6 +107,9 @@ public static class Scenes
         Add<ScreenCapture>(main);
         Add<SpecsDB>(new GameObject("SpecsDB"));
         var canvasXim = new GameObject("CanvasXIM", typeof(RectTransform));
+        // The dome that heart rate tints and pulses; the particle graph of the signals.
+        Add<ImplicitSignalMapping>(new GameObject("dome", typeof(MeshFilter), typeof(MeshRenderer)));
+        Add<Grapher2>(new GameObject("Grapher2", typeof(ParticleSystem)));
 
         var csaSound = new GameObject("CsaSoundControl", typeof(AudioSource));
         Add<CsaAudioController>(csaSound);
@@ -129,6 +134,48 @@ public static class Scenes
         foreach (FieldInfo f in typeof(CompositionEngine).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
             f.SetValue(engine, AnimationCurve.Linear(0, 0, 1, 1));
         ce.SetActive(true);
+    }
+
+    /// <summary>
+    /// The signal monitor: a graph a signal with its listeners, the demo graphs, and SSI's peak
+    /// display (two bars and two traces).
+    /// </summary>
+    static void Signals()
+    {
+        new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        // The blip prefab that the graphs clone, kept out of the scene under an inactive holder.
+        var prefabs = new GameObject("Prefabs");
+        prefabs.SetActive(false);
+        var blip = Child("Blip", prefabs, typeof(MeshFilter), typeof(MeshRenderer), typeof(TrailRenderer));
+        var sensors = new GameObject("Sensors");
+        foreach (Type t in new[] { typeof(GloveListener), typeof(SsiListener), typeof(pupilListener), typeof(bpmListener) })
+            sensors.AddComponent(t);
+        // Workload and arousal on the left, EDR and pupil on the right, each a band 1 high.
+        string[] signals = { "cl", "arousal", "edr", "pupil" };
+        for (int i = 0; i < 4; i++)
+        {
+            var graph = Add<GrapherSignals>(new GameObject("Graph_" + signals[i]));
+            graph.Blip = blip;
+            graph.inputSignal = signals[i];
+            graph.offSetX = i < 2 ? -6 : 1;
+            graph.DisplayXEnd = graph.offSetX + 5;
+            graph.offSetY = 2 - 3 * (i % 2);
+            graph.maxY_2 = 1;
+        }
+        var demo = Add<graphEvrinix2>(new GameObject("graphEvrinix2"));
+        demo.Blip = blip;
+        demo.inputSignal = "arousal";
+        demo.arousalValue = 0.5f;
+        new GameObject("signal", typeof(MeshRenderer), typeof(TrailRenderer));
+        Add<Grapher_evrinix>(new GameObject("Grapher_evrinix")).arousalValue = 0.5f;
+
+        var ssi = new GameObject("SSIEngine");
+        ssi.AddComponent<UnityToSSI>();
+        ssi.AddComponent<PeakDisplay>();
+        foreach (string bar in new[] { "arousalBar", "cognitiveBar" })
+            Add<BarController>(new GameObject(bar, typeof(MeshFilter), typeof(MeshRenderer)));
+        foreach (string painter in new[] { "arousalPainter", "cognitivePainter" })
+            Add<SignalPainter>(new GameObject(painter, typeof(TrailRenderer)));
     }
 
     /// <summary>The eye-tracker calibration screen: a camera and the targets.</summary>

@@ -218,6 +218,9 @@ public class CompositionEngine : MonoBehaviour
         iPadListener = GameObject.Find("Sensors").GetComponent<UDPlistener>();
         activityListener = GameObject.Find("Sensors").GetComponent<ActivityListener>();
         WiiListener = GameObject.Find("Sensors").GetComponent<WiiMoteListener>();
+        glove = GameObject.Find("Sensors").GetComponent<GloveListener>();
+        leftGlove = GameObject.Find("Sensors").GetComponent<LeftGloveListener>();
+        TornenoListener torneno = GameObject.Find("Sensors").GetComponent<TornenoListener>();
 
         if(kinect!=null)
 		{
@@ -258,6 +261,15 @@ public class CompositionEngine : MonoBehaviour
         if(WiiListener != null)
         {
             WiiListener.WiiMoteData += new WiiMoteControlEventHandlerUDP(WiiMoteDataHandler);
+        }
+        if (leftGlove != null)
+        {
+            leftGlove.gloveEventGsr += new LeftGloveEventGsrHandler(LeftGloveGsrHandler);
+            leftGlove.gloveEventGrab += new LeftGloveEventGrabHandler(LeftGloveGrabHandler);
+        }
+        if (torneno != null)
+        {
+            torneno.TornenotEvent += TornenoEventHandler;
         }
         initSensorMappings();
 
@@ -316,6 +328,8 @@ public class CompositionEngine : MonoBehaviour
 	// Update is called once per frame
 	void Update()
     {
+        if (glove != null)
+            EDAvalue = GrapherSignals.EDR_Value;
         if (WiiMoteMessage != string.Empty)
             WiiMoteControllsHandler(WiiMoteMessage);
         if (activityMessage != string.Empty)
@@ -939,6 +953,16 @@ public class CompositionEngine : MonoBehaviour
     void TornenoEventHandler(Bottle bottle)
     {
         HRvalue = (float)bottle.get(0).asDouble();
+    }
+
+    void LeftGloveGsrHandler(Bottle bottle)
+    {
+        leftEDAvalue = (float)bottle.get(0).asDouble();
+    }
+
+    void LeftGloveGrabHandler(Bottle bottle)
+    {
+        leftGrabbedValue = bottle.get(3).toString() == "Grabbed" ? 1 : 0;
     }
 
     void eyeTrackerPosHandler(Bottle bottle)

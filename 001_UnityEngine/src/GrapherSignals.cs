@@ -123,7 +123,6 @@ public class GrapherSignals : MonoBehaviour
                                               "Low Interaction Speed \nLow Pitch Sound"};
 
         string[] cl_desc_text = new string[] {"Maximum Dataset Complexity",
-                                              "Maximum Dataset Complexity",
                                               "High Dataset Complexity", 
                                               "Default Dataset Complexity", 
                                               "Default Dataset Complexity \nNon-Attentive Cue", 
@@ -182,8 +181,6 @@ public class GrapherSignals : MonoBehaviour
      
         if (inputSignal == "arousal")
         {
-            AR_Value = UnityEngine.Random.Range(2.0f, 2450.0f);
-
             if (AR_Value > maxInput)
             {
                 maxInput = AR_Value;
@@ -198,8 +195,6 @@ public class GrapherSignals : MonoBehaviour
 
         if (inputSignal == "cl")
         {
-            CL_Value = UnityEngine.Random.Range(20.0f, 250.0f);
-
             if (CL_Value > maxInput)
             {
                 maxInput = CL_Value;
@@ -214,8 +209,6 @@ public class GrapherSignals : MonoBehaviour
 
         if (inputSignal == "edr")
         {
-            EDR_Value = UnityEngine.Random.Range(2.0f, 2450.0f);
-
             if (EDR_Value > maxInput)
             {
                 maxInput = EDR_Value;
@@ -226,15 +219,12 @@ public class GrapherSignals : MonoBehaviour
                 minInput = EDR_Value;
             }
 
-            // EDR maps against fixed bounds of 0 and 2000 with min and max swapped, so higher
-            // values land nearer minY. Samples above 2000 fall outside the band.
-            SignalPosition.y = mapToGraphRange(0, 2000, maxY, minY, EDR_Value);
+            // EDR maps against fixed bounds of 0 and 2000. Samples above 2000 fall outside the band.
+            SignalPosition.y = mapToGraphRange(2000, 0, maxY, minY, EDR_Value);
         }
 
         if (inputSignal == "pupil")
         {
-            PUPIL_Value = UnityEngine.Random.Range(2.0f, 2450.0f);
-
             if (PUPIL_Value > maxInput)
             {
                 maxInput = PUPIL_Value;

@@ -35,6 +35,7 @@ public class Grapher_evrinix : MonoBehaviour
         signal = GameObject.Find("signal");
         // The graph's own position is captured once and used as the spawn point for clones.
         SignalOffset = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+        CreateClone();
         TrailTime = NewSignalClone.GetComponentInChildren<TrailRenderer>().time;
     }
 

@@ -51,6 +51,7 @@ public class ImplicitSignalMapping : MonoBehaviour {
 			ce = CEGO.GetComponent<CompositionEngine>();		
 		}
 		
+		gp = ScriptableObject.CreateInstance<StandardGeometryProvider>();
 		lastBeatTime = Time.timeSinceLevelLoad;		
 	}
 	
@@ -80,8 +81,6 @@ public class ImplicitSignalMapping : MonoBehaviour {
 		
 		
 			
-		// gp is never assigned here, so this call needs it to be set before GSR crosses a
-		// threshold.
 		if(GSRValue > hysteresis_supr && Status != STATES.SUP)
 		{
 			gp.SwithcNodeMeshes("cube");
@@ -114,9 +113,9 @@ public class ImplicitSignalMapping : MonoBehaviour {
         float HR_Time;
         if (ce != null && ce.HRvalue != 0)
         {
-            // Beat interval in seconds is 240 / rate: at 120 the pulse fires every 2 s. With no
+            // Beat interval in seconds is 60 / rate: at 120 the pulse fires every 0.5 s. With no
             // rate it is 1 s.
-            HR_Time = 240 / ce.HRvalue;
+            HR_Time = 60 / ce.HRvalue;
         }
         else
         {

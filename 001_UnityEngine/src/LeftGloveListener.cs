@@ -30,7 +30,7 @@ public class LeftGloveListener : MonoBehaviour
         inPortGrab = new BufferedPortBottle();
         bool status1 = inPortGrab.open("/ce/glove/grab/in");
         // These connections use the udp carrier, so bottles lost in transit are not resent.
-        NetworkBase.connect("/ssi/glove/left_grab/out", "/ce/glove/left_grab/in", "udp");
+        NetworkBase.connect("/ssi/glove/left_grab/out", "/ce/glove/grab/in", "udp");
 
         //gsr input port
         inPortGsr = new BufferedPortBottle();
@@ -39,7 +39,7 @@ public class LeftGloveListener : MonoBehaviour
 
         inPortRot = new BufferedPortBottle();
         bool status2 = inPortRot.open("/ce/glove/rot/in");
-        NetworkBase.connect("/ssi/glove/left_rot/out", "/ce/glove/left_rot/in", "udp");
+        NetworkBase.connect("/ssi/glove/left_rot/out", "/ce/glove/rot/in", "udp");
 
 
         //Thread

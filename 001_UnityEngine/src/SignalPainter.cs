@@ -47,8 +47,8 @@ public class SignalPainter : MonoBehaviour
             // A negative time clears the trail so the jump back to the start leaves no line.
             gameObject.GetComponent<TrailRenderer>().time = -1;
             endPosition.x = startPosition.x;
-            // Resetting the shared counter restarts the window for every painter that reads it.
-            pd.SSIcallsCounter = 0;
+            // The last painter of a poll resets the shared counter, so both painters wrap.
+            if (this == pd.cognitiveSignalPainter) pd.SSIcallsCounter = 0;
         }
         
         // Height is relative to the start position, so zero input draws on the baseline.

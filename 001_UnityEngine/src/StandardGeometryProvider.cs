@@ -64,7 +64,11 @@ public class StandardGeometryProvider : ScriptableObject
 
     public void SwithcNodeMeshes(string shape)
     {
-        
+        // Every node object ("node_<key>") takes the mesh of the primitive "cube" or "sphere".
+        GameObject primitive = GameObject.CreatePrimitive(shape == "cube" ? PrimitiveType.Cube : PrimitiveType.Sphere);
+        foreach (MeshFilter mf in FindObjectsOfType<MeshFilter>())
+            if (mf.name.StartsWith("node_")) mf.sharedMesh = primitive.GetComponent<MeshFilter>().sharedMesh;
+        Destroy(primitive);
     }
 
 	public void ShowEdges (atlasType at)

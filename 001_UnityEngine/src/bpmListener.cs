@@ -17,7 +17,7 @@ public class bpmListener : MonoBehaviour
         Network.init();
         inPort = new BufferedPortBottle();
         status = inPort.open("/connectome_vis/bpm/in");
-        NetworkBase.connect("/torneno/bpm/out ", "/connectome_vis/bpm/in");
+        NetworkBase.connect("/torneno/bpm/out", "/connectome_vis/bpm/in");
         lThread = new Thread(listenYarpThread);
         lThread.Name = "TrazaReceiver YARP listen thread";
         lThread.Start();
@@ -48,8 +48,7 @@ public class bpmListener : MonoBehaviour
             Bottle msg = inPort.read(false);
                 if (msg != null)
                 {
-                    // The bottle's content is not read; any arrival sets the value to 60.
-                    HR_monitor.BeatsPerMinute = 60;
+                    HR_monitor.BeatsPerMinute = msg.get(0).asInt();
                 
                 }
             System.Threading.Thread.Sleep(30);

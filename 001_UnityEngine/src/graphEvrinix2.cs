@@ -57,13 +57,14 @@ public class graphEvrinix2 : MonoBehaviour
             NewSignalClone.transform.position = new Vector3(SignalPosition.x, SignalPosition.y + UnityEngine.Random.Range(-0.5f, 0.5f), SignalPosition.z);
         }
 
-        // When the blip passes DisplayXEnd a new one is spawned. The old blip is not destroyed
-        // here, so earlier blips stay in the scene.
+        // When the blip passes DisplayXEnd a new one is spawned. The old blip is destroyed once its
+        // trail has faded.
         if (NewSignalClone.transform.position.x > DisplayXEnd)
         {
             if (NewSignalClone != null)
             {
                 GameObject OldClone = NewSignalClone;
+                StartCoroutine(WaitThenDestroy(OldClone));
             }
             CreateClone();
         }
