@@ -72,12 +72,19 @@ public static class Scenes
 
         var sensors = new GameObject("Sensors");
         foreach (Type t in new[] { typeof(KinectListener), typeof(EyeTrackerListener), typeof(MatlabListener), typeof(MatlabListenerUDP),
-            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener) })
+            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener), typeof(GazeListener) })
             sensors.AddComponent(t);
         var effectors = new GameObject("Effectors");
         Add<SpeechEngine>(effectors);
         Add<IqrSender>(effectors);
         Add<Vibrotactile>(effectors);
+        Add<HeatmapSender>(effectors);
+        // The eye tracker's gaze pointer and the regions it visits; the brain is one placeholder region.
+        var eyeTracking = new GameObject("ETCalibration");
+        Add<Pointer>(eyeTracking);
+        Add<RegionsOfInterest>(eyeTracking);
+        var region = new GameObject("Region_Brain", typeof(BoxCollider), typeof(ReferenceRegion)) { layer = LayerMask.NameToLayer("Level_1_Region") };
+        region.GetComponent<BoxCollider>().size = new Vector3(140, 170, 120);
 
         var interaction = new GameObject("Interaction");
         Add<Selection>(interaction);
@@ -125,6 +132,8 @@ public static class Scenes
         engine.environmentPximGO = new GameObject("Environment_PXIM");
         engine.environmentDesktopGO = new GameObject("Environment_Desktop");
         engine.cf = floorCamera;
+        // Kinect pointing (mm, Kinect at the origin): a 2 m wide screen 1 m high in the Kinect's plane.
+        engine.lx = -1000; engine.rx = 1000; engine.rz = 0; engine.top = 1000; engine.bottom = 0;
         // The curves map a normalised sensor reading onto a navigation speed.
         foreach (FieldInfo f in typeof(CompositionEngine).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
             f.SetValue(engine, AnimationCurve.Linear(0, 0, 1, 1));

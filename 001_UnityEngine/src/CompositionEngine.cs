@@ -1222,7 +1222,7 @@ public class CompositionEngine : MonoBehaviour
 		//rotation on the x axis	
 		float rx = Mathf.Cos(acc * Mathf.Deg2Rad);
 		float ry = Mathf.Sin(acc * Mathf.Deg2Rad);
-		return new Vector3(_in.x, _in.y * rx - _in.z * ry, _in.y * ry + _in.z + rx);
+		return new Vector3(_in.x, _in.y * rx - _in.z * ry, _in.y * ry + _in.z * rx);
 	}
 
 	private bool XIMScreenIntersection(Vector3 p1, Vector3 p2, ref Vector2 _pointer) 

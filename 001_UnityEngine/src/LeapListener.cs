@@ -35,7 +35,7 @@ public class LeapListener : MonoBehaviour
             //Leap Hand (position)
             leapStreamHandPort = new BufferedPortBottle();
             bool status = leapStreamHandPort.open("/ce/leap/stream/nav/in");
-            NetworkBase.connect("/leap/stream/nav/out ", "/ce/leap/stream/nav/in");
+            NetworkBase.connect("/leap/stream/nav/out", "/ce/leap/stream/nav/in");
 
             leapStreamHandThread = new Thread(ListenLeapStreamHandThread);
             leapStreamHandThread.Name = "Leap YARP listen thread";
@@ -47,7 +47,7 @@ public class LeapListener : MonoBehaviour
             leapStreamPointerPort = new BufferedPortBottle();
             status = leapStreamPointerPort.open("/ce/leap/stream/pointer/in");
 
-            NetworkBase.connect("/leap/stream/pointer/out ", "/ce/leap/stream/pointer/in");
+            NetworkBase.connect("/leap/stream/pointer/out", "/ce/leap/stream/pointer/in");
 
             leapStreamPointerThread = new Thread(ListenLeapStreamPointerThread);
             leapStreamPointerThread.Name = "Leap YARP listen thread";

@@ -459,6 +459,12 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
             ce.nodeActivity = new List<float>();
         }
         cameraRotate = ce.cameraInteract;
+        // A spoken command takes the remote command's path below.
+        if (ce.speechCommandReceived)
+        {
+            ipadMessage = ce.speechCommand;
+            ce.speechCommandReceived = false;
+        }
 
         // Only the enum's numeric values matter here: 1 rotates up, 2 down, 3 left, 4 right, 5
         // zooms in and 6 zooms out. 0 (weight) and any other value leave the camera still. The

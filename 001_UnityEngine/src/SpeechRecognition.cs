@@ -64,7 +64,7 @@ public class SpeechListener : MonoBehaviour {
         inPort = new BufferedPortBottle ();
         var result=inPort.open ("/ce/speechrecognition/in");
 
-        NetworkBase.connect ("/ssi/kinect/speech/out  ", "/ce/speechrecognition/in");
+        NetworkBase.connect ("/ssi/kinect/speech/out", "/ce/speechrecognition/in");
         
         while(run)
         {
