@@ -100,6 +100,11 @@ public static class Scenes
         new GameObject("Point_light", typeof(Light));
         Child("simulationCtr", canvasDesktop, typeof(RectTransform), typeof(Text));
         Add<QuitScript>(Child("QuitButton", canvasDesktop, typeof(RectTransform), typeof(Button)));
+        // The simulation panel (its list, Play, Stop, Hide, Activate) and the edge filter's slider.
+        var simulationPanel = Child("SimulationPanel", canvasDesktop, typeof(RectTransform));
+        Add<LoadSimulation>(simulationPanel).simList = Child("SimulationList", simulationPanel, typeof(RectTransform), typeof(Dropdown)).GetComponent<Dropdown>();
+        Child("RealtimeSimHelpText", simulationPanel, typeof(RectTransform), typeof(Text));
+        Add<EdgeFilter>(Child("EdgeFilter", canvasDesktop, typeof(RectTransform), typeof(Slider)));
         // The brain's surface, which F8 hides and shows.
         Add<ShowHideGameObject>(new GameObject("Complete_Mesh", typeof(MeshFilter), typeof(MeshRenderer)));
         Add<ScreenCapture>(main);

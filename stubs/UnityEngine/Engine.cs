@@ -6,8 +6,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 
 namespace UnityEngine
 {
@@ -323,7 +325,7 @@ namespace UnityEngine
     {
         static readonly string[] textExtensions = { ".txt", ".xml", ".json", ".csv", ".bytes", ".html", ".yaml" };
 
-        /// <summary>A text file under an Assets/**/Resources folder, or a blank placeholder for missing art.</summary>
+        /// <summary>A text file under an Assets/**/Resources folder, a colour scale kept as a PNG there, or a blank placeholder for missing art.</summary>
         public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
@@ -340,15 +342,38 @@ namespace UnityEngine
                 var g = new GameObject(Path.GetFileName(path)); g.SetActive(false);
                 return g;
             }
+            if (type == typeof(Texture2D) && Find(path, ".png") is string image) return ReadPng(image);
             var o = (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(Texture2D) : type, true);
             o.name = Path.GetFileName(path);
             return o;
         }
-        static string Find(string path)
+        /// <summary>
+        /// A PNG image as the plainest encoder writes it: 8-bit RGB, unfiltered rows. Its first row
+        /// is the top, as Unity's y counts up from the bottom.
+        /// </summary>
+        static Texture2D ReadPng(string file)
+        {
+            byte[] png = File.ReadAllBytes(file);
+            int Int(int at) => png[at] << 24 | png[at + 1] << 16 | png[at + 2] << 8 | png[at + 3];
+            int w = Int(16), h = Int(20);
+            var idat = new MemoryStream();
+            for (int at = 8; at < png.Length; at += Int(at) + 12)
+                if (Encoding.ASCII.GetString(png, at + 4, 4) == "IDAT") idat.Write(png, at + 8, Int(at));
+            idat.Position = 2; // the zlib header
+            var rows = new MemoryStream();
+            using (var d = new DeflateStream(idat, CompressionMode.Decompress)) d.CopyTo(rows);
+            byte[] p = rows.ToArray();
+            var t = new Texture2D(w, h) { name = Path.GetFileNameWithoutExtension(file) };
+            for (int y = 0; y < h; y++)
+                for (int x = 0, at = y * (3 * w + 1) + 1; x < w; x++, at += 3)
+                    t.SetPixel(x, h - 1 - y, new Color(p[at] / 255f, p[at + 1] / 255f, p[at + 2] / 255f));
+            return t;
+        }
+        static string Find(string path, params string[] extensions)
         {
             if (!Directory.Exists("Assets")) return null;
             foreach (string dir in Directory.GetDirectories("Assets", "Resources", SearchOption.AllDirectories))
-                foreach (string ext in textExtensions)
+                foreach (string ext in extensions.Length > 0 ? extensions : textExtensions)
                     if (File.Exists(Path.Combine(dir, path + ext))) return Path.Combine(dir, path + ext);
             return null;
         }
