@@ -98,6 +98,7 @@ public static class Scenes
         Child("Brodmann", canvasDesktop, typeof(RectTransform));
         Add<DatasetAnalysis>(new GameObject("Datasets"));
         new GameObject("Point_light", typeof(Light));
+        new GameObject("fMRI_Images");
         Child("simulationCtr", canvasDesktop, typeof(RectTransform), typeof(Text));
         Add<QuitScript>(Child("QuitButton", canvasDesktop, typeof(RectTransform), typeof(Button)));
         // The simulation panel (its list, Play, Stop, Hide, Activate) and the edge filter's slider.

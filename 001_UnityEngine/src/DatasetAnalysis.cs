@@ -61,8 +61,8 @@ public class DatasetAnalysis : MonoBehaviour {
 
             float value = (durationEdge1 + durationEdge2) / 2;
 
-            // Example: durations 2 and 6 give mean 4 and sd sqrt(4+4)/2, about 1.41.
-            float sd = Mathf.Sqrt(Mathf.Pow(value - durationEdge1, 2) + Mathf.Pow(value - durationEdge2, 2))/2;
+            // Example: durations 2 and 6 give mean 4 and sd sqrt((4+4)/2) = 2.
+            float sd = Mathf.Sqrt((Mathf.Pow(value - durationEdge1, 2) + Mathf.Pow(value - durationEdge2, 2)) / 2);
 
             string label1 = edge1[0];
             string label2 = edge2[0];

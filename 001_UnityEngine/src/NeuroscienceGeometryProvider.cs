@@ -176,9 +176,9 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
              // Column i colours node i+1, so gm.Nodes must contain keys 1..998.
              for (int i = 0; i < timeStamp.Length; i++)
              {
-                 // The range here is 0..120 and the value is not clamped. For example, 60 maps to
-                 // (60/120)*789 + 1 = 395.5, giving row 395.
-                 int auxMapColor = (int)Map(timeStamp[i], 0, 120, 1, 790);
+                 // The value is clamped to 0..100, as the "." key does. For example, 50 maps to
+                 // (50/100)*789 + 1 = 395.5, giving row 395.
+                 int auxMapColor = (int)Map(Mathf.Clamp(timeStamp[i], 0, 100), 0, 100, 1, 790);
                  // Each ramp channel is lifted from 0..1 into 0.05..1, so these steps never
                  // produce pure black. For example, r = 0.5 becomes 0.525.
                  float aux_color_r = Map(colorSample.GetPixel(16, (int)auxMapColor).r, 0f, 1f, 0.05f, 1f);
@@ -187,7 +187,8 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                  gm.Nodes[i + 1].myColor = new Color(aux_color_r, aux_color_g, aux_color_b, 1);
 
              }
-
+             cleanEdges();
+             RecalculateEdges();
          }
          // The counter is capped at 9999, the last index of the initial 10000-entry buffer.
          // Indices past the loaded file's length fail inside readingPoints and are only logged.
@@ -216,8 +217,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
         {
             StartSimulation();
         }
-         // The <= 9999 guard stops playback once the counter steps past the last index of the
-         // initial 10000-line buffer.
+         // Playback stops once the counter steps past the file's last line.
          if (playTimeStamp && dataLineCounter <= 9999)
          {
             // Playback forces threshold 1.55 every frame, and stopping restores 1.1 in
@@ -251,7 +251,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
             dataLineCounter += 10;
             cleanEdges();
             RecalculateEdges();
-            if(dataLineCounter == 9999) {
+            if(dataLineCounter >= linesInFile.Length) {
                 playTimeStamp = false;
              }
         }
@@ -445,9 +445,9 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
 
     public void cleanNodes(){
         foreach (Transform child in transform) {
-            // This removes any direct child whose name is under three characters, such as "7" or
-            // "42". Longer names like "Text_3" are left alone.
-            if (child.gameObject.name.Length < 3) {
+            // This removes any direct child whose name has up to three characters, the node ids
+            // "1" to "998". Longer names like "Text_3" are left alone.
+            if (child.gameObject.name.Length <= 3) {
                 Destroy(child.gameObject);
             }
         }
@@ -471,9 +471,8 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
             newMat.SetFloat("_Shininess", 0.05f);
 
             List<Vector3> points = new List<Vector3>();
-            // Only the first half of each node's EdgesTo list is drawn. With integer division, 7
-            // edges give 3 segments.
-            for (int j = 0; j < (gm.Nodes[i].EdgesTo.Count/2); j++)
+            // Every edge of the node's EdgesTo list is drawn.
+            for (int j = 0; j < gm.Nodes[i].EdgesTo.Count; j++)
             {
 
                 // Each iteration adds a start and end point. With LineType.Discrete, each

@@ -1055,9 +1055,9 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
             {
                 if (lastSim != "sim998" && lastSim != "epiPert2_998")
                 {
-                    // Values are not clamped here. Example: 50 maps to row 395 of colorSample, and
-                    // 0.25 maps to row 2.
-                    int y = (int)Map(timeStamp[n], 0, 100, 1, 790);
+                    // Activity is clamped to 0..100, as forward and backward do. Example: 50 maps to
+                    // row 395 of colorSample, and 0.25 maps to row 2.
+                    int y = (int)Map(Mathf.Clamp(timeStamp[n], 0, 100), 0, 100, 1, 790);
                     r = Map(colorSample.GetPixel(16, y).r, 0, 1, 0.01f, 1f);
                     g = Map(colorSample.GetPixel(16, y).g, 0, 1, 0.01f, 1f);
                     b = Map(colorSample.GetPixel(16, y).b, 0, 1, 0f, 1f);
@@ -2082,9 +2082,8 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
             }
 
         }
-        // The spacing spans 4π, so the hues go around the wheel twice. Example with 66 regions:
-        // regions 0 and 33 both sit at 2π and share a colour.
-        float myOffset = (float)(4 * Math.PI) / theBrainRegions.Count;
+        // The spacing spans 2π, so each region gets its own hue around the wheel.
+        float myOffset = (float)(2 * Math.PI) / theBrainRegions.Count;
         for (int i = 1; i <= gm.Nodes.Count; i++)
         {
             currentRegion = gm.Nodes[i].currentRegionIndex;
@@ -2539,7 +2538,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 			float activity = 0;
 
 			foreach (var node in value) {
-				activity += data [node];
+				activity += data [node - 1];
 			}
 			regionActivity.Add (key, activity);
 
@@ -2621,7 +2620,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 		try
 		{
 			//STEP 3
-			for (int i = 1; i < gm.Nodes.Count(); i++)
+			for (int i = 1; i <= gm.Nodes.Count(); i++)
 			{
 
 				string myRegion = gm.Nodes[i].currentRegionIndex;

@@ -338,8 +338,9 @@ namespace UnityEngine
             }
             if (type == typeof(GameObject))
             {
-                // A missing prefab is an inactive blank object, kept out of the scene's lookups.
-                var g = new GameObject(Path.GetFileName(path)); g.SetActive(false);
+                // A missing prefab is an inactive blank sphere (a mesh, its renderer and collider),
+                // kept out of the scene's lookups.
+                var g = GameObject.CreatePrimitive(PrimitiveType.Sphere); g.name = Path.GetFileName(path); g.SetActive(false);
                 return g;
             }
             if (type == typeof(Texture2D) && Find(path, ".png") is string image) return ReadPng(image);
