@@ -136,7 +136,7 @@ public class Host
         if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
         if (c is TextMesh tm) s += " \"" + tm.text + "\"";
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
-        if (c is AudioSource a && a.isPlaying) s += " playing";
+        if (c is AudioSource a) s += " " + a.clip?.name + " volume " + a.volume + (a.isPlaying ? " playing" : "");
         return s;
     }
 }

@@ -1,8 +1,10 @@
 // The scenes, built in code as the Unity editor's scene files would hold them: the objects that
 // the scripts look up by name, their components, and the inspector values and links.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,7 +17,8 @@ public static class Scenes
         {
             case "main": MainScene(); break;
             case "calibration": Calibration(); break;
-            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration)");
+            case "sonification": case "sonification2": MainScene(); Tour(name == "sonification2"); break;
+            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, sonification, sonification2)");
         }
     }
 
@@ -113,6 +116,11 @@ public static class Scenes
         foreach (string lobe in new[] { "frontal", "temporal", "parietal", "occipital", "cingulate" })
             foreach (string side in new[] { "left", "right" })
                 Add<AudioSource>(new GameObject(lobe + "_" + side + "_area")).clip = (AudioClip)Resources.Load(lobe, typeof(AudioClip));
+        Add<SpatialSonification>(sonification);
+        // The activity sound: SonifyParam picks one of its clips by an activity value.
+        var activitySound = new GameObject("ActivitySound", typeof(AudioSource), typeof(AudioLowPassFilter));
+        Add<SonifyParam>(activitySound).aClips = new[] { "low", "medium", "high", "peak" }.Select(n => (AudioClip)Resources.Load(n, typeof(AudioClip))).ToArray();
+        Add<SoundWave>(activitySound);
 
         var ce = new GameObject("CE");
         ce.SetActive(false);
@@ -129,6 +137,34 @@ public static class Scenes
         foreach (FieldInfo f in typeof(CompositionEngine).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
             f.SetValue(engine, AnimationCurve.Linear(0, 0, 1, 1));
         ce.SetActive(true);
+    }
+
+    /// <summary>
+    /// A sonification tour on the main scene (SonificationExp, or SonificationExp2 when second): the
+    /// first 15 Freesurfer regions of the left hemisphere, then the same of the right (the tour's
+    /// +15 variants), each a ReferenceRegion holding its first node, with the camera's target at
+    /// that node's model coordinates.
+    /// </summary>
+    static void Tour(bool second)
+    {
+        const string dataSets = "./Assets/Connectome/Resources/DataSets/";
+        var coords = XDocument.Load(dataSets + "ConnectomeFiles/Hagmann_998.graphml").Descendants().Where(e => e.Name.LocalName == "node")
+            .ToDictionary(e => (string)e.Attribute("id"), e => e.Elements().First().Value.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray());
+        var groups = XDocument.Load(dataSets + "Atlases/Freesurfer.xml").Descendants("nodegroup").ToList();
+        var regions = new GameObject("Landmarks");
+        var landmarks = groups.Take(15).Concat(groups.Skip(groups.Count / 2).Take(15)).Select(group =>
+        {
+            string node = (string)group.Element("node").Attribute("id");
+            float[] c = coords[node];
+            var g = Child((string)group.Attribute("regionid"), regions);
+            Add<ReferenceRegion>(g).nodeToRegion[0] = int.Parse(node.Substring(1));
+            return new { g, target = new Vector3(c[0], c[2], c[1]) };
+        }).ToArray();
+        var tour = new GameObject("SonificationTour");
+        if (second)
+            Add<SonificationExp2>(tour).Landmarks = landmarks.Select(l => new SonificationExp2.landmark { referenceRegion = l.g, tag = l.g.name, target = l.target, position = l.target + new Vector3(0, -4, 240) }).ToArray();
+        else
+            Add<SonificationExp>(tour).Landmarks = landmarks.Select(l => new SonificationExp.landmark { referenceRegion = l.g, tag = l.g.name, target = l.target, position = l.target }).ToArray();
     }
 
     /// <summary>The eye-tracker calibration screen: a camera and the targets.</summary>

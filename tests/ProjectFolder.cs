@@ -25,14 +25,14 @@ static class ProjectFolder
 /// <summary>The player's main scene, run through its Host with the given commands.</summary>
 static class MainScene
 {
-    public static string Run(string commands)
+    public static string Run(string commands, string scene = "main")
     {
         ProjectFolder.Enter();
         // A new process would start the scene state machine afresh.
         CompositionEngine.currentScene = CompositionEngine.SCENE_STATES.START;
         var output = new StringWriter();
         var host = new Host(output, realTime: false);
-        Scenes.Build("main");
+        Scenes.Build(scene);
         host.Run(new StringReader(commands));
         return output.ToString();
     }

@@ -5,9 +5,9 @@ public class ReferenceRegion : MonoBehaviour {
 	public int[] nodeToRegion = new int[5];
 
 	/// <summary>
-	/// Returns the constant 1 for every caller.
+	/// The region's node, the first of nodeToRegion.
 	/// </summary>
 	public int GetNodeToRegion(){
-		return 1;
+		return nodeToRegion[0];
 	}
 }

@@ -74,7 +74,7 @@ public class Sonification : MonoBehaviour
 		sonificationAddressSpace.Add("atlasloaded"   , new sonificationAddress("atlaschanged"		, "/model/atlas/changed"));
 		sonificationAddressSpace.Add("showconnections"  , new sonificationAddress("connectionsvisibility", "/visibility/connections"));
 		sonificationAddressSpace.Add("hideconnections"  , new sonificationAddress("connectionsvisibility", "/visibility/connections"    , null , 1));
-		sonificationAddressSpace.Add("simulatelession"  , new sonificationAddress("lession", "/simulator/lession/true "    , null , 1));
+		sonificationAddressSpace.Add("simulatelession"  , new sonificationAddress("lession", "/simulator/lession/true"    , null , 1));
 		sonificationAddressSpace.Add("recoverlession"   , new sonificationAddress("lession", "/simulator/lession/true"));
 		sonificationAddressSpace.Add("regionnodecount"  , new sonificationAddress("-"      , "/nodes"));
 		sonificationAddressSpace.Add("regionconnectioncount"  , new sonificationAddress("-", "/connections"));
@@ -202,8 +202,9 @@ public class Sonification : MonoBehaviour
 
 			string newArea = "--";
 			// The out value stays "--" when nothing specific is selected, which the branch below
-			// checks.
-			bool isBeingObserved = gv.CurrentSelectionInfo(out newArea);
+			// checks; the connectome is observed whenever its view exists.
+			gv.CurrentSelectionInfo(out newArea);
+			bool isBeingObserved = gv.CurrentGV != null;
 
 			if (isBeingObserved)
             {

@@ -95,10 +95,10 @@ public class SonificationExp : MonoBehaviour
         int currentNodeID = -1;
         char[] delimiterChars = { '_' };
         GameObject currentRegionGO = Landmarks[sort[currrentLandmarkIndex] + addToIndex].referenceRegion;
-        referenceRegionName = currentRegionGO.name.Split(delimiterChars);
         // A missing ReferenceRegion, node or camera is logged and skipped, and the index still
         // advances so the tour keeps its pace.
         try {
+            referenceRegionName = currentRegionGO.name.Split(delimiterChars);
             currentNodeID = currentRegionGO.GetComponent<ReferenceRegion>().GetNodeToRegion();
             gv.ForceSelectedNode(currentNodeID);
             //  set the camera target and orientation:

@@ -74,10 +74,10 @@ public class SonificationExp2 : MonoBehaviour
         int currentNodeID = -1;
         char[] delimiterChars = { '_' };
         GameObject currentRegionGO = Landmarks[sort[currrentLandmarkIndex]].referenceRegion;
-        referenceRegionName = currentRegionGO.name.Split(delimiterChars);
         // Failures are logged and skipped; the index still advances so one bad landmark never
         // stalls the tour.
         try {
+            referenceRegionName = currentRegionGO.name.Split(delimiterChars);
             currentNodeID = currentRegionGO.GetComponent<ReferenceRegion>().GetNodeToRegion();
             gv.ForceSelectedNode(currentNodeID);
             Debug.Log("SelectedNode" + currentNodeID);

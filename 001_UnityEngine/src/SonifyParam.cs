@@ -22,9 +22,8 @@ public class SonifyParam : MonoBehaviour
 	public void Play(float act)
 	{
 		act = Mathf.Clamp01(act);
-		// The cast binds after subtracting 1, so act 1 with 4 clips gives index 3 and act 0 gives
-		// -1, raised to 0.
-		int index = Mathf.Max(0, (int) (act * aClips.Length-1));
+		// Even bins: with 4 clips, 0..0.25 gives 0 and 0.75..1 gives 3.
+		int index = Mathf.Min(aClips.Length - 1, (int) (act * aClips.Length));
 		asource.clip = aClips[index];
 		asource.Play();
 	}
