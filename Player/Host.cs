@@ -140,7 +140,7 @@ public class Host
         if (c is Vectrosity.LineRecord l && l.line.material != null) s += " " + l.line.material.color;
         if (c is TextMesh tm) s += " \"" + tm.text + "\"";
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
-        if (c is AudioSource a && a.isPlaying) s += " playing";
+        if (c is AudioSource a) s += " " + a.clip?.name + " volume " + a.volume + (a.isPlaying ? " playing" : "");
         return s;
     }
 }
