@@ -45,22 +45,22 @@ public static class Scenes
     /// </summary>
     static void MainScene()
     {
-        // The camera rig: Main/Navigation/XIM_TrackerCameraCenter orbits the connectome at the origin.
+        // The camera rig: the pivot Main/Navigation orbits the connectome at the origin, starting where
+        // the desktop's reset puts it; XIM_TrackerCameraCenter is the desktop camera.
         var main = new GameObject("Main");
         var selector = main.AddComponent<XIM_CameraSelector>();
         var navigation = Child("Navigation", main);
-        var center = Child("XIM_TrackerCameraCenter", navigation);
-        var camera = Child("Main Camera", center, typeof(Camera));
-        camera.tag = "MainCamera";
-        camera.transform.localPosition = new Vector3(0, 0, -250);
-        selector.desktop = camera.GetComponent<Camera>();
+        navigation.transform.position = new Vector3(0, 36, 160);
+        var center = Child("XIM_TrackerCameraCenter", navigation, typeof(Camera));
+        center.tag = "MainCamera";
+        selector.desktop = center.GetComponent<Camera>();
         // The XIM room's screens, on in the XIM display mode.
         var ximCameras = Child("XIM_Cameras", center, typeof(Camera));
         ximCameras.tag = "MainCamera";
-        ximCameras.transform.localPosition = new Vector3(0, 0, -250);
         ximCameras.SetActive(false);
         selector.xim = ximCameras;
         var navigate = Add<CameraNavigation>(center);
+        navigate.resetPosition = navigation.transform.position;
         var floorCamera = Child("FloorCamera", main, typeof(Camera));
         floorCamera.SetActive(false);
 
@@ -100,6 +100,26 @@ public static class Scenes
         new GameObject("Point_light", typeof(Light));
         Child("simulationCtr", canvasDesktop, typeof(RectTransform), typeof(Text));
         Add<QuitScript>(Child("QuitButton", canvasDesktop, typeof(RectTransform), typeof(Button)));
+        // The node tooltip: Tooltip follows the pointer and fills the texts of its panel.
+        var tooltip = Child("Tooltip_GUI", Add<Tooltip>(Child("Tooltip", canvasDesktop, typeof(RectTransform))).gameObject, typeof(RectTransform));
+        foreach (string t in new[] { "RegionTalairach_txt", "RegionBA_txt", "CurrentRegionID_txt", "NodeName_txt", "NodeNumber_txt", "NodeConnections_txt", "Hemisphere" })
+            Child(t, tooltip, typeof(RectTransform), typeof(Text));
+        // The NAV and SELECT buttons, the fMRI slider and the arousal axes.
+        var navSelector = Add<NavSelectorBh>(new GameObject("NavSelector"));
+        navSelector.navBt = Child("NAV", canvasDesktop, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+        navSelector.grabBt = Child("SELECT", canvasDesktop, typeof(RectTransform), typeof(Button)).GetComponent<Button>();
+        var fmri = Child("fmriSlider", canvasDesktop, typeof(RectTransform), typeof(Slider));
+        Add<slider>(fmri).fmriSlider = fmri.GetComponent<Slider>();
+        new GameObject("x axis arousal", typeof(LineRenderer));
+        new GameObject("y axis arousal", typeof(LineRenderer));
+        Add<positionAxes>(new GameObject("ArousalAxes"));
+        // Objects that follow the camera rig, face it or keep its orientation, and spinning decorations.
+        Add<followMainCamera>(new GameObject("RigFollower"));
+        Add<LookAtCamera>(new GameObject("FacingLabel"));
+        Add<LoolAtMainCam>(new GameObject("RigLabel"));
+        Add<rotate>(new GameObject("Spinner"));
+        Add<AutoRotation>(new GameObject("AutoSpinner")).amount = 10;
+        Add<RandomAutoRotation>(new GameObject("Drifter"));
         // The brain's surface, which F8 hides and shows.
         Add<ShowHideGameObject>(new GameObject("Complete_Mesh", typeof(MeshFilter), typeof(MeshRenderer)));
         Add<ScreenCapture>(main);

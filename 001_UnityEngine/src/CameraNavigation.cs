@@ -13,7 +13,7 @@ public class CameraNavigation : MonoBehaviour {
 		private Vector3 resetTarget = new Vector3 (0, 0, 0);
 		private Vector3 rotateTarget = new Vector3 (0, 0, 0);
 		private Vector3 move_x = new Vector3 (0f, 1f, 0f);
-		private Vector3 move_y = new Vector3 (0f, 0f, 1f);
+		private Vector3 move_y = new Vector3 (0f, 1f, 0f);
 		private Vector3 move_z = new Vector3 (0f, 0f, 1f);
 		private float myRotation = 1; 
 		public Vector3 debugTarget; 
@@ -84,6 +84,9 @@ public class CameraNavigation : MonoBehaviour {
        debugTarget = target;
        float _cameraSpeed = Singleton<HCI_Hub>.Instance.embodiedNavSpeed;
 
+
+		// A reset or new target moves the pivot toward resetPosition first.
+		if (movingCam) transform.parent.position = Vector3.MoveTowards (transform.parent.position, resetPosition, _cameraSpeed);
 
 		// check if movement is done -------------------------------
 

@@ -342,12 +342,13 @@ public class HCI_Hub : Singleton<HCI_Hub>
 		Vector2 R_pointer = Vector2.zero;			
 		Vector2 previous_rpointer = controllers.pointer_select;
 		
-		ce.Map_R_Pointer_WiiMote (ref controllers.pointer_select, ref controllers.pointer_select_active);
+		ce.Map_R_Pointer_WiiMote (ref R_pointer, ref controllers.pointer_select_active);
 		
 		float dx = 0, dy = 0, dz = 0, dw = 0;
 		
 		R_pointer.x = Mathf.Lerp( previous_rpointer.x, R_pointer.x, pointerDelay);
 		R_pointer.y = Mathf.Lerp( previous_rpointer.y, R_pointer.y, pointerDelay);
+		controllers.pointer_select = R_pointer;
 		
 		ce.MapNavigationWii(ref dx, ref dy, ref dz, ref dw);
 		

@@ -54,8 +54,6 @@ public class PointerNeuroscience : MonoBehaviour {
         hs = GameObject.Find("Effectors").GetComponent<HeatmapSender>();
         
 
-        // Raycasts only hit this layer until OnGUI switches the mask for the node level.
-        rayLayerMask = 1 << LayerMask.NameToLayer("Level_1_Region");
 
         timeSinceLastFix = Time.time;
 	}
@@ -71,6 +69,8 @@ public class PointerNeuroscience : MonoBehaviour {
             pointer_r.y = Screen.height - HCI_Hub.Instance.controllers.pointer_select.y;
             try
             {
+                // Regions are hit at the REGION level, nodes below it.
+                rayLayerMask = 1 << LayerMask.NameToLayer(InteractionGUI.navigation_level == InteractionGUI.NAVIGATION_LEVEL.REGION ? "Level_1_Region" : "Level_3_Node");
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(pointer_r.x, Screen.height - pointer_r.y, 0));
                 Debug.DrawRay(ray.origin, ray.direction * 1000, Color.yellow);
                 // hit keeps its last value when the pointer is inactive, so OnGUI may still use an

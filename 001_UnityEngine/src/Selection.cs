@@ -78,7 +78,7 @@ public class Selection : MonoBehaviour {
 
         // Mirrors the region under the pointer into a static field so that RegionsOfInterest can
         // time fixations without holding a reference to this component.
-        if (Selection.currentOverRegion != cnn.cc.CurrentGV.gm.GetSelectedRegion())
+        if (cnn.cc.CurrentGV.gm != null && Selection.currentOverRegion != cnn.cc.CurrentGV.gm.GetSelectedRegion())
         {
             Selection.currentOverRegion = cnn.cc.CurrentGV.gm.GetSelectedRegion(); 
         }
@@ -95,7 +95,7 @@ public class Selection : MonoBehaviour {
 
         }
 
-        // A grab only enters ROTATE while grab is false; the ONE hand state clears grab and
+        // A grab only enters ROTATE while grab is false; the DEFAULT hand state clears grab and
         // returns the status to NAVIGATION.
         if (CompositionEngine.handStateNav == CompositionEngine.HAND_STATES_NAV.GRAB && !grab)
         {

@@ -3,6 +3,7 @@
 // a keyboard and mouse.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -111,7 +112,18 @@ namespace UnityEngine
         public static bool GetMouseButton(int n) => buttons[n];
         public static bool GetMouseButtonDown(int n) => buttonsDown[n];
         public static bool GetMouseButtonUp(int n) => buttonsUp[n];
-        public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0;
+        /// <summary>
+        /// An axis is the value the player set, or -1/+1 while its negative/positive key is held, as the
+        /// project's ProjectSettings/InputManager.txt names them (a line: axis, negative key, positive key).
+        /// </summary>
+        public static float GetAxis(string name)
+        {
+            keyAxes = keyAxes ?? (File.Exists("ProjectSettings/InputManager.txt") ? File.ReadAllLines("ProjectSettings/InputManager.txt") : new string[0])
+                .Select(l => l.Split(' ')).Where(w => w.Length == 3 && !w[0].StartsWith("#")).ToDictionary(w => w[0], w => new[] { ParseKey(w[1]), ParseKey(w[2]) });
+            float k = keyAxes.TryGetValue(name, out KeyCode[] pair) ? (GetKey(pair[1]) ? 1 : 0) - (GetKey(pair[0]) ? 1 : 0) : 0;
+            return k != 0 ? k : axes.TryGetValue(name, out float v) ? v : 0;
+        }
+        static Dictionary<string, KeyCode[]> keyAxes;
         public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetButton(string name) => GetAxis(name) != 0;
         public static bool GetButtonDown(string name) => GetAxis(name) != 0;

@@ -370,7 +370,16 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        static readonly List<string> names = Names();
+        /// <summary>Unity's layers, then the project's from ProjectSettings/TagManager.txt (a line: number, name).</summary>
+        static List<string> Names()
+        {
+            var n = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+            if (System.IO.File.Exists("ProjectSettings/TagManager.txt"))
+                foreach (string[] w in System.Linq.Enumerable.Select(System.IO.File.ReadAllLines("ProjectSettings/TagManager.txt"), l => l.Split(' ')))
+                    if (w.Length == 2 && int.TryParse(w[0], out int i)) { while (n.Count <= i) n.Add(""); n[i] = w[1]; }
+            return n;
+        }
         public int value;
         public static implicit operator int(LayerMask m) => m.value;
         public static implicit operator LayerMask(int v) => new LayerMask { value = v };
