@@ -72,7 +72,7 @@ public static class Scenes
 
         var sensors = new GameObject("Sensors");
         foreach (Type t in new[] { typeof(KinectListener), typeof(EyeTrackerListener), typeof(MatlabListener), typeof(MatlabListenerUDP),
-            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener) })
+            typeof(SpeechListener), typeof(SendEventsAndStreams), typeof(LeapListener), typeof(UDPlistener), typeof(ActivityListener), typeof(WiiMoteListener), typeof(IQRBridge) })
             sensors.AddComponent(t);
         var effectors = new GameObject("Effectors");
         Add<SpeechEngine>(effectors);
@@ -113,6 +113,16 @@ public static class Scenes
         foreach (string lobe in new[] { "frontal", "temporal", "parietal", "occipital", "cingulate" })
             foreach (string side in new[] { "left", "right" })
                 Add<AudioSource>(new GameObject(lobe + "_" + side + "_area")).clip = (AudioClip)Resources.Load(lobe, typeof(AudioClip));
+
+        // The WiiMote's on-screen keyboard: the first circle's eight keys, each opening a second circle of four.
+        var keyboard = new GameObject("NaturalKeyboard");
+        foreach (string circle in new[] { "First", "circle12p", "circle2p", "circle3p", "circle4p", "circle6p", "circle8p", "circle9p", "circle10p" })
+        {
+            var keys = Child(circle, keyboard);
+            for (int i = 0; i < (circle == "First" ? 8 : 4); i++)
+                Child("Sprite", Child("Key", keys), typeof(SpriteRenderer));
+            keys.SetActive(circle == "First");
+        }
 
         var ce = new GameObject("CE");
         ce.SetActive(false);

@@ -190,6 +190,14 @@ public class CompositionEngine : MonoBehaviour
     {
         NK = GameObject.Find("NaturalKeyboard");
         FC = GameObject.Find("First");
+        circle12p = NK.transform.Find("circle12p").gameObject;
+        circle2p = NK.transform.Find("circle2p").gameObject;
+        circle3p = NK.transform.Find("circle3p").gameObject;
+        circle4p = NK.transform.Find("circle4p").gameObject;
+        circle6p = NK.transform.Find("circle6p").gameObject;
+        circle8p = NK.transform.Find("circle8p").gameObject;
+        circle9p = NK.transform.Find("circle9p").gameObject;
+        circle10p = NK.transform.Find("circle10p").gameObject;
         GameObject gui = GameObject.Find("GUI");
         myLegend = gui.GetComponent<Legend>();
         timeNavRelease = DateTime.Now;
@@ -317,7 +325,10 @@ public class CompositionEngine : MonoBehaviour
 	void Update()
     {
         if (WiiMoteMessage != string.Empty)
+        {
             WiiMoteControllsHandler(WiiMoteMessage);
+            WiiMoteMessage = string.Empty;
+        }
         if (activityMessage != string.Empty)
         {
             string[] parsedStringActivity = activityMessage.Split(',');
@@ -467,11 +478,11 @@ public class CompositionEngine : MonoBehaviour
                     }
                     if(parsedStringIpad[2]== "left")
                     {
-                        hemisphere = "right";
+                        hemisphere = "left";
                     }
                     if(parsedStringIpad[2]== "right")
                     {
-                        hemisphere = "left";
+                        hemisphere = "right";
                     }
                     if(parsedStringIpad[2] == "frontal")
                     {
@@ -1724,6 +1735,7 @@ public class CompositionEngine : MonoBehaviour
             SCircleSelected = 0;
             if (texto != string.Empty)
             {
+                GameObject.Find("SearchInputField").GetComponent<UnityEngine.UI.InputField>().text = texto;
                 texto = string.Empty;
                 myLegend.doTheSearch();
                 myLegend.stringToEdit = "Query brain functions or diseases";

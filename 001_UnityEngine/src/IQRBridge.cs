@@ -22,14 +22,14 @@ public class IQRBridge : MonoBehaviour
     }
 
     public UdpReceiver IqrUdpReciever;
-    private static UdpSender IqrUdpSender = new UdpSender("192.168.1.73", 5444);
+    private static UdpSender IqrUdpSender;
     /// <summary>
     /// UDP messages arrive on the receiver's callback, while GameObject and material access must
-    /// stay on the main thread; the mutex guards the stack shared between them.
+    /// stay on the main thread; the mutex guards the queue shared between them.
     /// </summary>
     private Mutex iqrDataMutex = new Mutex();
     private static string[] currentActiveNodes;
-    private Stack pendent = new Stack();
+    private Queue pendent = new Queue();
 
     public float MappingParam1 = 6f;
     public float MappingParam2 = 6f;
@@ -37,6 +37,9 @@ public class IQRBridge : MonoBehaviour
 
     void Start()
     {
+        // IQR's address is the setting iqrHost.
+        if (!ConfigurationManager.loaded) ConfigurationManager.Load();
+        IqrUdpSender = new UdpSender(ConfigurationManager.currentConfig.getSetting("iqrHost"), 5444);
         IqrUdpReciever = new UdpReceiver(recievePort);
         IqrUdpReciever.UdpInEvent += new UdpInHandler(iqrMsg);       
     }
@@ -53,13 +56,13 @@ public class IQRBridge : MonoBehaviour
             if (pendent.Count == 0)
                 break;
 
-            nodeAmount nodAmo = (nodeAmount)pendent.Pop();
+            nodeAmount nodAmo = (nodeAmount)pendent.Dequeue();
 
             GameObject node = GameObject.Find(nodAmo.node);
             if (node == null)
                 continue;
 
-            GameObject nodeGeo = node.transform.Find("NodeGeometry").gameObject;
+            Transform nodeGeo = node.transform.Find("node_" + nodAmo.node);
             if (nodeGeo == null)
                 continue;
 
@@ -99,11 +102,11 @@ public class IQRBridge : MonoBehaviour
                 try
                 {
                     string node = subSepar[0].Substring(1);
-                    float amount = System.Convert.ToSingle(subSepar[1]);
+                    float amount = System.Convert.ToSingle(subSepar[1], System.Globalization.CultureInfo.InvariantCulture);
                     nodeAmount nAm = new nodeAmount(node, amount);
 
                     iqrDataMutex.WaitOne();
-                    pendent.Push(nAm);
+                    pendent.Enqueue(nAm);
                     iqrDataMutex.ReleaseMutex();
                 }
                 catch { }                      
@@ -124,9 +127,7 @@ public class IQRBridge : MonoBehaviour
         foreach (string node in currentActiveNodes)
         {
 
-            // The float is formatted with the current culture, so the decimal separator follows
-            // the machine locale.
-            nodeSparqlString += "cmd:param;itemType:NEURON;itemID:n" + node + ";paramID:probability;value:" + amount + ";\r\n";
+            nodeSparqlString += "cmd:param;itemType:NEURON;itemID:n" + node + ";paramID:probability;value:" + amount.ToString(System.Globalization.CultureInfo.InvariantCulture) + ";\r\n";
           
 
         }

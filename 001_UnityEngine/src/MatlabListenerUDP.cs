@@ -66,14 +66,14 @@ public class MatlabListenerUDP : MonoBehaviour
 
 	/// <summary>
 	/// Sends to the local port 9091 while listening on recievePortUDP, so the two directions use
-	/// separate ports. param is not included in the datagram.
+	/// separate ports. A param follows the command after a space, as in the YARP twin's bottle.
 	/// </summary>
 	public static void sendCommandToMatlab (string command, string param="")
 	{
 
 		UdpClient client = new UdpClient();
 		IPEndPoint ep = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9091);
-		byte[] sendbuf = Encoding.ASCII.GetBytes(command);
+		byte[] sendbuf = Encoding.ASCII.GetBytes(param != string.Empty ? command + " " + param : command);
 		client.Send(sendbuf, sendbuf.Length, ep);
 
 

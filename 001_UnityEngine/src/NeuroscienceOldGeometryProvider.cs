@@ -378,6 +378,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
         step = longStep;
 
         nodeActivity = ce.nodeActivity;
+        GameObject.Find("Sensors").GetComponent<UDPlistener>().iPadData += delegate(string msg) { ipadMessage = msg; };
     }
 
     /// <summary>
@@ -521,6 +522,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
                         case "search":
                             {
                                 myLegend.stringToEdit = parts[3];
+                                GameObject.Find("SearchInputField").GetComponent<InputField>().text = parts[3];
                                 try
                                 {
                                     myLegend.doTheSearch();
