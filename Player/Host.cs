@@ -136,6 +136,8 @@ public class Host
         if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
         if (c is TextMesh tm) s += " \"" + tm.text + "\"";
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
+        if (c is UnityEngine.UI.InputField f) s += " \"" + f.text + "\"";
+        if (c is SpriteRenderer sr) s += " sprite " + sr.color;
         if (c is AudioSource a && a.isPlaying) s += " playing";
         return s;
     }

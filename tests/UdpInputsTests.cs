@@ -71,6 +71,8 @@ public class UdpInputsTests
         Send(6909, "0.25:0.5:1.00:0.00:0.00:0.5:0.5:0.00");
         Assert.Equal(new Vector2(480, 540), HCI_Hub.Instance.controllers.pointer_select);
         Assert.Equal(CompositionEngine.HAND_STATES_SELECTION.GRAB, CompositionEngine.handStateSelection);
+        Send(6909, "0.5:0.5:0.00:0.00:1.00:0.5:1.0:0.00"); // Z with the stick forward zooms
+        Assert.Equal(0.2f, HCI_Hub.Instance.controllers.z_axis);
 
         // B held: stick up picks the "e o t a" circle, centre opens it, up and centre type "e".
         Send(6909, "0.5:0.5:0.00:1.00:0.00:0.5:0.9:0.00", "0.5:0.5:0.00:1.00:0.00:0.5:0.5:0.00",
