@@ -141,6 +141,8 @@ public class Host
         if (c is TextMesh tm) s += " \"" + tm.text + "\"";
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
         if (c is AudioSource a) s += " " + a.clip?.name + " volume " + a.volume + (a.isPlaying ? " playing" : "");
+        if (c is UnityEngine.UI.InputField f) s += " \"" + f.text + "\"";
+        if (c is SpriteRenderer sr) s += " sprite " + sr.color;
         return s;
     }
 }
