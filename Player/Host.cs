@@ -42,7 +42,8 @@ public class Host
             if (holdFrames > 0) holdFrames--;
             if (!holding)
             {
-                if (lines.TryTake(out string line)) Execute(line);
+                // Without real time, the frames wait for the next command, so a run is repeatable.
+                if (realTime ? lines.TryTake(out string line) : lines.TryTake(out line, -1)) Execute(line);
                 else if (lines.IsAddingCompleted) break;
             }
             Frame();

@@ -68,8 +68,11 @@ public class UdpInputsTests
     public void WiiMotePointsGrabsAndTypesASearchOnItsKeyboard()
     {
         MainScene.Run("frames 10\nkey 4\nframes 2\n");
+        var target = new Vector2(480, 540);
+        float before = Vector2.Distance(target, HCI_Hub.Instance.controllers.pointer_select);
         Send(6909, "0.25:0.5:1.00:0.00:0.00:0.5:0.5:0.00");
-        Assert.Equal(new Vector2(480, 540), HCI_Hub.Instance.controllers.pointer_select);
+        // The pointer moves toward the IR point at the pointer speed.
+        Assert.True(Vector2.Distance(target, HCI_Hub.Instance.controllers.pointer_select) < before);
         Assert.Equal(CompositionEngine.HAND_STATES_SELECTION.GRAB, CompositionEngine.handStateSelection);
         Send(6909, "0.5:0.5:0.00:0.00:1.00:0.5:1.0:0.00"); // Z with the stick forward zooms
         Assert.Equal(0.2f, HCI_Hub.Instance.controllers.z_axis);
