@@ -90,6 +90,11 @@ public class Host
                     if (target == null) output.WriteLine("no object " + w[1]);
                     else target.SendMessage(w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                     break;
+                case "type":
+                    var field = FindAny(w[1])?.GetComponent<UnityEngine.UI.InputField>();
+                    if (field == null) output.WriteLine("no input field " + w[1]);
+                    else { field.text = rest.Substring(w[1].Length).Trim(); field.onEndEdit.Invoke(field.text); }
+                    break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
                 case "dump": Dump(w.Length > 1 ? rest : null); break;

@@ -83,7 +83,11 @@ public static class Scenes
         Add<Selection>(interaction);
 
         var gui = new GameObject("GUI");
-        Add<Legend>(gui).enabled = false;
+        var legend = Add<Legend>(gui);
+        legend.enabled = false;
+        // Inspector values: the serialized list starts empty, and the search's map of regions shows.
+        legend.listOfRegions = new System.Collections.Generic.List<string>();
+        legend.networkVisible = true;
         Add<PointerNeuroscience>(gui).enabled = false;
         Add<FobiaGUI>(gui).enabled = false;
         Add<DisplayModeGUI>(gui).guiOn = true;
@@ -96,6 +100,18 @@ public static class Scenes
         Child("Scrollbar Vertical", canvasDesktop, typeof(RectTransform), typeof(Scrollbar));
         Add<DataBaseParser>(Child("Content", canvasDesktop, typeof(RectTransform), typeof(Text_Extend)));
         Child("Brodmann", canvasDesktop, typeof(RectTransform));
+        var areas = Child("BrainAreaDropdown", canvasDesktop, typeof(RectTransform), typeof(Dropdown)).GetComponent<Dropdown>();
+        areas.AddOptions(Enumerable.Range(1, 47).Select(n => "Brodmann area " + n).ToList());
+        Add<BrainAreaSelector>(areas.gameObject).dropDown = areas;
+        // The connection report, the search's map of regions and its query markers.
+        Child("Text", new GameObject("Canvas", typeof(RectTransform)), typeof(RectTransform), typeof(Text));
+        new GameObject("Network");
+        new GameObject("Query");
+        // The 3D labels of the superior frontal regions, tagged by hemisphere, lit when listed.
+        var labels = new GameObject("RegionLabels");
+        Add<LabelsOfRegions>(labels).myColorOn = Color.yellow;
+        foreach (string side in new[] { "left", "right" })
+            Child("superiorfrontal", labels, typeof(TextMesh)).tag = side + "_hemisphere_labels";
         Add<DatasetAnalysis>(new GameObject("Datasets"));
         new GameObject("Point_light", typeof(Light));
         Child("simulationCtr", canvasDesktop, typeof(RectTransform), typeof(Text));

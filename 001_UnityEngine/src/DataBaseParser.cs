@@ -95,15 +95,15 @@ public class DataBaseParser : MonoBehaviour
 			}
         }
 
-		// Any number above 1000 is treated as a PubMed ID and wrapped as a link. Numbers in the
-		// size tags (21, 25) stay below that threshold.
-		for (Match match = Regex.Match(outText, @"\d+"); match.Success; match = match.NextMatch ()) {
+		// Any number above 1000 is treated as a PubMed ID and wrapped as a link, each occurrence
+		// once. Numbers in the size tags (21, 25) stay below that threshold.
+		outText = Regex.Replace(outText, @"\d+", match => {
 			int val = int.Parse(match.Value);
 			if(val > 1000){ //Refernce ?
-				outText = outText.Replace(match.Value, "[url=https://www.ncbi.nlm.nih.gov/pubmed/" + match.Value + "][u]" + match.Value + "[/u][/url]");
+				return "[url=https://www.ncbi.nlm.nih.gov/pubmed/" + match.Value + "][u]" + match.Value + "[/u][/url]";
 			}
-
-		}
+			return match.Value;
+		});
 
 		// A scrollbar value of 1 shows the top of the text.
 		slider.GetComponent<UnityEngine.UI.Scrollbar> ().value = 1;

@@ -490,9 +490,6 @@ public class Legend : MonoBehaviour {
         // The Brodmann panel object is looked up first and hidden at start.
         brodmannAreaObject.SetActive(false);
 
-        // Regions are loaded from the DataBaseParser before any search can run, so regionInfo is
-        // filled when the first query is made.
-        getRegionsAndCircuitsList(); //Use this one to see query matches and circuits
         standartSkin = Resources.Load("New GUISkin", typeof(GUISkin)) as GUISkin;
         myFont = Resources.Load("avenir", typeof(Font)) as Font;
 
@@ -809,10 +806,16 @@ public class Legend : MonoBehaviour {
                 allQueries[i].Draw();
             }
         }
-        //Load regions if there is internet
-        if (haveInternet && specsDB.regionsLoaded && !regionListDone)
+        // Regions are loaded once DataBaseParser has read the Brodmann areas, whichever Start ran
+        // first, and the database's regions and circuits once SpecsDB has loaded them.
+        if (!regionListDone && myBrodmannInformation.myBrodmannAreas.Count > 0)
         {
-            getRegionsAndCircuitsList();
+            getRegionsAndCircuitsList(); //Use this one to see query matches and circuits
+        }
+        if (specsDB.regionsLoaded && rAndC == null)
+        {
+            rAndC = specsDB.rAndC;
+            regionInfo.AddRange(specsDB.regionInfo);
         }
 
 		if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB && outHand)
@@ -856,14 +859,12 @@ public class Legend : MonoBehaviour {
                 }
             }
 
-            // The selection call fills currentArea, but it is then replaced by the clicked node's
-            // Brodmann label. Exceptions inside the block are logged and swallowed, so the rest of
-            // Update still runs.
-            if (gv.CurrentSelectionInfo(out currentArea, out AverageStrength, out NumberNodes, out NumberConnections, out metadataURL))
+            // The selection call fills currentArea as "name_hemisphere". Exceptions inside the block
+            // are logged and swallowed, so the rest of Update still runs.
+            if (gv != null && gv.CurrentSelectionInfo(out currentArea, out AverageStrength, out NumberNodes, out NumberConnections, out metadataURL))
             {
                 try
                 {
-                    currentArea  = clickedNode.regionBrodmannAreas;
                     timeOverArea = Time.timeSinceLevelLoad;
                     longName = ce.cc.CurrentGV.gm.Nodes[nodeID].labelName;
 
@@ -2033,21 +2034,23 @@ public class Legend : MonoBehaviour {
 
         clean_button();
 
-        StartCoroutine(DoTheSearchCoroutine());
+        // A query set in stringToEdit (CompositionEngine, speech) is taken now, before its caller
+        // resets it; otherwise the one typed into the search field.
+        StartCoroutine(DoTheSearchCoroutine(stringToEdit != _default ? stringToEdit : GameObject.Find("SearchInputField").GetComponent<InputField>().text));
+        stringToEdit = _default;
 
     }
 
-	private IEnumerator DoTheSearchCoroutine()
+	private IEnumerator DoTheSearchCoroutine(string query)
 	{
 		// cleanOnce is applied in OnGUI. Waiting 0.2 s lets at least one GUI pass clear the old
 		// isRegion flags before new matches are marked.
 		yield return new WaitForSeconds (0.2f);
 
         oneQuery = new SemanticQuery();
-        stringToEdit = GameObject.Find("SearchInputField").GetComponent<InputField>().text;
         // The query number is allQueries.Count taken before the new query is added, so the first
         // query gets 0.
-        oneQuery.initialize(stringToEdit, regionInfo, allQueries.Count);
+        oneQuery.initialize(query, regionInfo, allQueries.Count);
 
         allQueries.Add(oneQuery);
 
@@ -2140,7 +2143,7 @@ public class Legend : MonoBehaviour {
         // current list region. Counts are stored per target region in dataList.
         for (int j = 0; j < nodesPerRegionList.Count; j++)
         {
-            for (int i = 1; i < ce.cc.CurrentGV.gm.Nodes.Count; i++)
+            for (int i = 1; i <= ce.cc.CurrentGV.gm.Nodes.Count; i++)
             {
                 string auxRegion =  ce.cc.CurrentGV.gm.Nodes[i].regionTalairach;
 
@@ -2153,13 +2156,10 @@ public class Legend : MonoBehaviour {
 
                         if (nodesPerRegionList[j].getName() == auxRegion2)
                         {
-                            // An edge is counted only if both its target and its source differ
-                            // from those of the last counted edge. The guard compares against the
-                            // previous counted edge only, not against every edge seen so far.
-                            if (auxNodeTo != auxEdgesList[j2].NodeTo)
+                            // An edge is counted unless it is the last counted edge again (same
+                            // target and source).
+                            if (auxNodeTo != auxEdgesList[j2].NodeTo || auxNodeFrom != auxEdgesList[j2].NodeFrom)
                             {
-                                if (auxNodeFrom != auxEdgesList[j2].NodeFrom)
-                                {
                                     auxNodeFrom = auxEdgesList[j2].NodeFrom;
                                     auxNodeTo = auxEdgesList[j2].NodeTo;
                                     auxName = ce.cc.CurrentGV.gm.Nodes[auxNodeTo].regionTalairach;
@@ -2172,11 +2172,10 @@ public class Legend : MonoBehaviour {
                                     // group by consecutive runs of the same target region.
                                     if (auxName2 != auxRegion2)
                                     {
-                                        dataList.Add(new Data(intValue, auxRegion2,  nodesPerRegionList[j].getFactor()));
-                                        // The record just added was created with the current
-                                        // intValue, so the counter is reset to 1, and the next
-                                        // edge to the same region makes it 2.
+                                        // The counter is reset to 1 for the new record, and the
+                                        // next edge to the same region makes it 2.
                                         intValue = 1;
+                                        dataList.Add(new Data(intValue, auxRegion2,  nodesPerRegionList[j].getFactor()));
                                         auxNodesPerRegion++;
                                         auxName2 = auxRegion2;
                                     }
@@ -2188,7 +2187,6 @@ public class Legend : MonoBehaviour {
                                         dataList[auxNodesPerRegion-1].setInt(intValue);
                                     }
 
-                                }
                             }
                         }
                     }
@@ -2286,9 +2284,8 @@ public class Legend : MonoBehaviour {
             }//if circuit
         }//foreach (string circuitSearch in ArrayDefinedCircuits)
 
-        // Called with the default region name, so the report always describes that region
-        // regardless of which circuit was clicked.
-        porcentageCalculationAmongRegions();
+        // The report describes the circuit's first region; a plain region lists none.
+        porcentageCalculationAmongRegions(listOfRegions.Count > 0 ? listOfRegions[0] : circuit);
 
 
     }
@@ -2657,7 +2654,7 @@ public class Legend : MonoBehaviour {
 
     /// <summary>
     /// Builds one region entry per Brodmann record from the DataBaseParser, named "Brodmann area
-    /// &lt;id&gt;", with its info text as the description used by searches. Each call appends
+    /// &lt;id + 1&gt;" (entry N-1 is area N), with its info text as the description used by searches. Each call appends
     /// again, so a repeat call duplicates the entries. Update calls it only while regionListDone is
     /// still false.
     /// </summary>
@@ -2665,7 +2662,7 @@ public class Legend : MonoBehaviour {
     {
         for (int i = 0; i < myBrodmannInformation.myBrodmannAreas.Count; i++)
         {
-            string auxRegion = "Brodmann area " + myBrodmannInformation.myBrodmannAreas[i].id;
+            string auxRegion = "Brodmann area " + (myBrodmannInformation.myBrodmannAreas[i].id + 1);
             region newRegion = new region(auxRegion, myBrodmannInformation.myBrodmannAreas[i].info);            //the first term: "Brodmann area ", is the Name of the region, second term is the description
 
             regionInfo.Add(newRegion);

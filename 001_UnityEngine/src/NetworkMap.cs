@@ -68,9 +68,9 @@ public class NetworkMap : MonoBehaviour
 
 			}
 		}
-		drawMap ();
 		myLine = new VectorLine (queryName, linePositions, (Material)null, 1.0f, LineType.Continuous, Joins.Fill);
 		getConnections ();
+		drawMap ();
 	}
 
 	void OnGUI ()

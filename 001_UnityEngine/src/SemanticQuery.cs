@@ -46,7 +46,7 @@ public class SemanticQuery : MonoBehaviour{
 	public List<Vector3> linePositions = new List<Vector3>();
 	public List<int> nodeIds = new List<int>();
 	public List<int> myWidths = new List<int>();
-	public Color lineColor = new Color(0, 150, 255);
+	public Color lineColor = new Color(0, 150 / 255f, 1);
 	public Vector3[] positionArray = new Vector3[] {
 			new Vector3(-100, 0, 0), // first point
 			new Vector3(-100, 0, 0) // second point 
@@ -158,9 +158,9 @@ public class SemanticQuery : MonoBehaviour{
 			if( i==(queryListMatch.Count-1) ){
 				List<string> keys = new List<string>(finalDict.Keys);
 				foreach(string key in keys){
-					// Both operands are int, so the division truncates before rounding: counts 3
-					// and 2 sum to 5, and 5/2 stores 2.
-					finalDict[key] = (int)Mathf.Round(finalDict[key]/queryListMatch.Count);
+					// The summed count is averaged over the words and rounded: counts 4 and 3 sum
+					// to 7, and 7/2 stores 4.
+					finalDict[key] = (int)Mathf.Round(finalDict[key]/(float)queryListMatch.Count);
 				}
 			}
 		}
@@ -393,11 +393,12 @@ public class SemanticQuery : MonoBehaviour{
     		}
 		}
 		NetworkMap[] maps = network.GetComponents<NetworkMap>();
-    	// The first NetworkMap on Network is skipped; every other map's lines are cleared, not
-    	// only this query's.
-    	for (int i = 1; i < maps.Length; i ++) {
+    	// Only this query's maps lose their lines and go.
+    	for (int i = 0; i < maps.Length; i ++) {
+    		if(maps[i].queryName != _queryName) continue;
     		maps[i].linePositions.Clear();
 			maps[i].destroyLines();
+			Destroy(maps[i]);
 		}
 	}
 	void OnMouseDrag(){

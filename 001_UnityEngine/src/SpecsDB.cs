@@ -27,8 +27,9 @@ public class SpecsDB : MonoBehaviour
 		// General 
 		//----------------------------------------------------------------------------
 
-		/// Path and commands to access the database manager script with get methods
-		private string dbPath = "http://brain-db.example/brainX3/DBmanager.php?";
+		/// Path and commands to access the database manager script with get methods; read in Start
+		/// from the setting dbPath in Config.xml
+		private string dbPath;
 
 
 		/// Dictionary of regions and components parsed from DB
@@ -68,6 +69,9 @@ public class SpecsDB : MonoBehaviour
 				// Overwritten every frame in Update by the Legend position.
 				msgePosition = new Rect (onlineX + 3200, onlineY + 230, 300, 300);
 		
+				if (!ConfigurationManager.loaded) ConfigurationManager.Load();
+				dbPath = ConfigurationManager.currentConfig.getSetting ("dbPath");
+
 				//load db data at the start of the program
 				StartCoroutine (loadAnotations ());
 				// Both requests run at once and either may finish first.
