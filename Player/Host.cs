@@ -139,7 +139,7 @@ public class Host
         string s = c.GetType().Name;
         if (c is Behaviour b && !b.enabled) s += " (disabled)";
         if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
-        if (c is TextMesh tm) s += " \"" + tm.text + "\"";
+        if (c is TextMesh tm) s += " \"" + tm.text + "\" " + tm.color;
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
         if (c is AudioSource a && a.isPlaying) s += " playing";
         return s;

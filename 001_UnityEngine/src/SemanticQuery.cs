@@ -398,7 +398,7 @@ public class SemanticQuery : MonoBehaviour{
     		if(maps[i].queryName != _queryName) continue;
     		maps[i].linePositions.Clear();
 			maps[i].destroyLines();
-			Destroy(maps[i]);
+			DestroyImmediate(maps[i]);
 		}
 	}
 	void OnMouseDrag(){
