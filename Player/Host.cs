@@ -92,6 +92,11 @@ public class Host
                     else target.SendMessage(w[2], w.Length == 6 && w.Skip(3).All(IsNumber) ? (object)new Vector3(F(w[3]), F(w[4]), F(w[5]))
                         : w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                     break;
+                case "type":
+                    var field = FindAny(w[1])?.GetComponent<UnityEngine.UI.InputField>();
+                    if (field == null) output.WriteLine("no input field " + w[1]);
+                    else { field.text = rest.Substring(w[1].Length).Trim(); field.onEndEdit.Invoke(field.text); }
+                    break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
                 case "dump": Dump(w.Length > 1 ? rest : null); break;
@@ -139,7 +144,7 @@ public class Host
         if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
         if (c is MeshFilter mf && !string.IsNullOrEmpty(mf.sharedMesh?.name)) s += " " + mf.sharedMesh.name;
         if (c is Vectrosity.LineRecord l && l.line.material != null) s += " " + l.line.material.color;
-        if (c is TextMesh tm) s += " \"" + tm.text + "\"";
+        if (c is TextMesh tm) s += " \"" + tm.text + "\" " + tm.color;
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
         if (c is AudioSource a) s += " " + a.clip?.name + " volume " + a.volume + (a.isPlaying ? " playing" : "");
         if (c is UnityEngine.UI.InputField f) s += " \"" + f.text + "\"";
