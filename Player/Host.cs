@@ -91,6 +91,11 @@ public class Host
                     else target.SendMessage(w[2], w.Length == 6 && w.Skip(3).All(IsNumber) ? (object)new Vector3(F(w[3]), F(w[4]), F(w[5]))
                         : w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                     break;
+                case "move":
+                    GameObject moved = FindAny(w[1]);
+                    if (moved == null) output.WriteLine("no object " + w[1]);
+                    else moved.transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+                    break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
                 case "dump": Dump(w.Length > 1 ? rest : null); break;
@@ -135,7 +140,7 @@ public class Host
     {
         string s = c.GetType().Name;
         if (c is Behaviour b && !b.enabled) s += " (disabled)";
-        if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
+        if (c is Renderer r) s += " " + r.material?.color + (r.enabled ? "" : " (hidden)");
         if (c is TextMesh tm) s += " \"" + tm.text + "\"";
         if (c is UnityEngine.UI.Text tx) s += " \"" + tx.text + "\"";
         if (c is AudioSource a && a.isPlaying) s += " playing";

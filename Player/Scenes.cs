@@ -117,6 +117,8 @@ public static class Scenes
             foreach (string side in new[] { "left", "right" })
                 Add<AudioSource>(new GameObject(lobe + "_" + side + "_area")).clip = (AudioClip)Resources.Load(lobe, typeof(AudioClip));
 
+        MenuPanels(canvasDesktop, camera);
+
         var ce = new GameObject("CE");
         ce.SetActive(false);
         var engine = Add<CompositionEngine>(ce);
@@ -132,6 +134,101 @@ public static class Scenes
         foreach (FieldInfo f in typeof(CompositionEngine).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
             f.SetValue(engine, AnimationCurve.Linear(0, 0, 1, 1));
         ce.SetActive(true);
+    }
+
+    /// <summary>
+    /// The menu (MenuVisibility) and what it shows: the cortical surface (BrainRegionSelector's
+    /// hemispheres), the subcortical structure, the MRI, semantomics, the splash screen, the
+    /// simulation panel, and the epilepsy panel with Electrodes' time slider; the vasculature; the
+    /// anatomical planes, their cameras and background; the atlas choice; the minibrain; LinesGL on
+    /// the main camera; the event logos and the instruction areas; the XIM room's floor. Objects
+    /// another panel already built are reused.
+    /// </summary>
+    static void MenuPanels(GameObject canvasDesktop, GameObject camera)
+    {
+        GameObject Panel(string name) => GameObject.Find(name) ?? Child(name, canvasDesktop, typeof(RectTransform));
+        var cortical = new GameObject("Complete_WhiteMatter");
+        foreach (string side in new[] { "right", "left" })
+            Child(side[0] + "h.pial.DK.rostralmiddlefrontal", Child("All_" + side, cortical), typeof(MeshFilter), typeof(MeshRenderer)).tag = side + "_hemisphere";
+        Add<BrainRegionSelector>(cortical);
+        var menu = Add<MenuVisibility>(Child("Menu", canvasDesktop, typeof(RectTransform)));
+        menu.cortical = cortical;
+        menu.subCortical = new GameObject("SubCortical", typeof(MeshFilter), typeof(MeshRenderer));
+        menu.mri = GameObject.Find("fMRI_Images") ?? new GameObject("fMRI_Images");
+        menu.semantomics = Panel("Semantomics");
+        menu.splashScreen = Panel("SplashScreen");
+        menu.simulation = GameObject.Find("SimulationPanel");
+        if (menu.simulation == null)
+        {
+            menu.simulation = Panel("SimulationPanel");
+            Add<LoadSimulation>(menu.simulation).simList = Child("SimulationList", menu.simulation, typeof(RectTransform), typeof(Dropdown)).GetComponent<Dropdown>();
+            Child("RealtimeSimHelpText", menu.simulation, typeof(RectTransform), typeof(Text));
+        }
+        // The menu's toggles call it; the simulations' starts on, as its panel does.
+        var showSimulations = Child("ShowSimulations", menu.gameObject, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>();
+        showSimulations.isOn = true;
+        showSimulations.onValueChanged.AddListener(menu.ToggleSimulation);
+        Child("ShowRecordings", menu.gameObject, typeof(RectTransform), typeof(Toggle)).GetComponent<Toggle>().onValueChanged.AddListener(menu.ToggleEpilepsy);
+
+        // The epilepsy panel: the time slider with its event labels, the time counter and length.
+        menu.epilepsy = Panel("EpilepsyPanel");
+        var electrodes = Add<Electrodes>(new GameObject("Electrodes"));
+        electrodes.slider = Child("Time Slider", menu.epilepsy, typeof(RectTransform), typeof(Slider));
+        electrodes.slider.GetComponent<Slider>().onValueChanged.AddListener(electrodes.SetTimePoint);
+        electrodes.labelTimeCounter = Child("TimeCounter", menu.epilepsy, typeof(RectTransform), typeof(Text));
+        electrodes.labelMaxTime = Child("MaxTime", menu.epilepsy, typeof(RectTransform), typeof(Text));
+        electrodes.labelPrefabIn = new GameObject("Label_Event_In", typeof(RectTransform), typeof(Text));
+        electrodes.labelPrefabOut = new GameObject("Label_Event_Out", typeof(RectTransform), typeof(Text));
+        electrodes.labelPrefabIn.SetActive(false);
+        electrodes.labelPrefabOut.SetActive(false);
+        menu.epilepsy.SetActive(false);
+        Add<BrainVasculature>(new GameObject("Vasculature"));
+
+        // The anatomical planes: three cameras in the panel, their planes, the panel's background.
+        Add<AnatCamBehav>(new GameObject("AnatomicalPlanes"));
+        foreach (string plane in new[] { "Coronal", "Sagital", "Transversal" })
+        {
+            Child("Camera" + plane, null, typeof(Camera));
+            Add<AnatPlanesBehav>(new GameObject("Plane" + plane, typeof(MeshFilter), typeof(MeshRenderer)));
+        }
+        Add<AnatPlansBg>(Child("AnatPlanesBackground", canvasDesktop, typeof(RectTransform)));
+        var atlases = Child("AtlasDropdown", canvasDesktop, typeof(RectTransform), typeof(Dropdown));
+        atlases.GetComponent<Dropdown>().onValueChanged.AddListener(Add<GUI_Handler>(atlases).SetTalairachAtlas);
+        Add<MinibrainAlpha>(Child("Minibrain", GameObject.Find("Main/Navigation"), typeof(MeshFilter), typeof(MeshRenderer)));
+        Add<LinesGL>(camera);
+
+        // Left and top are screen fractions' divisors, as set in the inspector.
+        var logos = Add<EventLogos>(new GameObject("CameraManager"));
+        logos.leftSpecs = 40;
+        logos.leftCeeds = 1.15f;
+        Add<InstructionAreas>(new GameObject("InstructionAreas"));
+        XimFloor();
+    }
+
+    /// <summary>
+    /// The XIM room's floor: 72 tiles of a metre, 8 a row, numbered along each row and back along
+    /// the next, each a trigger; FloorInteraction, which updates after them; and two users off the
+    /// floor, each a collider with a Rigidbody and Interest's collision log, moved with `move`.
+    /// </summary>
+    static void XimFloor()
+    {
+        var floor = new GameObject("XIM_Floor");
+        for (int id = 0; id < 72; id++)
+        {
+            var tile = Child("Tile_" + id, floor, typeof(MeshFilter), typeof(MeshRenderer), typeof(BoxCollider));
+            tile.GetComponent<BoxCollider>().isTrigger = true;
+            tile.transform.localPosition = new Vector3(id / 8 % 2 == 0 ? id % 8 : 7 - id % 8, 0, id / 8);
+            tile.transform.localScale = new Vector3(1, 0.1f, 1);
+            Add<TileProperties>(tile).XIM_tile_ID = id;
+        }
+        Add<FloorInteraction>(new GameObject("FloorInteraction"));
+        foreach (string user in new[] { "User1", "User2" })
+        {
+            var body = new GameObject(user, typeof(SphereCollider), typeof(Rigidbody), typeof(Interest));
+            body.GetComponent<Rigidbody>().useGravity = false;
+            body.transform.position = new Vector3(user == "User1" ? -3 : 10, 0, 0);
+            body.transform.localScale = Vector3.one * 0.5f;
+        }
     }
 
     /// <summary>The eye-tracker calibration screen: a camera and the targets.</summary>

@@ -17,8 +17,8 @@ public class AnatPlanesBehav : MonoBehaviour {
 			} 
 			else 
 			{ 
-				// Colour alpha is 0..1, so 60 is past the maximum and shows as fully opaque.
-				c.a = 60; 
+				// Colour alpha is 0..1: 60 of 255.
+				c.a = 60 / 255f; 
 			} 
 
         GetComponent<Renderer>().material.color = c; 

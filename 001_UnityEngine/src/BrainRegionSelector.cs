@@ -61,21 +61,21 @@ public class BrainRegionSelector : MonoBehaviour {
 	/// <summary>
 	/// Matches objects by name, using the prefix "rh.pial.DK." or "lh.pial.DK." followed by the
 	/// lower-cased region. The side is matched case-insensitively, and other side values do
-	/// nothing. The matched meshes get newMat.
+	/// nothing. The matched meshes get showRegion.
 	/// </summary>
 	public void setRigioinVisible(string inRegion, string side){
 		if(side.ToLower() == "right"){
 						
 			for(int i=0; i< AllRightObjects.Length; i++){
 				if( AllRightObjects[i].name == "rh.pial.DK." + inRegion.ToLower()){
-					AllRightObjects[i].GetComponent<Renderer>().material = newMat;			
+					AllRightObjects[i].GetComponent<Renderer>().material = showRegion;			
 				}
 			}
 		} else if(side.ToLower() == "left"){
 			
 			for(int i=0; i< AllLeftObjects.Length; i++){
 				if( AllLeftObjects[i].name == "lh.pial.DK." + inRegion.ToLower()){
-					AllLeftObjects[i].GetComponent<Renderer>().material = newMat;			
+					AllLeftObjects[i].GetComponent<Renderer>().material = showRegion;			
 				}
 			}
 		}

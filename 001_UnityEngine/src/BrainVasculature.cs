@@ -46,8 +46,7 @@ public class BrainVasculature : MonoBehaviour {
 		}
 		
 		lines = File.ReadAllLines(pathToLocalFile + connectionsFileName);
-		// The last line of the connections file is never read.
-		for(int i = 0; i < lines.Length-1; ++i)
+		for(int i = 0; i < lines.Length; ++i)
 		{
 			string[] nums = lines[i].Split(',');
 			try{

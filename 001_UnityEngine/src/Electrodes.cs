@@ -216,13 +216,12 @@ public class Electrodes : MonoBehaviour {
 			}
 		}
 
-		// index advances once per pair with i < j, so pair k takes the k-th value of the file in
-		// reading order. For example, 125 lines give 7750 pairs.
+		// Pair i < j takes element [i, j] of the square matrix. For example, 125 lines give 7750 pairs.
 		int index = 0;
 		for (int i = 0; i < netData_raw.Length; i++){
 			for (int j = i+1; j < netData_raw.Length; j++){
 				if(i != j){
-					eCorreleations.Add(new Correlation(i, j, flat_matrix[index]));
+					eCorreleations.Add(new Correlation(i, j, flat_matrix[i * netData_raw.Length + j]));
 				}
 				index++;
 			}
@@ -389,7 +388,7 @@ public class Electrodes : MonoBehaviour {
 			//NOTE: Change scale between -100 and 100 converting into position in texture. The texture has 685 pixels,
 			//but he is rotate and has 684 position because I take the number 0 of list as number 1 in texture, so i always have
 			//one pixels fewer.
-			int yPos = (int)Map(Mathf.Clamp(myValue, -200f, 200f), -100, 100, 1, 684);
+			int yPos = (int)Map(Mathf.Clamp(myValue, -100f, 100f), -100, 100, 1, 684);
 				float red = colorSample.GetPixel(12,yPos).r;
 				// Raises each channel to at least 0.05, so no electrode turns fully black.
 				float red_ = Map(red, 0f, 1f, 0.05f, 1f);
@@ -611,9 +610,8 @@ public class Electrodes : MonoBehaviour {
 		string getFC = string.Empty;
 		string getElectrodeP = string.Empty;
 		foreach(string myFile in folderContent){
-			// Only '/' separates folders. The text before the first '_' in the file name selects
-			// its role. A later file with the same prefix replaces an earlier one.
-			var _fname = myFile.Split('/');
+			// The text before the first '_' in the file name selects its role. A later file with the same prefix replaces an earlier one.
+			var _fname = myFile.Split('/', '\\');
 			var _partInName = _fname[_fname.Length-1].Split('_');
 				Debug.Log(myFile+" "+_partInName[0]);
 			if(_partInName[0] == "act"){

@@ -18,16 +18,13 @@ public class FloorInteraction : MonoBehaviour
 	void Update ()
     {
         // Tile 35 is the center tile of one user and tile 59 is in the middle of the other. It is here to determine which mode has been activated.
-        Debug.Log(gameObject);
         foreach (GameObject go in TileProperties.XimFloor) {
 			TileProperties tp = go.GetComponent ("TileProperties") as TileProperties;
 			if(tp.XIM_tile_ID == centerTile){
 				if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.STANDALONE){
 					tp.setColor(Color.blue, Color.blue);
 					if(tp.occupied){
-						// Stepping on the centre tile sets the mode directly, so prevHciMode and
-						// the timer are not updated.
-						HCI_Hub.Instance.hciMode = HCI_Hub.HCI_MODES.SSI_KINECT_POINTING;
+						HCI_Hub.Instance.SetKinect();
 					}					
 				}
 				
@@ -43,7 +40,7 @@ public class FloorInteraction : MonoBehaviour
 			else if(tp.XIM_tile_ID == exitModeTile){
 				if(HCI_Hub.Instance.hciMode == HCI_Hub.HCI_MODES.SSI_KINECT_POINTING){
 					if(tp.occupied){
-						HCI_Hub.Instance.hciMode = HCI_Hub.HCI_MODES.STANDALONE;
+						HCI_Hub.Instance.SetKeyboard();
 					}
 					else{
 						Color tmp = new Color(0.3f,0,0);

@@ -16,24 +16,25 @@ public class GUI_Handler : MonoBehaviour
 	
 	}
 	/// <summary>
-	/// Index 0 to 3 selects Talairach_4, 5, 6 or 8, and any other index falls back to Talairach_6.
+	/// Index 0 to 3 selects the Talairach folder's Hemisphere, Lobe, Talairach or Broadmann atlas, and any
+	/// other index falls back to Talairach.
 	/// Needs the CE object found in Start.
 	/// </summary>
 	public void SetTalairachAtlas(int index){	
 		Debug.Log("index: "+index);			
-		string strTalairach = "Talairach_6";
+		string strTalairach = "Talairach";
 		switch (index){
 			case 0:								
-				strTalairach = "Talairach_4";
+				strTalairach = "Hemisphere";
 				break;
 			case 1:								
-				strTalairach = "Talairach_5";
+				strTalairach = "Lobe";
 				break;
 			case 2:				
-				strTalairach = "Talairach_6";
+				strTalairach = "Talairach";
 				break;
 			case 3:				
-				strTalairach = "Talairach_8";
+				strTalairach = "Broadmann";
 				break;
 		}
 		ce.cc.Init (strTalairach, "NeuroscienceOldGeometryProvider");

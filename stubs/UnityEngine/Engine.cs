@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.dll), which does not run here: the frame loop that
-// calls the scripts as Unity does (Awake, OnEnable, Start, FixedUpdate, Update, coroutines,
-// LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit), and the statics it drives: Time,
-// Input, Event, Application, Debug, Screen, Cursor, Resources. It draws nothing.
+// calls the scripts as Unity does (Awake, OnEnable, Start, FixedUpdate, trigger and collision
+// messages, Update, coroutines, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit), and the
+// statics it drives: Time, Input, Event, Application, Debug, Screen, Cursor, Resources. It draws nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,7 +38,7 @@ namespace UnityEngine
         {
             // Unloading a scene destroys its objects, so their scripts close what they opened.
             foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(g);
-            objects.Clear(); scriptables.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear();
+            objects.Clear(); scriptables.Clear(); contacts.Clear(); coroutines.Clear(); invokes.Clear(); toDestroy.Clear();
             QuitRequested = false; Time.time = 0; Time.frameCount = 0; Time.deltaTime = 0;
             Input.Reset(); GuiDraws = new List<string>(); lastFrame = clock.Elapsed.TotalSeconds;
         }
@@ -48,7 +48,7 @@ namespace UnityEngine
         internal static IEnumerable<Component> AllComponents() => objects.Where(g => !g.destroyed).SelectMany(g => g.components).Where(c => !c.destroyed).ToList();
         static List<MonoBehaviour> Live() => AllComponents().OfType<MonoBehaviour>().Where(b => b.isActiveAndEnabled).ToList();
 
-        internal static void CallIfPresent(object target, string method, params object[] args)
+        internal static bool CallIfPresent(object target, string method, params object[] args)
         {
             for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(ScriptableObject); t = t.BaseType)
             {
@@ -61,8 +61,9 @@ namespace UnityEngine
                     if (r is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
                 }
                 catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
-                return;
+                return true;
             }
+            return false;
         }
 
         internal static void Added(Component c)
@@ -206,6 +207,7 @@ namespace UnityEngine
                 CallIfPresent(mb, "Start");
             }
             foreach (MonoBehaviour mb in Live()) if (mb.isActiveAndEnabled) CallIfPresent(mb, "FixedUpdate");
+            Contacts();
             foreach (MonoBehaviour mb in Live()) if (mb.isActiveAndEnabled && mb.started) CallIfPresent(mb, "Update");
 
             foreach (InvokeCall i in invokes.Where(x => x.at <= Time.time).ToList())
@@ -222,6 +224,39 @@ namespace UnityEngine
 
             foreach (var d in toDestroy.Where(x => x.Value <= Time.time).ToList()) { toDestroy.Remove(d); DestroyNow(d.Key); }
             Input.EndFrame();
+        }
+
+        static HashSet<KeyValuePair<Collider, Collider>> contacts = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        /// <summary>
+        /// The physics step, plainly: two colliders touch while their bounds overlap and one of them
+        /// has a Rigidbody. Both objects' scripts get OnTriggerEnter/Stay/Exit(Collider) when either
+        /// is a trigger, else OnCollisionEnter/Stay/Exit(Collision).
+        /// </summary>
+        static void Contacts()
+        {
+            var live = AllComponents().OfType<Collider>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList();
+            var now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider a in live.Where(c => c.attachedRigidbody != null))
+                foreach (Collider b in live)
+                {
+                    Bounds p = a.bounds, q = b.bounds;
+                    bool overlap = Enumerable.Range(0, 3).All(i => Math.Abs(p.center[i] - q.center[i]) <= p.extents[i] + q.extents[i]);
+                    if (a.gameObject != b.gameObject && overlap && !now.Contains(new KeyValuePair<Collider, Collider>(b, a)))
+                        now.Add(new KeyValuePair<Collider, Collider>(a, b));
+                }
+            foreach (var pair in now) Contact(pair, contacts.Contains(pair) ? "Stay" : "Enter");
+            foreach (var pair in contacts.Where(x => !now.Contains(x) && !x.Key.destroyed && !x.Value.destroyed)) Contact(pair, "Exit");
+            contacts = now;
+        }
+
+        static void Contact(KeyValuePair<Collider, Collider> pair, string when)
+        {
+            bool trigger = pair.Key.isTrigger || pair.Value.isTrigger;
+            string method = (trigger ? "OnTrigger" : "OnCollision") + when;
+            foreach (var (self, other) in new[] { (pair.Key, pair.Value), (pair.Value, pair.Key) })
+                foreach (MonoBehaviour mb in self.gameObject.components.OfType<MonoBehaviour>().Where(m => !m.destroyed).ToList())
+                    if (!CallIfPresent(mb, method, trigger ? (object)other : new Collision { collider = other })) CallIfPresent(mb, method);
         }
 
         static void ResumeCoroutines(bool endOfFrame)

@@ -152,6 +152,7 @@ namespace UnityEngine
         public void Clear() { }
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
