@@ -610,7 +610,8 @@ public class Electrodes : MonoBehaviour {
 		string getFC = string.Empty;
 		string getElectrodeP = string.Empty;
 		foreach(string myFile in folderContent){
-			// The text before the first '_' in the file name selects its role. A later file with the same prefix replaces an earlier one.
+			// The text before the first '_' in the file name selects its role. A later file with the
+			// same prefix replaces an earlier one.
 			var _fname = myFile.Split('/', '\\');
 			var _partInName = _fname[_fname.Length-1].Split('_');
 				Debug.Log(myFile+" "+_partInName[0]);
