@@ -97,6 +97,11 @@ public class Host
                     if (field == null) output.WriteLine("no input field " + w[1]);
                     else { field.text = rest.Substring(w[1].Length).Trim(); field.onEndEdit.Invoke(field.text); }
                     break;
+                case "move":
+                    GameObject moved = FindAny(w[1]);
+                    if (moved == null) output.WriteLine("no object " + w[1]);
+                    else moved.transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
+                    break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
                 case "dump": Dump(w.Length > 1 ? rest : null); break;
@@ -141,7 +146,7 @@ public class Host
     {
         string s = c.GetType().Name;
         if (c is Behaviour b && !b.enabled) s += " (disabled)";
-        if (c is Renderer r) s += " " + r.material.color + (r.enabled ? "" : " (hidden)");
+        if (c is Renderer r) s += " " + r.material?.color + (r.enabled ? "" : " (hidden)");
         if (c is MeshFilter mf && !string.IsNullOrEmpty(mf.sharedMesh?.name)) s += " " + mf.sharedMesh.name;
         if (c is Vectrosity.LineRecord l && l.line.material != null) s += " " + l.line.material.color;
         if (c is TextMesh tm) s += " \"" + tm.text + "\" " + tm.color;

@@ -152,6 +152,7 @@ namespace UnityEngine
         public void Clear() { }
     }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
@@ -274,7 +275,12 @@ namespace UnityEngine
     {
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault();
         public static Camera current => main;
-        public static Camera[] allCameras => Engine.AllComponents().OfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray();
+        static readonly List<Camera> made = new List<Camera>();
+        public Camera() { made.Add(this); }
+        public static Camera[] allCameras
+        {
+            get { made.RemoveAll(c => c.destroyed); return made.Where(c => c.isActiveAndEnabled).ToArray(); }
+        }
         public static int allCamerasCount => allCameras.Length;
         public float fieldOfView { get; set; } = 60;
         public float nearClipPlane { get; set; } = 0.3f;
