@@ -93,7 +93,7 @@ public class MenuPanelsTests
         MainScene.Run("frames 5\nkey E\nframes 1\n");
         Assert.Contains("DrawTexture (48,36,1,1) [logoSpecs]", Engine.GuiDraws);
         var lines = typeof(LinesGL).GetField("lp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-        var gl = Component<LinesGL>("Main Camera");
+        var gl = Component<LinesGL>("XIM_TrackerCameraCenter");
         Assert.Equal(2 * Component<Connectome>("ConnectomeRoot").gm.Nodes.Values.Sum(n => n.EdgesTo.Count), ((Vector3[])lines.GetValue(gl)).Length);
         Run("key Q\nframes 1\n");
         Assert.Empty((Vector3[])lines.GetValue(gl));
