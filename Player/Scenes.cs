@@ -21,6 +21,7 @@ public static class Scenes
             case "heatmap": HeatMap(); break;
             case "path": UserPath(); break;
             case "signals": Signals(); break;
+            case "sentient": MainScene(); SentientAgentLoop(); break;
             case "sonification": case "sonification2": MainScene(); Tour(name == "sonification2"); break;
             default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, intro, heatmap, path, signals, sonification, sonification2)");
         }
@@ -250,6 +251,24 @@ public static class Scenes
             Add<BarController>(new GameObject(bar, typeof(MeshFilter), typeof(MeshRenderer)));
         foreach (string painter in new[] { "arousalPainter", "cognitivePainter" })
             Add<SignalPainter>(new GameObject(painter, typeof(TrailRenderer)));
+    }
+
+    /// <summary>
+    /// The sentient agent's loop on the main scene: SentientAgent, DetectStates, AffectUser and the
+    /// agent's sender on "SentientAgent"; UnityToSSI on "Sensors"; GuiInterface's panel on "SSIEngine"
+    /// and the agent's listener on "saListener", as each finds the other; and a DutyCycle.
+    /// </summary>
+    static void SentientAgentLoop()
+    {
+        var agent = new GameObject("SentientAgent");
+        Add<SentientAgent>(agent);
+        Add<DetectStates>(agent);
+        Add<AffectUser>(agent);
+        Add<SentientAgentSender>(agent);
+        GameObject.Find("Sensors").AddComponent<UnityToSSI>();
+        Add<GuiInterface>(new GameObject("SSIEngine"));
+        Add<SentientAgentListener>(new GameObject("saListener"));
+        Add<DutyCycle>(new GameObject("DutyCycle"));
     }
 
     /// <summary>

@@ -127,20 +127,20 @@ class AffectUser : MonoBehaviour
     public void DecreaseCognitiveLoad(USER_STATE _STRENGTH)
     {
         // At the lowest level the display is not changed; only the announcement and log happen.
-        if (_STRENGTH == USER_STATE.NEGATIVE_LOW)
+        if (_STRENGTH == USER_STATE.POSITIVE_LOW)
         {
             if (SA.speechOn)
                 CE.Speak("decreasing complexity hiding edges");
             Debug.Log("V1 Dectreasing CL l:0");
         }
-        if (_STRENGTH == USER_STATE.NEGATIVE_MEDIUM)
+        if (_STRENGTH == USER_STATE.POSITIVE_MEDIUM)
         {
             Debug.Log("V1 Dectreasing CL l:1");
             if (SA.speechOn)
                 CE.Speak("decreasing complexity, hiding edges and creating occlusion");
             CE.hideEdges();
         }
-        if (_STRENGTH == USER_STATE.NEGATIVE_HIGH)
+        if (_STRENGTH == USER_STATE.POSITIVE_HIGH)
         {
             Debug.Log("V1 Dectreasing CL l:2");
             if (SA.speechOn)
@@ -184,7 +184,7 @@ class AffectUser : MonoBehaviour
     /// </summary>
     public void DecreaseArousal(USER_STATE _STRENGTH)
     {
-        if (_STRENGTH == USER_STATE.NEGATIVE_LOW)
+        if (_STRENGTH == USER_STATE.POSITIVE_LOW)
         {
             Debug.Log("V1 Decreasing AR l:0");
             if (SA.speechOn)
@@ -192,14 +192,14 @@ class AffectUser : MonoBehaviour
 
             CE.ResetSalientArea();
         }
-        if (_STRENGTH == USER_STATE.NEGATIVE_MEDIUM)
+        if (_STRENGTH == USER_STATE.POSITIVE_MEDIUM)
         {
             Debug.Log("V1 Decreasing AR l:1");
             if (SA.speechOn)
                 CE.Speak("disabling cues and lowering sounds");
             CE.ResetSalientArea();
         }
-        if (_STRENGTH == USER_STATE.NEGATIVE_HIGH)
+        if (_STRENGTH == USER_STATE.POSITIVE_HIGH)
         {
             Debug.Log("V1 Decreasing AR l:2");
             if (SA.speechOn)

@@ -292,9 +292,9 @@ class DetectStates : MonoBehaviour {
 
 		
 	/// <summary>
-	/// Tracks a running counter from the last two grades: it goes up while the grade holds or rises
-	/// and down when it falls, and is capped at HIGH. The comparisons rely on the declared order of
-	/// USER_STATE values.
+	/// Tracks a running counter from the last two grades: it goes up while the grade holds or moves
+	/// away from optimal and down when it moves back, and is capped at HIGH. The comparisons rely
+	/// on the declared order of USER_STATE values.
 	/// </summary>
 	public EFFECTOR_STRENGTH CogClassifyTimestep(List<USER_STATE> signalHistory){
 
@@ -323,11 +323,11 @@ class DetectStates : MonoBehaviour {
 			}
 
 			if ( signalHistory[s] < USER_STATE.OPTIMAL_LEVEL){
-				if (signalHistory[s] < signalHistory[s-1]){
+				if (signalHistory[s] > signalHistory[s-1]){
 					CLcounterStrength--;
 					Debug.Log("CL negative dropping");	
 				}
-				if (signalHistory[s] >= signalHistory[s-1]){
+				if (signalHistory[s] <= signalHistory[s-1]){
 					CLcounterStrength++;
 					Debug.Log("CL negative growing");	
 				}	
@@ -357,8 +357,7 @@ class DetectStates : MonoBehaviour {
 
 	
 	/// <summary>
-	/// Same as CogClassifyTimestep, except that an optimal sample also matches the &gt;= branch
-	/// below, so after the reset the counter can be bumped by one.
+	/// Same as CogClassifyTimestep, for arousal.
 	/// </summary>
 	public EFFECTOR_STRENGTH ArClassifyTimestep(List<USER_STATE> signalHistory){
 
@@ -372,7 +371,7 @@ class DetectStates : MonoBehaviour {
 				ARcounterStrength = 0;
 			}
 			
-			if ( signalHistory[ar] >= USER_STATE.OPTIMAL_LEVEL ){
+			if ( signalHistory[ar] > USER_STATE.OPTIMAL_LEVEL ){
 				if (signalHistory[ar] >= signalHistory[ar-1]){
 					ARcounterStrength++;
 					Debug.Log("AR positive growing");	
@@ -385,12 +384,12 @@ class DetectStates : MonoBehaviour {
 			}
 			
 			if ( signalHistory[ar] < USER_STATE.OPTIMAL_LEVEL){
-				if (signalHistory[ar] < signalHistory[ar-1]){
+				if (signalHistory[ar] > signalHistory[ar-1]){
 					ARcounterStrength--;
 					Debug.Log("AR negative dropping");	
 					
 				}
-				if (signalHistory[ar] >= signalHistory[ar-1]){
+				if (signalHistory[ar] <= signalHistory[ar-1]){
 					ARcounterStrength++;
 					Debug.Log("AR negative growing");	
 					
@@ -470,8 +469,7 @@ class DetectStates : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Like CogSimpleTimestep but has no cap at HIGH, so a long run casts to values beyond the
-	/// named strengths.
+	/// Same as CogSimpleTimestep, for arousal.
 	/// </summary>
 	public EFFECTOR_STRENGTH ArSimpleTimestep(List<USER_STATE> signalHistory){
 		int s  = signalHistory.Count-1;
@@ -502,6 +500,9 @@ class DetectStates : MonoBehaviour {
 				_INTERVENTION_STRENGTH = (EFFECTOR_STRENGTH)ARNegStrength; 
 			}
 			
+			if (ARPosStrength >= ((int)EFFECTOR_STRENGTH.HIGH) || ARNegStrength >= ((int)EFFECTOR_STRENGTH.HIGH)){
+				_INTERVENTION_STRENGTH = EFFECTOR_STRENGTH.HIGH;
+			}
 
 			
 			return _INTERVENTION_STRENGTH;

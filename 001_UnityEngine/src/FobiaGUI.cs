@@ -36,8 +36,7 @@ public class FobiaGUI : MonoBehaviour {
         // High depth puts this behind GUI elements with lower depth values.
         GUI.depth = 100;
         if(level == 1){ 
-            // Level 1 shows the third texture and level 2 the second; the first is never drawn.
-            GUI.DrawTexture(new Rect(left, top, width, height), texture3); 
+            GUI.DrawTexture(new Rect(left, top, width, height), texture1); 
         }
         if (level == 2) { 
             GUI.DrawTexture(new Rect(left, top, width, height), texture2); 

@@ -47,21 +47,24 @@ public class GuiInterface : MonoBehaviour
 
     /// <summary>
     /// Called from the listener's background thread, so it must not touch Unity objects; it only
-    /// logs.
+    /// logs and keeps the text that OnGUI's labels show.
     /// </summary>
     public void ReadAgentState(string cog, string ar){
         Debug.Log(cog + " " + ar);
+        saStates = cog + " " + ar;
     }
 
     /// <summary>
-    /// Also runs on the listener thread; logging only.
+    /// Also runs on the listener thread; the latest decision, load or arousal, is shown.
     /// </summary>
     public void CogReadDecision(string cogDecision){
         Debug.Log(cogDecision);
+        saDecisions = cogDecision;
     }
 
         public void ArReadDecision(string arDecision){
         Debug.Log(arDecision);
+        saDecisions = arDecision;
     }
 
 

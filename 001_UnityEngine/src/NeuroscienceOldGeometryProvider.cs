@@ -1950,6 +1950,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
     {
         activateEdges = false;
         DestroyEdges();
+        cleanEdges();
     }
 
     public void Cleanup()

@@ -94,10 +94,8 @@ class SentientAgent : MonoBehaviour
 
 		CE.Speak ("user cognitive load  "+cog+" user arousal "+ar);
 
-		// For example, the message becomes "CL LOW LEVEL AR HIGH LEVEL".
-		string collapsedState="CL "+cog+" AR "+ar;
-
-		AgentSender.SendMsg(collapsedState);
+		// For example, the message becomes 1 "CL NEGATIVE LOW" "AR OPTIMAL LEVEL".
+		AgentSender.SendMsg(1, "CL "+cog, "AR "+ar);
 
 
 		// Strengths are set only for the history and simple behaviours; any other keeps the

@@ -38,13 +38,15 @@ public class SentientAgentSender : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The message is sent as one string. Whether it was delivered is stored but never used.
+	/// The message is sent as one string after the listener's header: 3 for an "AR" decision, 2
+	/// for a "CL" one. Whether it was delivered is stored but never used.
 	/// </summary>
 	public void SendMsg (string _message)
 	{
 		bool delivered = true;
 		Bottle message = new Bottle ();
 		message.clear ();
+		message.addInt (_message.StartsWith ("AR") ? 3 : 2);
 		message.addString (_message);
 		
 		delivered = agentPort.write (message);
