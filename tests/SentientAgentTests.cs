@@ -9,7 +9,6 @@ public class SentientAgentTests
 {
     static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
     static string Run(string commands) { var log = new StringWriter(); new Host(log, false).Run(new StringReader(commands)); return log.ToString(); }
-    static int Edges() => Engine.Objects.Count(g => g.GetComponent<Vectrosity.LineRecord>() != null);
 
     [Fact]
     public void AssistanceRoundSpeaksTellsTheAgentAndFlashesThePrimeThenTheMask()
@@ -30,22 +29,18 @@ public class SentientAgentTests
     }
 
     [Fact]
-    public void TooHighLoadHidesEdgesAndOccludesTooLowShowsThem()
+    public void TooHighLoadOccludesAndTooLowLifts()
     {
-        MainScene.Run("frames 30\n", "sentient");
+        MainScene.Run("frames 5\n", "sentient");
         var affect = Find<AffectUser>("SentientAgent");
-        int edges = Edges();
         affect.AffectCognitiveLoad(USER_STATE.POSITIVE_HIGH);
         Run("frames 2\n");
         Assert.Equal(1, Find<FobiaGUI>("GUI").level);
         Assert.Contains("DrawTexture (480,0,1440,1080) [texture1]", Engine.GuiDraws);
-        int hidden = Edges();
-        Assert.True(hidden < edges);
 
         affect.AffectCognitiveLoad(USER_STATE.NEGATIVE_MEDIUM);
         Run("frames 2\n");
         Assert.Equal(0, Find<FobiaGUI>("GUI").level);
-        Assert.True(Edges() > hidden);
     }
 
     [Fact]

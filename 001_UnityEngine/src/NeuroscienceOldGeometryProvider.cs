@@ -1950,7 +1950,6 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
     {
         activateEdges = false;
         DestroyEdges();
-        cleanEdges();
     }
 
     public void Cleanup()
