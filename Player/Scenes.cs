@@ -23,7 +23,7 @@ public static class Scenes
             case "signals": Signals(); break;
             case "sentient": MainScene(); SentientAgentLoop(); break;
             case "sonification": case "sonification2": MainScene(); Tour(name == "sonification2"); break;
-            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, intro, heatmap, path, signals, sonification, sonification2)");
+            default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, intro, heatmap, path, signals, sonification, sonification2, sentient)");
         }
     }
 
