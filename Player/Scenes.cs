@@ -22,6 +22,7 @@ public static class Scenes
             case "path": UserPath(); break;
             case "signals": Signals(); break;
             case "sonification": case "sonification2": MainScene(); Tour(name == "sonification2"); break;
+            case "csa": MainScene(); CsaScene(); break;
             default: throw new ArgumentException("unknown scene: " + name + " (scenes: main, calibration, intro, heatmap, path, signals, sonification, sonification2)");
         }
     }
@@ -278,6 +279,44 @@ public static class Scenes
             Add<SonificationExp2>(tour).Landmarks = landmarks.Select(l => new SonificationExp2.landmark { referenceRegion = l.g, tag = l.g.name, target = l.target, position = l.target + new Vector3(0, -4, 240) }).ToArray();
         else
             Add<SonificationExp>(tour).Landmarks = landmarks.Select(l => new SonificationExp.landmark { referenceRegion = l.g, tag = l.g.name, target = l.target, position = l.target }).ToArray();
+    }
+
+    /// <summary>
+    /// The CSA experiment on the main scene: "CsaExperiment" with its actions, path interaction, action
+    /// listener and log, the regions it counts, and the black end screen. The path task runs on the
+    /// first 36 nodes (1 the start, 36 the goal), each with its neighbours among them from the
+    /// connectome's edges; the path holds the start node.
+    /// </summary>
+    static void CsaScene()
+    {
+        new GameObject("BlackCamera", typeof(Camera)).GetComponent<Camera>().enabled = false;
+        var csa = new GameObject("CsaExperiment", typeof(AudioSource));
+        Add<RegionsOfInterest>(csa);
+        var exp = Add<CsaExperiment>(csa);
+        exp.total_nodes = exp.n_end = 36;
+        exp.n_begin = 1;
+        exp.CsaPath.Add(1);
+        var edges = XDocument.Load("./Assets/Connectome/Resources/DataSets/ConnectomeFiles/Hagmann_998.graphml").Descendants().Where(e => e.Name.LocalName == "edge")
+            .Select(e => new[] { int.Parse(((string)e.Attribute("source")).Substring(1)), int.Parse(((string)e.Attribute("target")).Substring(1)) }).Where(e => e.Max() <= 36).ToList();
+        for (int i = 1; i <= 36; i++)
+            exp.CsaNodes[i] = edges.Where(e => e.Contains(i)).Select(e => e[0] + e[1] - i).ToArray();
+        Add<CsaActions>(csa);
+        Add<InteractionCsaExp>(csa);
+        Add<CsaActionsListener>(csa);
+        Add<CsaLogs>(csa);
+        var sound = GameObject.Find("CsaSoundControl").GetComponent<CsaAudioController>();
+        sound.left = Vector3.left;
+        sound.right = Vector3.right;
+        // The connectome's view turns into the experiment's once its edges have shown.
+        exp.StartCoroutine(CsaView());
+    }
+
+    static System.Collections.IEnumerator CsaView()
+    {
+        while (Time.time < 0.5f) yield return null;
+        // The legend's search and grab work on the connectome's own view, so the legend is off.
+        GameObject.Find("GUI").GetComponent<Legend>().enabled = false;
+        GameObject.Find("ConnectomeRoot").GetComponent<GraphMLView>().SetGeometryProvider("CsaExpGeometryProvider");
     }
 
     /// <summary>

@@ -46,6 +46,7 @@ public class CsaActions : MonoBehaviour
 
     private float arDelta = 0.005f;
     private float clDelta = 0.005f;
+    private string nextArea;
 
     // Use this for initialization
     void Start()
@@ -193,7 +194,7 @@ public class CsaActions : MonoBehaviour
             usePanning = true;
             if (soundArousalOn)
             {
-                CE.SetSonificationArousal(CsaAudioController.ArousalState.NEUTRAL);
+                CE.SetSonificationArousal(CsaAudioController.ArousalState.LOW);
                 ssiLog.sendEvent("#CSA;SonificationArousalLow");
             }
             if (navigationSpeedOn)
@@ -211,7 +212,7 @@ public class CsaActions : MonoBehaviour
         {
             if (soundArousalOn)
             {
-                CE.SetSonificationArousal(CsaAudioController.ArousalState.LOW);
+                CE.SetSonificationArousal(CsaAudioController.ArousalState.HIGH);
                 ssiLog.sendEvent("#CSA;SonificationArousalHigh");
             }
             if (navigationSpeedOn)
@@ -285,9 +286,9 @@ public class CsaActions : MonoBehaviour
         if (Selection.currentOverRegion == string.Empty)
         {
             if (InteractionGUI.navigation_level == InteractionGUI.NAVIGATION_LEVEL.SUBREGION)
-                Selection.currentOverRegion = regionsOfInterest.subRegionNames[Random.Range(0, regionsOfInterest.subRegionNames.Count - 1)];
+                Selection.currentOverRegion = regionsOfInterest.subRegionNames[Random.Range(0, regionsOfInterest.subRegionNames.Count)];
             if (InteractionGUI.navigation_level == InteractionGUI.NAVIGATION_LEVEL.REGION)
-                Selection.currentOverRegion = regionsOfInterest.regionNames[Random.Range(0, regionsOfInterest.regionNames.Count - 1)];
+                Selection.currentOverRegion = regionsOfInterest.regionNames[Random.Range(0, regionsOfInterest.regionNames.Count)];
         }
 
        // Level 1 marks the next area as low salient; levels 2 and 3 mark it as high salient.
@@ -342,7 +343,7 @@ public class CsaActions : MonoBehaviour
     {
         CE.ResetSalientArea();
         List<int> nodesToMark = new List<int>();
-        string region = regionsOfInterest.GetNextAreaToVisit();
+        string region = nextArea = regionsOfInterest.GetNextAreaToVisit();
         nodesToMark = cn.gm.GetNodesIndexByRegion(region.Replace(' ', '_').ToLower());
         string toPrint = string.Empty;
         foreach (int n in nodesToMark)
@@ -353,12 +354,12 @@ public class CsaActions : MonoBehaviour
     }
 
     /// <summary>
-    /// Aims the camera at the centroid of the next area, passing 85 as the duration.
+    /// Aims the camera at the centroid of the area just marked, passing 85 as the duration.
     /// </summary>
     private void repositionCamToROI()
     {
         List<int> nodesToMark = new List<int>();
-        string region = regionsOfInterest.GetNextAreaToVisit();
+        string region = nextArea;
         nodesToMark = cn.gm.GetNodesIndexByRegion(region.Replace(' ', '_').ToLower());
         string toPrint = string.Empty;
         foreach (int n in nodesToMark)

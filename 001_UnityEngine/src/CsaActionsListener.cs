@@ -9,6 +9,7 @@ public class CsaActionsListener : MonoBehaviour
     private BufferedPortBottle inPort;
     private Thread lThread;
     private bool run=true;
+    private CsaLogs logs;
 
     void Awake()
     {
@@ -16,7 +17,10 @@ public class CsaActionsListener : MonoBehaviour
     private void Start()
     {
         Network.init();
+        logs = GetComponent<CsaLogs>();
         inPort = new BufferedPortBottle();
+        // Every event is kept, as several arrive together at each sample.
+        inPort.setStrict();
         status= inPort.open("/connectome_vis/csa_actions/in");
         NetworkBase.connect("/unityEvents/out", "/connectome_vis/csa_actions/in");
         lThread = new Thread(listenYarpThread);
@@ -50,6 +54,7 @@ public class CsaActionsListener : MonoBehaviour
                 if(msg!=null)
                 {
                     string bottle = msg.toString();
+                    logs.WriteEventEntry(bottle);
 
                     if(bottle.Contains("CSA"))
                     {

@@ -237,7 +237,7 @@ public partial class CsaExpGeometryProvider :
 				if (lastNeighborhood.Contains(nodeIndex)){state = SphereVisualStates.EXCITED; outlinethikness= modulation3;}
 				
 				if(nodeIndex == intcsa.currentSelection) {
-					if(csaexp.lockSelection){
+					if(csaexp.lockedSelection == nodeIndex){
 						state = SphereVisualStates.SELECTED;
 					}else{
 						state = SphereVisualStates.OVER;

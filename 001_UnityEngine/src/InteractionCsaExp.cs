@@ -61,6 +61,7 @@ public class InteractionCsaExp : MonoBehaviour {
 		if (lockSelection == true && CompositionEngine.handStateSelection != CompositionEngine.HAND_STATES_SELECTION.GRAB) {
 			Selection.currentStatus = Selection.States.NAVIGATION;
 			lockSelection = false;
+			csaexp.lockedSelection = -1;
 		}
 		
 		if (lockSelection == false) {	            	
@@ -68,9 +69,9 @@ public class InteractionCsaExp : MonoBehaviour {
 				pt.SetSnap(new Vector3(300,300));
 
 
-					// Locking happens when the hand is not in the GRAB state while a node is under
-					// the pointer; the grab state itself only plays the pointing click once.
-					if (CompositionEngine.handStateSelection != CompositionEngine.HAND_STATES_SELECTION.GRAB ) {
+					// Grabbing while a node is under the pointer locks it; pointing without a grab
+					// plays the click once.
+					if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB ) {
 						Selection.currentStatus = Selection.States.GRAB_REGION;
 						
 						csaexp.lockedSelection = currentSelection;

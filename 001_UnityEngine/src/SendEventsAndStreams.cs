@@ -72,11 +72,12 @@ public class SendEventsAndStreams : MonoBehaviour {
 	/// </summary>
 	/// <param name="eventName">Event name.</param>
 	public void sendEvent(string eventName) {
-		// The terminator is added to a local copy only; the bottle sent below stays empty.
+		// The event goes out as one string ending in ';'.
 		eventName += ";";
 		// clear the bottle to send
 		Bottle b = new Bottle();
 		b.clear();
+		b.addString(eventName);
 		
 		// write the bottle to the output port
 		if (outEventPort != null)

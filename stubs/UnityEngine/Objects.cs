@@ -145,7 +145,8 @@ namespace UnityEngine
                 received = true;
                 ParameterInfo[] ps = m.GetParameters();
                 object[] args = ps.Length == 0 ? new object[0] : new[] { value == null || ps[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
-                m.Invoke(c, args);
+                // As in Unity, a coroutine method reached by a message is started as a coroutine.
+                if (m.Invoke(c, args) is IEnumerator routine) Engine.StartCoroutine((MonoBehaviour)c, routine);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");

@@ -80,6 +80,9 @@ public class BufferedPortBottle
 
     /// <summary>read(true) waits for the next bottle; read(false) returns null when none is waiting. Null once closed.</summary>
     public Bottle read(bool shouldWait) { return core.Read(shouldWait); }
+
+    /// <summary>Keeps every unread bottle instead of only the newest.</summary>
+    public void setStrict(bool strict = true) { core.Strict = strict; }
 }
 
 /// <summary>The shared folder.</summary>
