@@ -123,6 +123,7 @@ public class CsaTests
     [Fact]
     public void PointingClicksGrabbingLocksTheNodeTimesOutAndReleasingUnlocks()
     {
+        CompositionEngine.handStateSelection = CompositionEngine.HAND_STATES_SELECTION.DEFAULT; // another test may have left a grab
         Run("0 0 0 0", "send ConnectomeRoot ForceSelectedNode 10\nframes 3\n", log =>
         {
             var csa = Find<CsaExperiment>("CsaExperiment");
