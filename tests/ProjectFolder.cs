@@ -30,6 +30,13 @@ static class MainScene
         ProjectFolder.Enter();
         // A new process would start the scene state machine afresh.
         CompositionEngine.currentScene = CompositionEngine.SCENE_STATES.START;
+        CompositionEngine.handStateSelection = CompositionEngine.HAND_STATES_SELECTION.DEFAULT;
+        CompositionEngine.handStateNav = CompositionEngine.HAND_STATES_NAV.DEFAULT;
+        CompositionEngine.MatlabMsg = string.Empty;
+        LoadSimulation.waitingForNodeSelection = false;
+        GraphModel.SimulationRunning = GraphModel.MatlabColors = false;
+        GraphMLView.CurrentNodeSelected = GraphMLView.CurrentNodeGaze = -1;
+        Selection.currentStatus = Selection.States.NAVIGATION;
         var output = new StringWriter();
         var host = new Host(output, realTime: false);
         Scenes.Build(scene);
