@@ -2,6 +2,7 @@
 // by its first argument (Scenes.cs), then runs frames until Application.Quit or the end of its
 // commands (Host.cs), which it reads from standard input, one a line.
 using System;
+using System.Runtime.InteropServices;
 
 static class Program
 {
@@ -19,8 +20,14 @@ static class Program
             return 2;
         }
         host.Run(Console.In);
-        // The scripts' listener threads are not background threads; the host ends them with the process.
-        Environment.Exit(0);
+        // Unity ends its process on Quit whatever the scripts' threads are doing. Environment.Exit
+        // does not under Mono: it finalizes each socket still open (the YARP ports the scripts leave
+        // open) and each waits about a second for the thread blocked on it. _exit ends it at once.
+        Console.Out.Flush();
+        _exit(0);
         return 0;
     }
+
+    [DllImport("libc")]
+    static extern void _exit(int status);
 }

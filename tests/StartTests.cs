@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.IO;
 using UnityEngine;
 using XMLConfigReader;
@@ -43,5 +44,26 @@ public class StartTests
 
         host.Run(new StringReader("key Escape\nframes 5\n"));
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void PlayerProcessEndsPromptlyOnQuitInTheMainScene()
+    {
+        var start = new ProcessStartInfo("mono", "\"" + Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Player.exe") + "\" main")
+        {
+            WorkingDirectory = ProjectFolder.Path, UseShellExecute = false,
+            RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true,
+        };
+        using (Process player = Process.Start(start))
+        {
+            player.BeginOutputReadLine();
+            player.BeginErrorReadLine();
+            player.StandardInput.Write("frames 2\nquit\n");
+            player.StandardInput.Close();
+            bool ended = player.WaitForExit(15000);
+            if (!ended) player.Kill();
+            Assert.True(ended);
+            Assert.Equal(0, player.ExitCode);
+        }
     }
 }
