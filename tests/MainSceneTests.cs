@@ -15,7 +15,7 @@ public class MainSceneTests
         Assert.Equal(CompositionEngine.SCENE_STATES.NEUROSCIENCE, CompositionEngine.currentScene);
         Transform root = GameObject.Find("ConnectomeRoot").transform;
         Assert.Equal(998, root.GetComponentsInChildren<Transform>(true).Count(t => t.name.StartsWith("node_")));
-        Assert.Contains(Engine.Objects, g => g.GetComponent<Vectrosity.LineRecord>() != null);
+        Assert.Contains(Engine.Objects, g => g.GetComponent<Vectrosity.LineRecord>() != null && g.name != "vasculature");
     }
 
     [Fact]

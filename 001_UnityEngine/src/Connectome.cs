@@ -89,8 +89,9 @@ public class Connectome : MonoBehaviour {
 			CompositionEngine.MatlabMsg=string.Empty;
 		}
     
-		// Edges are shown about 0.4 s after Init, once, instead of in the same frame.
-		if (Time.time - timeShowEdges > 0.4f && showEdges)
+		// Edges are shown about 0.4 s after Init, once, instead of in the same frame, and not
+		// before the geometry provider has had its first frame.
+		if (Time.time - timeShowEdges > 0.4f && showEdges && nogp != null)
         {
 			print("Show edges");
 			cc.SetEdgesParameters(0.1f, 1.0f, 0.01f);
