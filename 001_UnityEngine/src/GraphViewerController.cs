@@ -179,28 +179,26 @@ public class GraphViewerController : ScriptableObject
 	}
 
 	/// <summary>
-	/// True when a node is selected; area is then its region and hemisphere as "region_hemisphere"
-	/// (e.g. "frontal_left"), else "--".
+	/// True while a view is subscribed (the connectome is observed); area is the selected node's
+	/// region and hemisphere as "region_hemisphere" (e.g. "frontal_left"), "--" with no node selected.
 	/// </summary>
 	public bool CurrentSelectionInfo (out string area)
 	{
 		area = "--";
 		GraphModel.Node node = SelectedNode ();
-		if (node == null)
-			return false;
-
-		area = node.macroRegion != string.Empty ? node.macroRegion : node.currentRegionIndex;
-		return true;
+		if (node != null)
+			area = node.macroRegion != string.Empty ? node.macroRegion : node.currentRegionIndex;
+		return CurrentGV != null;
 	}
 
 	/// <summary>
-	/// As above, with the mean position (model space) of the nodes in the selected region; zero
-	/// with nothing selected.
+	/// True when a node is selected, with its area as above and the mean position (model space) of
+	/// the nodes in its region; zero with nothing selected.
 	/// </summary>
 	public bool CurrentSelectionInfo (out string area, out Vector3 centroid)
 	{
 		centroid = Vector3.zero;
-		if (!CurrentSelectionInfo (out area))
+		if (!CurrentSelectionInfo (out area) || SelectedNode () == null)
 			return false;
 
 		centroid = currentCm.GetCentroidNodesCoordByRegion (area);
@@ -208,8 +206,9 @@ public class GraphViewerController : ScriptableObject
 	}
 
 	/// <summary>
-	/// As the first, with the selected node's mean outgoing edge weight, the number of nodes in its
-	/// region, its number of outgoing edges and a page about its region (empty: none is known).
+	/// True when a node is selected, with its area as the first, the selected node's mean outgoing
+	/// edge weight, the number of nodes in its region, its number of outgoing edges and a page about
+	/// its region (empty: none is known).
 	/// </summary>
 	public bool CurrentSelectionInfo (out string area, out float averageStrength, out int numberNodes, out int numberConnections, out string metadataURL)
 	{
@@ -217,7 +216,7 @@ public class GraphViewerController : ScriptableObject
 		numberNodes = 0;
 		numberConnections = 0;
 		metadataURL = string.Empty;
-		if (!CurrentSelectionInfo (out area))
+		if (!CurrentSelectionInfo (out area) || SelectedNode () == null)
 			return false;
 
 		GraphModel.Node node = SelectedNode ();

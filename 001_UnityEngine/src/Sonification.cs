@@ -202,9 +202,8 @@ public class Sonification : MonoBehaviour
 
 			string newArea = "--";
 			// The out value stays "--" when nothing specific is selected, which the branch below
-			// checks; the connectome is observed whenever its view exists.
-			gv.CurrentSelectionInfo(out newArea);
-			bool isBeingObserved = gv.CurrentGV != null;
+			// checks.
+			bool isBeingObserved = gv.CurrentSelectionInfo(out newArea);
 
 			if (isBeingObserved)
             {
