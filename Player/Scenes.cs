@@ -206,9 +206,10 @@ public static class Scenes
         engine.cf = floorCamera;
         // Kinect pointing (mm, Kinect at the origin): a 2 m wide screen 1 m high in the Kinect's plane.
         engine.lx = -1000; engine.rx = 1000; engine.rz = 0; engine.top = 1000; engine.bottom = 0;
-        // The curves map a normalised sensor reading onto a navigation speed.
+        // The curves map a normalised sensor reading (-1..1) onto a navigation speed; the engine
+        // negates them on the negative side, so each is symmetric about 0.
         foreach (FieldInfo f in typeof(CompositionEngine).GetFields().Where(f => f.FieldType == typeof(AnimationCurve)))
-            f.SetValue(engine, AnimationCurve.Linear(0, 0, 1, 1));
+            f.SetValue(engine, new AnimationCurve(new Keyframe(-1, 1), new Keyframe(0, 0), new Keyframe(1, 1)));
         ce.SetActive(true);
     }
 

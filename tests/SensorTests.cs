@@ -75,7 +75,7 @@ public class SensorTests : IDisposable
         Write("/ssi/kinect/skeleton/out", string.Join(" ", joints));
         Run(0.2);
         Assert.DoesNotContain(WarningBar, Engine.GuiDraws);
-        Assert.Equal(0.2f, Controllers.x_axis, 3);
+        Assert.Equal(0.104f, Controllers.x_axis, 3);
         Assert.InRange(Controllers.pointer_select.x, 1, 960);
 
         Write("/ssi/glove/right_grab/out", "R_Grabbed");
@@ -111,11 +111,11 @@ public class SensorTests : IDisposable
     {
         Start();
         HCI_Hub.Instance.SetLeap();
-        Write("/leap/stream/nav/out", "0.5 0.2 0.9");
+        Write("/leap/stream/nav/out", "0.5 0.2 -0.9");
         Write("/leap/stream/pointer/out", "0.25 0.75");
         Write("/leap/gesture/out", "R_Grabbed");
         Run(0.2);
-        Assert.Equal(0.9f, Controllers.z_axis, 3);
+        Assert.Equal(-0.972f, Controllers.z_axis, 3); // the scene's curve, smooth from 0 at 0 to 1 at -1
         Assert.Equal(new Vector2(480, 810), Controllers.pointer_select);
         Assert.Equal(CompositionEngine.HAND_STATES_NAV.GRAB, CompositionEngine.handStateNav);
         Write("/leap/gesture/out", "R_UnGrabbed");
