@@ -31,6 +31,13 @@ public class MenuPanelsTests
         Assert.Equal(12, Lines("line"));
         Assert.Equal("6", Component<Text>("TimeCounter").text);
         Assert.Equal(" / 8", Component<Text>("MaxTime").text);
+        // colorbar_new: the lines by weight, the electrodes by sample (A2: 0, then 106, the scale's red top).
+        Assert.True(Engine.Objects.Where(g => g.name == "line").Select(g => g.GetComponent<Vectrosity.LineRecord>().line.material.color).Distinct().Count() > 1);
+        Run("send Electrodes SetTimePoint 0\nframes 1\n");
+        Color zero = Component<Renderer>("A2").material.color;
+        Run("send Electrodes SetTimePoint 3\nframes 1\n");
+        Assert.Equal(new Color(1, 0.05f, 0.05f), Component<Renderer>("A2").material.color);
+        Assert.NotEqual(zero, Component<Renderer>("A2").material.color);
 
         Run("send Electrodes OpenFile Data/recordings/epilepsy/example\nframes 2\n");
         // conn_example.csv (FC_diff.csv): 11 of its 15 pairs.
