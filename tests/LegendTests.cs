@@ -36,7 +36,8 @@ public class LegendTests
     [Fact]
     public void SearchLightsTheNodesOfTheMatchingAreasAndCleanClearsIt()
     {
-        MainScene.Run("frames 240\ntype SearchInputField visual\nsend GUI doTheSearch\nframes 30\n");
+        // A search that matches nothing is cleaned by the next one.
+        MainScene.Run("frames 240\ntype SearchInputField qqqzzz\nsend GUI doTheSearch\nframes 30\ntype SearchInputField visual\nsend GUI doTheSearch\nframes 30\n");
         Assert.NotNull(GameObject.Find("Query/visual_0"));
         // Area 7 and 17 mention "visual", area 6 does not.
         Assert.All(Nodes.Values.Where(n => n.regionBrodmannAreas == "Brodmann area 17" || n.regionBrodmannAreas == "Brodmann area 7"), n => Assert.True(n.search));

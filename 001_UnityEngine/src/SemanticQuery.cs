@@ -115,6 +115,7 @@ public class SemanticQuery : MonoBehaviour{
 		GameObject searchTag = GameObject.Find("Content");
 		myBrodmannInformation = searchTag.GetComponent<DataBaseParser>();
 		nogp = (NeuroscienceOldGeometryProvider) GameObject.Find("ConnectomeRoot").GetComponent("NeuroscienceOldGeometryProvider");
+		thisEngine = GameObject.Find("CE").GetComponent<CompositionEngine>();
 		name = query;
 		matchesDB = queryDB(query, regionsInfo);
 		matchesAnnotations = queryAnnotations(query);

@@ -145,8 +145,12 @@ namespace UnityEngine
                 received = true;
                 ParameterInfo[] ps = m.GetParameters();
                 object[] args = ps.Length == 0 ? new object[0] : new[] { value == null || ps[0].ParameterType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, ps[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
+                object r;
+                // As in Unity, the receiver's exception is logged and the sender goes on.
+                try { r = m.Invoke(c, args); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); continue; }
                 // As in Unity, a coroutine method reached by a message is started as a coroutine.
-                if (m.Invoke(c, args) is IEnumerator routine) Engine.StartCoroutine((MonoBehaviour)c, routine);
+                if (r is IEnumerator routine) Engine.StartCoroutine((MonoBehaviour)c, routine);
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
