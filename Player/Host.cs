@@ -86,6 +86,7 @@ public class Host
                 case "button": Input.SetButton(int.Parse(w[1]), w[2] == "down"); break;
                 case "axis": Input.SetAxis(w[1], F(w[2])); break;
                 case "click": GUI.Click(rest); break;
+                case "text": GUI.Type(rest); break;
                 case "send":
                     GameObject target = FindAny(w[1]);
                     if (target == null) output.WriteLine("no object " + w[1]);

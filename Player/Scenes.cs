@@ -102,8 +102,9 @@ public static class Scenes
         var gui = new GameObject("GUI");
         var legend = Add<Legend>(gui);
         legend.enabled = false;
-        // Inspector values: the serialized list starts empty, and the search's map of regions shows.
+        // Inspector values: the serialized lists start empty, and the search's map of regions shows.
         legend.listOfRegions = new System.Collections.Generic.List<string>();
+        legend.nodosConNota = new System.Collections.Generic.List<int>();
         legend.networkVisible = true;
         Add<PointerNeuroscience>(gui).enabled = false;
         Add<FobiaGUI>(gui).enabled = false;

@@ -1109,6 +1109,22 @@ public class Legend : MonoBehaviour {
 
             areaButtonWidth += guiSizeStats + lineHeight + margin_v;
         }
+
+        if (makingAnnotation)
+            createAnnotation();
+        if (makingCircuit)
+            createCircuit();
+
+        // The grabbed node's first note, with a button that deletes it.
+        if (showNote)
+        {
+            GUI.Label(noteMsn_pos, currentAnnotation.body, myStyleNotes);
+            if (GUI.Button(new Rect(noteMsn_pos.x, noteMsn_pos.y + noteMsn_pos.height, buttonWidth, buttonHeight), "delete", myStyleNoteButtons))
+            {
+                destroyAnnotation();
+                showNote = false;
+            }
+        }
     }
 
 
@@ -1149,6 +1165,26 @@ public class Legend : MonoBehaviour {
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The "new note" button: opens the note editor; the nodes grabbed while it is open join the note.
+    /// </summary>
+    public void makeNote_button()
+    {
+        noteNodes = new List<int>();
+        makingAnnotation = true;
+        hideButtons = true;
+    }
+
+    /// <summary>
+    /// The "new circuit" button: opens the circuit editor with no regions or nodes yet.
+    /// </summary>
+    public void newCircuit_button()
+    {
+        regionsToAdd = new List<string>();
+        makingCircuit = true;
+        hideButtons = true;
     }
 
 	/// <summary>
@@ -2340,7 +2376,8 @@ public class Legend : MonoBehaviour {
 
         //Should we add nodes to the annotation?
 
-        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB && !noteNodes.Contains(nodeID) && GraphMLView.CurrentNodeSelected != -1)
+        // nodeID is the grabbed node once Update has taken the grab.
+        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB && !noteNodes.Contains(nodeID) && GraphMLView.CurrentNodeSelected != -1 && nodeID == GraphMLView.CurrentNodeSelected)
         {
             showNote = false;
             noteNodes.Add(nodeID);
@@ -2712,7 +2749,7 @@ public class Legend : MonoBehaviour {
 
         //Should we add nodes to the circuit?
 
-        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB && !regionsToAdd.Contains("n" + nodeID) && GraphMLView.CurrentNodeSelected != -1)
+        if (CompositionEngine.handStateSelection == CompositionEngine.HAND_STATES_SELECTION.GRAB && !regionsToAdd.Contains("n" + nodeID) && GraphMLView.CurrentNodeSelected != -1 && nodeID == GraphMLView.CurrentNodeSelected)
         {
             regionsToAdd.Add("n" + nodeID);
             msn.write("node added", myStyleAddNote, youHaveToSelect_pos);

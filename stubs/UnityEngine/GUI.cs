@@ -119,6 +119,9 @@ namespace UnityEngine
 
         /// <summary>The start's `click <text>` command: the control with that text answers as clicked.</summary>
         public static void Click(string text) { click = text; }
+        /// <summary>The start's `text <text>` command: the next text field drawn takes the text, as typed into it.</summary>
+        public static void Type(string text) { typed = text; }
+        static string typed;
         internal static void BeginPass(List<string> record) { draws = record; offset = Vector2.zero; offsets.Clear(); }
         internal static void EndFrame() { if (clickUsed) click = null; clickUsed = false; }
         static bool clickUsed;
@@ -179,7 +182,12 @@ namespace UnityEngine
             return selected;
         }
         public static string TextField(Rect r, string text) => TextField(r, text, null);
-        public static string TextField(Rect r, string text, GUIStyle style) { Record("TextField", r, Q(text)); return text; }
+        public static string TextField(Rect r, string text, GUIStyle style)
+        {
+            if (draws != null && typed != null) { text = typed; typed = null; }
+            Record("TextField", r, Q(text));
+            return text;
+        }
         public static string TextField(Rect r, string text, int maxLength) => TextField(r, text, null);
         public static string TextArea(Rect r, string text) { Record("TextArea", r, Q(text)); return text; }
         public static float HorizontalSlider(Rect r, float value, float min, float max) { Record("Slider", r, F(value)); return value; }
