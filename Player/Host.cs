@@ -20,9 +20,15 @@ public class Host
     {
         this.output = output;
         this.realTime = realTime;
-        Engine.Log = line => output.WriteLine(line);
+        Engine.Log = Print;
         // Without real time, every frame lasts 1/60 s, so a run is repeatable.
         Engine.FixedDeltaTime = realTime ? 0 : 1f / 60;
+    }
+
+    /// <summary>One line of output. Debug.Log calls this from any thread; the lock on the writer keeps its text whole for a reader who takes the same lock.</summary>
+    void Print(string line)
+    {
+        lock (output) output.WriteLine(line);
     }
 
     /// <summary>Runs frames, one command a frame, until quit or the end of the commands.</summary>
@@ -58,8 +64,8 @@ public class Host
         string gui = string.Join(Environment.NewLine, Engine.GuiDraws.Select(d => "  " + d));
         if (gui != lastGui)
         {
-            output.WriteLine("[gui] frame " + UnityEngine.Time.frameCount + (gui.Length == 0 ? " (nothing)" : ""));
-            if (gui.Length > 0) output.WriteLine(gui);
+            Print("[gui] frame " + UnityEngine.Time.frameCount + (gui.Length == 0 ? " (nothing)" : ""));
+            if (gui.Length > 0) Print(gui);
             lastGui = gui;
         }
         if (realTime)
@@ -89,30 +95,30 @@ public class Host
                 case "text": GUI.Type(rest); break;
                 case "send":
                     GameObject target = FindAny(w[1]);
-                    if (target == null) output.WriteLine("no object " + w[1]);
+                    if (target == null) Print("no object " + w[1]);
                     else target.SendMessage(w[2], w.Length == 6 && w.Skip(3).All(IsNumber) ? (object)new Vector3(F(w[3]), F(w[4]), F(w[5]))
                         : w.Length > 3 ? string.Join(" ", w.Skip(3)) : null);
                     break;
                 case "type":
                     var field = FindAny(w[1])?.GetComponent<UnityEngine.UI.InputField>();
-                    if (field == null) output.WriteLine("no input field " + w[1]);
+                    if (field == null) Print("no input field " + w[1]);
                     else { field.text = rest.Substring(w[1].Length).Trim(); field.onEndEdit.Invoke(field.text); }
                     break;
                 case "move":
                     GameObject moved = FindAny(w[1]);
-                    if (moved == null) output.WriteLine("no object " + w[1]);
+                    if (moved == null) Print("no object " + w[1]);
                     else moved.transform.position = new Vector3(F(w[2]), F(w[3]), F(w[4]));
                     break;
                 case "frames": holdFrames = int.Parse(w[1]); break;
                 case "wait": holdUntil = UnityEngine.Time.time + F(w[1]); break;
                 case "dump": Dump(w.Length > 1 ? rest : null); break;
                 case "quit": Application.Quit(); break;
-                default: output.WriteLine("unknown command: " + w[0]); break;
+                default: Print("unknown command: " + w[0]); break;
             }
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
-            output.WriteLine("bad command: " + line + " (" + e.Message + ")");
+            Print("bad command: " + line + " (" + e.Message + ")");
         }
     }
 
@@ -128,7 +134,7 @@ public class Host
         if (name != null)
         {
             GameObject g = FindAny(name);
-            if (g == null) output.WriteLine("no object " + name);
+            if (g == null) Print("no object " + name);
             else Dump(g.transform, 0);
             return;
         }
@@ -139,7 +145,7 @@ public class Host
     {
         GameObject g = t.gameObject;
         string comps = string.Join(", ", g.GetComponents<Component>().Skip(1).Select(Describe));
-        output.WriteLine(new string(' ', depth * 2) + g.name + (g.activeSelf ? "" : " (inactive)") + " " + t.position + (comps.Length > 0 ? " [" + comps + "]" : ""));
+        Print(new string(' ', depth * 2) + g.name + (g.activeSelf ? "" : " (inactive)") + " " + t.position + (comps.Length > 0 ? " [" + comps + "]" : ""));
         foreach (UnityEngine.Transform c in t) Dump(c, depth + 1);
     }
 

@@ -15,7 +15,7 @@ public class CsaTests
     {
         var output = new StringWriter();
         new Host(output, false).Run(new StringReader(commands));
-        return output.ToString();
+        lock (output) return output.ToString();
     }
 
     /// <summary>SSI in-process: each request to /ssi/peekcommand/in is answered with this line.</summary>

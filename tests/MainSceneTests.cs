@@ -42,8 +42,8 @@ public class MainSceneTests
 
         var log = new StringWriter();
         new Host(log, false).Run(new StringReader("key F1\nframes 2\nkey Space\nframes 2\nkey Escape\nframes 2\n"));
-        Assert.Contains("Loaded: Healthy_brain_resting_state", log.ToString());
-        Assert.Contains("running simulation", log.ToString());
+        lock (log) Assert.Contains("Loaded: Healthy_brain_resting_state", log.ToString());
+        lock (log) Assert.Contains("running simulation", log.ToString());
         Assert.True(Engine.QuitRequested);
     }
 

@@ -90,8 +90,8 @@ public class MenuPanelsTests
         var after = new StringWriter();
         new Host(after, false).Run(new StringReader("move User1 4 0 7\nframes 3\nmove User2 4.3 0 7\nframes 2\n"));
         Assert.Equal(HCI_Hub.HCI_MODES.STANDALONE, HCI_Hub.Instance.hciMode);
-        Assert.Contains("HCI Mode: Keyboard", after.ToString());
-        Assert.Contains("Collision with User2", after.ToString());
+        lock (after) Assert.Contains("HCI Mode: Keyboard", after.ToString());
+        lock (after) Assert.Contains("Collision with User2", after.ToString());
     }
 
     [Fact]

@@ -41,6 +41,6 @@ static class MainScene
         var host = new Host(output, realTime: false);
         Scenes.Build(scene);
         host.Run(new StringReader(commands));
-        return output.ToString();
+        lock (output) return output.ToString(); // the scripts' threads may still log
     }
 }

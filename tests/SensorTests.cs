@@ -32,7 +32,7 @@ public class SensorTests : IDisposable
         ProjectFolder.Enter();
         CompositionEngine.currentScene = CompositionEngine.SCENE_STATES.START;
         var log = new StringBuilder();
-        Engine.Log = line => log.AppendLine(line);
+        Engine.Log = line => { lock (log) log.AppendLine(line); };
         Engine.FixedDeltaTime = 1f / 60;
         Scenes.Build("main");
         Run(0.1);
@@ -146,7 +146,7 @@ public class SensorTests : IDisposable
         var log = Start();
         Write("/ssi/kinect/speech/out", "remoteCommand:controls:play");
         Run(0.3);
-        Assert.Contains("running simulation", log.ToString());
+        lock (log) Assert.Contains("running simulation", log.ToString());
     }
 
     [Fact]

@@ -8,7 +8,7 @@ using Xunit;
 public class SentientAgentTests
 {
     static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
-    static string Run(string commands) { var log = new StringWriter(); new Host(log, false).Run(new StringReader(commands)); return log.ToString(); }
+    static string Run(string commands) { var log = new StringWriter(); new Host(log, false).Run(new StringReader(commands)); lock (log) return log.ToString(); }
 
     [Fact]
     public void AssistanceRoundSpeaksTellsTheAgentAndFlashesThePrimeThenTheMask()

@@ -110,7 +110,8 @@ public class SignalTests
 
         // The demo graphs: old blips go once their trail has faded.
         FramesUntil(() => false, 900);
-        string logged = log.ToString();
+        string logged;
+        lock (log) logged = log.ToString();
         Engine.Quit();
         Assert.InRange(GameObject.Find("graphEvrinix2").transform.childCount, 1, 3);
         Assert.DoesNotContain("NullReferenceException", logged);

@@ -26,7 +26,7 @@ public class UdpInputsTests
                 Thread.Sleep(100);
                 new Host(log, false).Run(new StringReader("frames 2\n"));
             }
-        return log.ToString();
+        lock (log) return log.ToString();
     }
 
     static string Receive(UdpClient listener)
