@@ -44,6 +44,12 @@ public class NavigationTests
         // Turning right orbits about the vertical.
         navigation.rotateRight();
         Assert.Equal(36, Find("Navigation").position.y, 3);
+
+        // A new target: the pivot goes to the given start and faces that target.
+        navigation.SetTarget(new Vector3(20, 0, 0), new Vector3(20, 36, 160));
+        Run("frames 30\n");
+        Transform pivot = Find("Navigation");
+        Assert.True(Vector3.Angle(pivot.forward, new Vector3(20, 0, 0) - pivot.position) < 0.1f);
     }
 
     [Fact]

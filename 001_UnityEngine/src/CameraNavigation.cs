@@ -174,21 +174,21 @@ public class CameraNavigation : MonoBehaviour {
 		// Each setter raises movingCam, which holds off user zoom and rotation until the pivot
 		// reaches resetPosition.
 		movingCam = true; 
-		resetTarget = Vector3.zero; 
+		target = Vector3.zero; 
 		resetPosition = pos; 
 				
 	}
 	
 	public void SetTarget(Vector3 _targetPos, Vector3 _initPos) {
 		movingCam = true;
-		resetTarget = _targetPos; 
+		target = _targetPos; 
 		resetPosition = _initPos;
 	}
 	
   public void SetTarget(Vector3 _targetPos, float distance)
   {
     movingCam = true; 
-    resetTarget = Vector3.zero;
+    target = Vector3.zero;
     // The start point is offset along world z from the target, not along the current view
     // direction.
     resetPosition = _targetPos + new Vector3(0, 0, distance);
@@ -196,7 +196,7 @@ public class CameraNavigation : MonoBehaviour {
 
   public void SetTarget2(Vector3 _targetPos, float distance) {
 		movingCam = true; 
-		resetTarget = Vector3.zero;
+		target = Vector3.zero;
 		resetPosition = _targetPos + new Vector3(0, 0, distance);
 	}
 
