@@ -77,6 +77,15 @@ public class SensorTests : IDisposable
         Assert.DoesNotContain(WarningBar, Engine.GuiDraws);
         Assert.Equal(0.104f, Controllers.x_axis, 3);
         Assert.InRange(Controllers.pointer_select.x, 1, 960);
+        // The Kinect's tilt (acc, degrees about x) turns the arm before it meets the screen: at 90 the
+        // elbow (600, 2000) and wrist (550, 1800) become (-2000, 600) and (-1800, 550), meeting it 400 mm up.
+        var ce = Component<CompositionEngine>("CE");
+        Vector2 pointer = Vector2.zero;
+        bool pointing = false;
+        ce.acc = 90;
+        ce.Map_R_Pointer(ref pointer, ref pointing);
+        ce.acc = 0;
+        Assert.Equal(1080 * 0.4f, pointer.y, 0);
 
         Write("/ssi/glove/right_grab/out", "R_Grabbed");
         Run(0.2);

@@ -1262,8 +1262,8 @@ public class CompositionEngine : MonoBehaviour
 
 	private bool XIMScreenIntersection(Vector3 p1, Vector3 p2, ref Vector2 _pointer) 
 	{
-		KinectOrientationCorrect (ref p1);
-		KinectOrientationCorrect (ref p2);
+		p1 = KinectOrientationCorrect (ref p1);
+		p2 = KinectOrientationCorrect (ref p2);
 		float x = ((rz - p2.z) / (p1.z - p2.z)) * (p1.x - p2.x) + p2.x;
 		float y = ((rz - p2.z) / (p1.z - p2.z)) * (p1.y - p2.y) + p2.y;
 
