@@ -87,7 +87,7 @@ public class LinesGL : MonoBehaviour
         if (gm == null)
         {
             gm = GameObject.Find("ConnectomeRoot").GetComponent<Connectome>().gm;
-            creatingLines();
+            if (gm != null) creatingLines();
         }
     }
     void Update1()
