@@ -52,6 +52,24 @@ public class LegendTests
         new Host(new StringWriter(), false).Run(new StringReader("send GUI clean_button\nframes 3\n"));
         Assert.Null(GameObject.Find("Query/auditory_0"));
         Assert.DoesNotContain(Nodes.Values, n => n.search);
+
+        // Dragging the query's marker keeps the query; a click on the marker removes it.
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField visual\nsend GUI doTheSearch\nframes 30\n"));
+        Vector2 tp = GameObject.Find("Query/visual_0").GetComponent<SemanticQuery>().tp;
+        float x = tp.x + 50, y = Screen.height - tp.y - 50;
+        new Host(new StringWriter(), false).Run(new StringReader($"mouse {x} {y}\nbutton 0 down\nframes 2\nmouse {x + 100} {y}\nframes 10\nbutton 0 up\nclick\nframes 2\n"));
+        Assert.NotNull(GameObject.Find("Query/visual_0"));
+        new Host(new StringWriter(), false).Run(new StringReader($"mouse {x + 100} {y}\nbutton 0 down\nframes 2\nbutton 0 up\nclick\nframes 2\n"));
+        Assert.Null(GameObject.Find("Query/visual_0"));
+
+        // With the network shown, cleaning the last of three searches made at once leaves the
+        // other two maps with their lines.
+        Component<Legend>("GUI").networkVisible = true;
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField visual\nsend GUI doTheSearch\ntype SearchInputField auditory\nsend GUI doTheSearch\n" +
+            "type SearchInputField motor\nsend GUI doTheSearch\nframes 30\nsend GUI clean_button\nframes 3\n"));
+        NetworkMap[] maps = GameObject.Find("Network").GetComponents<NetworkMap>();
+        Assert.Equal(new[] { "visual", "auditory" }, maps.Select(m => m.queryName));
+        Assert.All(maps, m => Assert.NotNull(m.myLine));
     }
 
     [Fact]

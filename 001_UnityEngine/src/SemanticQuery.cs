@@ -186,11 +186,11 @@ public class SemanticQuery : MonoBehaviour{
 			region regionInfo = regionsInfo[j];
 
 			dataRegion = regionInfo.SpecsData;
-			// The keyword is used as a case-insensitive regular expression, so regex characters in
-			// it are not literal. Count is the number of occurrences in the region's data.
-			var count = Regex.Matches(dataRegion, "(?i)"+keyword).Count;
+			// The keyword is matched literally, ignoring case. Count is the number of occurrences
+			// in the region's data.
+			var count = Regex.Matches(dataRegion, "(?i)"+Regex.Escape(keyword)).Count;
 
-			Match tmpBlabel = Regex.Match(dataRegion, "(?i)"+keyword);
+			Match tmpBlabel = Regex.Match(dataRegion, "(?i)"+Regex.Escape(keyword));
 
 			if(tmpBlabel.Success){
                 // Passes the matched text as it appears in the data, which may differ in case from
@@ -243,7 +243,7 @@ public class SemanticQuery : MonoBehaviour{
 		Annotation[] AList = FindObjectsOfType(typeof(Annotation)) as Annotation[];
 		foreach (Annotation A in AList){ 
 			annotationBody = A.body;			
-			Match tmpResult = Regex.Match(annotationBody, "(?i)"+keyword);
+			Match tmpResult = Regex.Match(annotationBody, "(?i)"+Regex.Escape(keyword));
 			if(tmpResult.Success){
 				annotationTitle = A.name;
 				matches.Add(annotationTitle);
@@ -318,18 +318,15 @@ public class SemanticQuery : MonoBehaviour{
 			print("Info----> "+matches);
 		}
 
-		// A press within 50 pixels of the marker centre starts a drag; dragged is set only if the
-		// mouse moved since the last release.
+		// A press within 50 pixels of the marker centre starts a drag; a release away from that
+		// press sets dragged, which OnGUI reads after this when it takes the same release.
 		if ( Input.GetMouseButtonDown(0) && distance < 50) {
 			clicked = true;
-			if(pMousePos != Input.mousePosition){
-				dragged = true;
-			}
+			pMousePos = Input.mousePosition;
 		}
 		if(Input.GetMouseButtonUp(0)){
+			dragged = clicked && pMousePos != Input.mousePosition;
 			clicked = false;
-			dragged = false;
-			pMousePos = Input.mousePosition;
 		}		
 		if(clicked){		
 			// The offsets and the flip place the marker centre, tp plus 50, under the cursor.
