@@ -81,6 +81,9 @@ public class LegendTests
             for (int i = 0; i < 50 && !Component<SpecsDB>("SpecsDB").regionsLoaded; i++, Thread.Sleep(100)) { }
             new Host(new StringWriter(), false).Run(new StringReader("frames 2\nsend GUI showCircuitInNetwork Default mode network\nframes 3\n"));
         });
+        // A search finds the regions by their specs as well.
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField fronto\nsend GUI doTheSearch\nframes 30\n"));
+        Assert.Contains("Fronto-parietal network", Component<Legend>("GUI").oneQuery.matchesDB.Keys);
         string report = Component<UnityEngine.UI.Text>("Canvas/Text").text;
         // Every edge from the first region's nodes into a region counts, over that region's nodes.
         var from = Nodes.Values.Where(n => n.regionTalairach == "Superiorfrontal Right");

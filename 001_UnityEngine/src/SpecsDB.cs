@@ -341,8 +341,8 @@ public class SpecsDB : MonoBehaviour
 												// either collection.
 												rAndC.Add (regionName, components);
 											
-												//feed Wiki info
-												region tmpRegionInfo = new region (regionName, html_Wiki);
+												//feed DB specs and Wiki info
+												region tmpRegionInfo = new region (regionName, hml_dbSpecs + "\n" + html_Wiki);
 												regionInfo.Add (tmpRegionInfo);
 												
 												
