@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -142,5 +143,11 @@ public class LegendTests
         Assert.Contains("primary visual processing", text);
         Assert.Contains("(reference [url=https://www.ncbi.nlm.nih.gov/pubmed/10017][u]10017[/u][/url])", text);
         Assert.Equal(16, Component<UnityEngine.UI.Dropdown>("BrainAreaDropdown").value);
+
+        // A number cited twice is linked once in each place.
+        var parser = Component<DataBaseParser>("Content");
+        parser.myBrodmannAreas[16].info += " (reference 10017)";
+        parser.UpdateContent(17);
+        Assert.Equal(2, Regex.Matches(Component<UnityEngine.UI.Text_Extend>("Content").OriginText, @"\[url=").Count);
     }
 }

@@ -52,7 +52,7 @@ public class DataBaseParser : MonoBehaviour
 
         try {
 			// The path resolves against the working directory. A read or parse failure is only
-			// logged, and the success line below is logged regardless.
+			// logged, in place of the success line.
 			using (System.IO.StreamReader r = new System.IO.StreamReader ("./Data/offLineVersion/Brodamnn_areas_database"))
 			{
 				string json = r.ReadToEnd ();
@@ -60,13 +60,13 @@ public class DataBaseParser : MonoBehaviour
 				JSONObject j = new JSONObject(json);
 				accessData(j);
 			}
+			Debug.Log("Load Brodmann DB OK");
 		}
 		catch (System.Exception e)
 		{
 			Debug.Log(e.Message);			
 		}
 
-        Debug.Log("Load Brodmann DB OK");
 
         baInfo = GetComponent<UnityEngine.UI.Text_Extend>();
         
