@@ -16,6 +16,7 @@ public class Popup {
 	private static int listEntry = -1;
 	private static string _default = "Search region or circuit"; 
 	private static string stringToEdit = _default;
+	private static List<string> shownList = new List<string>();
 	
 	/// <summary>
 	/// Both overloads ignore buttonContent, buttonStyle and callBack; the ref listEntry parameter
@@ -80,7 +81,7 @@ public class Popup {
                     // When nothing matches, the full list is shown instead of an empty one.
                     if(shortList.Count()==0)
                         {shortList = longList;}
-                    
+                    shownList = shortList;
             string[] sArray = new string[shortList.Count()];                
                 for(int i=0;i<shortList.Count();i++){
                         sArray[i] =shortList[i].ToString(); 
@@ -115,13 +116,13 @@ public class Popup {
 			}
 		}
 
-		// listEntry indexes the list as shown, so shortList must hold the same items that were
-		// displayed this call. The caller resets listEntry to -1 to stop receiving the choice.
+		// listEntry indexes the list as last shown, kept in shownList, so later calls with the list
+		// closed return the same choice. The caller resets listEntry to -1 to stop receiving it.
 		if (listEntry!= -1)	{
             showList = false;
             itemSelected = true;
-            stringToEdit = shortList[listEntry].ToString();
-            return shortList[listEntry].ToString();
+            stringToEdit = shownList[listEntry].ToString();
+            return shownList[listEntry].ToString();
             
 		}
     

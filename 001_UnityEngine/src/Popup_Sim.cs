@@ -17,6 +17,7 @@ public class Popup_Sim {
 	private static int listEntry = -1;
     private static string _default = "Select simulation";
 	private static string stringToEdit = _default;
+    private static List<string> shownList = new List<string>();
 
 
     public static string List(Rect position, ref int listEntry, GUIContent buttonContent, List<string> longList, GUIStyle listStyle, ListCallBack callBack)
@@ -85,6 +86,7 @@ public class Popup_Sim {
             // An empty filter result falls back to every simulation.
             if (shortList.Count() == 0)
             { shortList = longList; }
+            shownList = shortList;
 
             string[] sArray = new string[shortList.Count()];
             for (int i = 0; i < shortList.Count(); i++)
@@ -121,14 +123,14 @@ public class Popup_Sim {
             }
         }
 
-        // Returns the chosen name on every call while listEntry is not -1; otherwise it returns
-        // the empty string.
+        // Returns the chosen name, from the list as last shown, on every call while listEntry is
+        // not -1; otherwise it returns the empty string.
         if (listEntry != -1)
         {
             showList = false;
             itemSelected = true;
-            stringToEdit = shortList[listEntry].ToString();
-            return shortList[listEntry].ToString();
+            stringToEdit = shownList[listEntry].ToString();
+            return shownList[listEntry].ToString();
 
         }
 
