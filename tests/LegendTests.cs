@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -52,6 +53,24 @@ public class LegendTests
         new Host(new StringWriter(), false).Run(new StringReader("send GUI clean_button\nframes 3\n"));
         Assert.Null(GameObject.Find("Query/auditory_0"));
         Assert.DoesNotContain(Nodes.Values, n => n.search);
+
+        // Dragging the query's marker keeps the query; a click on the marker removes it.
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField visual\nsend GUI doTheSearch\nframes 30\n"));
+        Vector2 tp = GameObject.Find("Query/visual_0").GetComponent<SemanticQuery>().tp;
+        float x = tp.x + 50, y = Screen.height - tp.y - 50;
+        new Host(new StringWriter(), false).Run(new StringReader($"mouse {x} {y}\nbutton 0 down\nframes 2\nmouse {x + 100} {y}\nframes 10\nbutton 0 up\nclick\nframes 2\n"));
+        Assert.NotNull(GameObject.Find("Query/visual_0"));
+        new Host(new StringWriter(), false).Run(new StringReader($"mouse {x + 100} {y}\nbutton 0 down\nframes 2\nbutton 0 up\nclick\nframes 2\n"));
+        Assert.Null(GameObject.Find("Query/visual_0"));
+
+        // With the network shown, cleaning the last of three searches made at once leaves the
+        // other two maps with their lines.
+        Component<Legend>("GUI").networkVisible = true;
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField visual\nsend GUI doTheSearch\ntype SearchInputField auditory\nsend GUI doTheSearch\n" +
+            "type SearchInputField motor\nsend GUI doTheSearch\nframes 30\nsend GUI clean_button\nframes 3\n"));
+        NetworkMap[] maps = GameObject.Find("Network").GetComponents<NetworkMap>();
+        Assert.Equal(new[] { "visual", "auditory" }, maps.Select(m => m.queryName));
+        Assert.All(maps, m => Assert.NotNull(m.myLine));
     }
 
     [Fact]
@@ -63,6 +82,9 @@ public class LegendTests
             for (int i = 0; i < 50 && !Component<SpecsDB>("SpecsDB").regionsLoaded; i++, Thread.Sleep(100)) { }
             new Host(new StringWriter(), false).Run(new StringReader("frames 2\nsend GUI showCircuitInNetwork Default mode network\nframes 3\n"));
         });
+        // A search finds the regions by their specs as well.
+        new Host(new StringWriter(), false).Run(new StringReader("type SearchInputField fronto\nsend GUI doTheSearch\nframes 30\n"));
+        Assert.Contains("Fronto-parietal network", Component<Legend>("GUI").oneQuery.matchesDB.Keys);
         string report = Component<UnityEngine.UI.Text>("Canvas/Text").text;
         // Every edge from the first region's nodes into a region counts, over that region's nodes.
         var from = Nodes.Values.Where(n => n.regionTalairach == "Superiorfrontal Right");
@@ -121,5 +143,11 @@ public class LegendTests
         Assert.Contains("primary visual processing", text);
         Assert.Contains("(reference [url=https://www.ncbi.nlm.nih.gov/pubmed/10017][u]10017[/u][/url])", text);
         Assert.Equal(16, Component<UnityEngine.UI.Dropdown>("BrainAreaDropdown").value);
+
+        // A number cited twice is linked once in each place.
+        var parser = Component<DataBaseParser>("Content");
+        parser.myBrodmannAreas[16].info += " (reference 10017)";
+        parser.UpdateContent(17);
+        Assert.Equal(2, Regex.Matches(Component<UnityEngine.UI.Text_Extend>("Content").OriginText, @"\[url=").Count);
     }
 }
