@@ -89,9 +89,14 @@ public class SimulationTests
         MainScene.Run("frames 5\nsend ConnectomeRoot SetGeometryProvider NeuroscienceGeometryProvider\nframes 5\nkey K\nframes 2\nkey Period\nframes 2\n");
         var gp = Component<NeuroscienceGeometryProvider>("ConnectomeRoot");
         Color stepped = gp.myLine[4].material.color;
+        Material steppedMaterial = gp.myLine[4].material;
         More("key Minus\nframes 3\n");
         Assert.False(gp.playTimeStamp);
         Assert.NotEqual(stepped, gp.myLine[4].material.color);
+        // A rebuilt line's old material goes with it.
+        Assert.True(steppedMaterial == null);
+        // Node 1 lies in the bank of the superior temporal sulcus.
+        Assert.Equal("BSTS", Model.Nodes[1].shortName);
         // Every edge of a node is drawn: two points an edge.
         Assert.Equal(2 * Model.Nodes[5].EdgesTo.Count, gp.myLine[4].points3D.Count);
     }

@@ -39,7 +39,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
     public bool isActiveByHand = false;
     public Color niceColor = new Color(0f, 0.3f, 1f, 0.1f);
     public Vector3 localVelocity = new Vector3(0.5f, 0.5f, 0.5f);
-    public Texture2D colorSample = (Texture2D)Resources.Load("colorRange", typeof(Texture2D));
+    public Texture2D colorSample;
     public float[] timeStamp = new float[998];
     public bool playTimeStamp = false;
     public int dataLineCounter = 0;
@@ -65,6 +65,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
         gv = (GraphMLView)gameObject.GetComponent("GraphMLView");
         gm = gv.gm;
         newFont = Resources.Load("Arial", typeof(Font)) as Font;
+        colorSample = (Texture2D)Resources.Load("colorRange", typeof(Texture2D));
         paintAllRegions();
         connection_threshold = 1f;
         AddWeights();
@@ -161,7 +162,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                     // Label objects carry their node key after the 5-character prefix. A
                     // non-numeric suffix throws FormatException and stops this frame's Render.
                     seed = Convert.ToInt32(child.gameObject.name.Substring(5, child.gameObject.name.Length - 5));
-                    child.transform.position = Vector3.SmoothDamp(child.transform.localPosition, gm.Nodes[seed].currentCoordinates, ref localVelocity, smoothTime);
+                    child.transform.localPosition = Vector3.SmoothDamp(child.transform.localPosition, gm.Nodes[seed].currentCoordinates, ref localVelocity, smoothTime);
                     // Copying the camera rotation keeps labels facing the viewer.
                     child.rotation = Camera.main.transform.rotation;
                 }
@@ -434,8 +435,11 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
 
     public void cleanEdges() {
         if (myLine.Count > 0) {
-            // VectorLine.Destroy removes the lines' objects. Clear then drops the now-dead
-            // references so Render stops drawing them.
+            // VectorLine.Destroy removes the lines' objects but not the materials RecalculateEdges
+            // made for them. Clear then drops the now-dead references so Render stops drawing them.
+            foreach (VectorLine line in myLine) {
+                Destroy(line.material);
+            }
             VectorLine.Destroy(myLine);
             
         }
@@ -753,43 +757,43 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                     // edge's NodeFrom, so a node with no outgoing edges keeps its default colour.
                     // Nodes with several edges are repainted once per edge with the same result.
                     if (gm.Nodes[edge.NodeFrom].macroRegion == "parietal_left" ||
-                       gm.Nodes[edge.NodeFrom].currentRegionIndex == "parietal_right")
+                       gm.Nodes[edge.NodeFrom].macroRegion == "parietal_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(0.8f, 0.45f, 0f);
                         gm.Nodes[edge.NodeFrom].labelName = "Parietal";
                         gm.Nodes[edge.NodeFrom].shortName = "Prt";
                     }
                     if (gm.Nodes[edge.NodeFrom].macroRegion == "frontal_left" ||
-                       gm.Nodes[edge.NodeFrom].currentRegionIndex == "frontal_right")
+                       gm.Nodes[edge.NodeFrom].macroRegion == "frontal_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(0f, 0.51f, 0.89f);
                         gm.Nodes[edge.NodeFrom].labelName = "Frontal";
                         gm.Nodes[edge.NodeFrom].shortName = "Frt";
                     }
                     if (gm.Nodes[edge.NodeFrom].macroRegion == "cingulate_left" ||
-                       gm.Nodes[edge.NodeFrom].currentRegionIndex == "cingulate_right")
+                       gm.Nodes[edge.NodeFrom].macroRegion == "cingulate_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(0.6f, 0f, 0.6f);
                         gm.Nodes[edge.NodeFrom].labelName = "Cingulate";
                         gm.Nodes[edge.NodeFrom].shortName = "Cin";
                     }
                     if (gm.Nodes[edge.NodeFrom].macroRegion == "occipital_left" ||
-                       gm.Nodes[edge.NodeFrom].currentRegionIndex == "occipital_right")
+                       gm.Nodes[edge.NodeFrom].macroRegion == "occipital_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(0.15f, 0.67f, 0.03f);
                         gm.Nodes[edge.NodeFrom].labelName = "Occipital";
                         gm.Nodes[edge.NodeFrom].shortName = "Occ";
                     }
                     if (gm.Nodes[edge.NodeFrom].macroRegion == "temporal_left" ||
-                       gm.Nodes[edge.NodeFrom].currentRegionIndex == "temporal_right")
+                       gm.Nodes[edge.NodeFrom].macroRegion == "temporal_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(0f, 0f, 0.5f);
                         gm.Nodes[edge.NodeFrom].labelName = "Temporal";
                         gm.Nodes[edge.NodeFrom].shortName = "Tmp";
                     }
                     //  B
-                    if (gm.Nodes[edge.NodeFrom].currentRegionIndex == "superiorfrontal_left" ||
-                        gm.Nodes[edge.NodeFrom].currentRegionIndex == "superiorfrontal_right")
+                    if (gm.Nodes[edge.NodeFrom].currentRegionIndex == "bankssts_left" ||
+                        gm.Nodes[edge.NodeFrom].currentRegionIndex == "bankssts_right")
                     {
                         gm.Nodes[edge.NodeFrom].myColor = new Color(1f, 0.91f, 0.22f);
                         gm.Nodes[edge.NodeFrom].labelName = "bank of the superior temporal sulcus";
