@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -45,6 +46,16 @@ public class SimulationTests
         string saved = Path.Combine(ProjectFolder.Path, "Assets", "Saved_data.csv");
         Assert.Equal(1 + Model.Nodes[5].EdgesTo.Count, File.ReadAllLines(saved).Count(l => l.Length > 0));
         File.Delete(saved);
+
+        // A phase simulation: every other node drifts away, so the whole brain's synchrony falls from 1.
+        string phase = Path.Combine(ProjectFolder.Path, "Data", "timeStamp", "sim998.csv");
+        File.WriteAllLines(phase, Enumerable.Range(0, 61).Select(t => string.Join(",", Enumerable.Range(0, 998).Select(i => (i % 2 * t * 0.05f).ToString(CultureInfo.InvariantCulture)))));
+        var nogp = Component<NeuroscienceOldGeometryProvider>("ConnectomeRoot");
+        nogp.allFiles.Add("sim998");
+        More("click hide plot\nframes 2\nsend SimulationPanel LoadSimulationByFile " + (nogp.allFiles.Count - 1) + "\nframes 20\nclick Plot\nframes 2\n");
+        File.Delete(phase);
+        var curve = Engine.Objects.Select(g => g.GetComponent<Vectrosity.LineRecord>()?.line).Last(l => l?.points2D != null && l.material != null && l.material.color == Color.white);
+        Assert.True(curve.points2D.Max(q => q.y) > curve.points2D.Min(q => q.y));
     }
 
     [Fact]
@@ -71,6 +82,10 @@ public class SimulationTests
         Assert.Equal(Model.Nodes.Values.Count(n => n.totalWeight >= 10), nogp.myLine.Count);
         More("send EdgeFilter FilterEdges 70\nframes 2\n");
         Assert.Equal(998, nogp.myLine.Count);
+        // The detection regions' edges are drawn white.
+        nogp.explicitDetection = new[] { "Cuneus Left" };
+        More("send ConnectomeRoot checkGroupRegions\nframes 2\n");
+        Assert.Equal(Color.white, nogp.myLine.Single(l => l.name == "cuneus_left_25").material.color);
     }
 
     [Fact]

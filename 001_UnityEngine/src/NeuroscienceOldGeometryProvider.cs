@@ -422,10 +422,9 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
                 }
             }
         }
-        // A null first argument with two ints binds to the atlas overload, because int-to-int
-        // beats int-to-float. No node has index -1, so every drawn line gets alpha 0.5, and only
-        // nodes at or above hSliderValue get lines.
-        RecalculateEdges(null, -1, -1);
+        // The overload without arguments draws the marked nodes' edges white at full width,
+        // besides those of the nodes at or above hSliderValue.
+        RecalculateEdges();
     }
 
     /// <summary>
@@ -1246,7 +1245,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
         Tuple<float, float> tCosSin = new Tuple<float, float>(0f, 0f);
 
         // Every region gets an entry for this step, so the phase plot has one point per visited
-        // step. The entries added here are zero.
+        // step. The entries added here are zero; the whole brain's are set from the sums below.
         for (int i = 0; i < regions_7_names.Count(); i++)
         {
             string r = regions_7_names[i];
@@ -1298,6 +1297,9 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
                 }
             }
         }
+        // The whole brain's synchrony is the length of the mean of the nodes' unit vectors, 0..1.
+        phaseHistory_7_regions_CosSin["whole brain"][valueIn] = new Tuple<float, float>(sum_of_Cos, sum_of_Sin);
+        phaseHistory_7_regions_MOD["whole brain"][valueIn] = Mathf.Sqrt(sum_of_Cos * sum_of_Cos + sum_of_Sin * sum_of_Sin) / dataValues.Length;
     }
 
     public void compareSimulations(string inFile1, string inFile2)
@@ -2770,6 +2772,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 			}
 			catch (Exception)
 			{
+				currentBA = -1;
             }
 			// Counts the nodes after the first in each run of equal consecutive labels. Example: a
 			// run of five nodes in area 11 adds 4.
@@ -2793,7 +2796,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 			}
 			catch
 			{
-				
+				currentBA = -1;
 			}
 			if (currentBA!=-1)
 			{
