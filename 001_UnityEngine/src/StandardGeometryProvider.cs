@@ -162,6 +162,9 @@ public class StandardGeometryProvider : ScriptableObject
 		// Restores the shared static so the next edge starts again from the base thickness.
 		thikcness = nowThickness;
 
+		// Normals are directions, so they are rotated without the Origin offset.
+		Origin = Vector3.zero;
+
 		// Top Normals
 
 		normals[startIndex + 0] = c_transform(1.0f, 0.0f, 0.0f);
