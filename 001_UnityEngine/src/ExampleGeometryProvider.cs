@@ -40,7 +40,7 @@ public class ExampleGeometryProvider :  ScriptableObject
 
     public System.Collections.IEnumerator render()
     {
-        if (!RENDER)
+        if (!RENDER || atlasRegions.Count == 0)
             yield break;
 
         // Change color to all spheres and clusters
