@@ -117,7 +117,8 @@ public class CsaExperiment : MonoBehaviour {
         csaActive = true;
         ssiLog.sendEvent("Activate CSA");
         // The first sample comes after csaOffset seconds, then one every csaFreq seconds. Calling
-        // Activate again while active starts a second chain.
+        // Activate again drops a sample still pending, so one chain runs.
+        CancelInvoke("iterateCSA");
         Invoke("iterateCSA", csaOffset);
     }
 
