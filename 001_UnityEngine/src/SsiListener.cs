@@ -29,7 +29,7 @@ public class SsiListener : MonoBehaviour {
         NetworkBase.connect ("/arousal/out", "/arousal/in");
 
         inPortCognitive = new BufferedPortBottle ();
-        status = inPortCognitive.open ("/cognitive_load/in");
+        status &= inPortCognitive.open ("/cognitive_load/in");
 
         NetworkBase.connect ("/cognitive_load/out", "/cognitive_load/in");
 
