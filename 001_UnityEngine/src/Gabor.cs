@@ -67,7 +67,7 @@ public class Gabor
         Scale_height = _Scale_height;
 
         // where the flash and the delivery are located
-        wiggleRoom = Scale_width;
+        wiggleRoom = _wiggleRoom;
 
         // speed of delivery sweeping to the eye
         speedDelivery = _speedDelivery;
@@ -86,8 +86,8 @@ public class Gabor
         coverage = _coverage;
 
         // how many screens the user has, so the Gabors can warp around the corner
-        nrScreensX = 2;
-        nrScreensY = 1;
+        nrScreensX = _nrScreensX;
+        nrScreensY = _nrScreensY;
 
     }
 
