@@ -42,6 +42,17 @@ public class MenuPanelsTests
         Run("send Electrodes OpenFile Data/recordings/epilepsy/example\nframes 2\n");
         // conn_example.csv (FC_diff.csv): 11 of its 15 pairs.
         Assert.Equal(11, Lines("line"));
+        // readMatrixDataOnFile adds FC_all_RS.csv's pairs by the same cells: its 12 lines.
+        Run("send Electrodes readMatrixDataOnFile Data/recordings/epilepsy/electrodes_coordinates/FC_all_RS.csv\nsend Electrodes readMatrix true\nframes 1\n");
+        Assert.Equal(23, Lines("line"));
+
+        // The example with its electrodes at y 20 (ep_example.csv's 10), opened while the old ones await destruction.
+        string higher = Path.Combine(Path.GetTempPath(), "recording_higher");
+        Directory.CreateDirectory(higher);
+        foreach (string f in Directory.GetFiles("Data/recordings/epilepsy/example"))
+            File.WriteAllText(Path.Combine(higher, Path.GetFileName(f)), File.ReadAllText(f).Replace(",10,", ",20,"));
+        Run("send Electrodes OpenFile " + higher + "\nframes 1\n");
+        Assert.All(Engine.Objects.Where(g => g.name == "line"), g => Assert.All(g.GetComponent<Vectrosity.LineRecord>().line.points3D, p => Assert.Equal(20f, p.y)));
     }
 
     [Fact]

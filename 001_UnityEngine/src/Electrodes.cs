@@ -242,7 +242,7 @@ public class Electrodes : MonoBehaviour {
 		for (int i = 0; i < netData_raw.Length; i++){
 			for (int j = i+1; j < netData_raw.Length; j++){
 				if(i != j){
-					eCorreleations.Add(new Correlation(i, j, flat_matrix[index]));
+					eCorreleations.Add(new Correlation(i, j, flat_matrix[i * netData_raw.Length + j]));
 				}
 				index++;
 			}
@@ -534,8 +534,8 @@ public class Electrodes : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Destroy takes effect at the end of the frame, so the old objects remain findable by name
-	/// until then.
+	/// Destroy takes effect at the end of the frame, so the old electrodes are deactivated to keep
+	/// them out of Find until then.
 	/// </summary>
 	public void cleanAll(){
 		for(int i = 0; i < eCorreleations.Count; i++){
@@ -546,6 +546,8 @@ public class Electrodes : MonoBehaviour {
         foreach(KeyValuePair<string, GameObject> pElectrode in electrodes){
         	var TextGo = GameObject.Find(pElectrode.Key+"_text");
         	var myDot = GameObject.Find(pElectrode.Key);
+        	pElectrode.Value.SetActive(false);
+        	Destroy(pElectrode.Value.GetComponent<Renderer>().sharedMaterial);
         	Destroy(TextGo, 0);
         	Destroy(myDot, 0);
         }
@@ -563,6 +565,7 @@ public class Electrodes : MonoBehaviour {
 
         foreach(Transform child in myElectrodes.transform){
         	if(child.name == "ElectrodeTube"){
+        		Destroy(child.GetComponent<Renderer>().sharedMaterial);
         		Destroy(child.gameObject, 0);
         	}
         }
