@@ -75,6 +75,7 @@ public class MatlabListenerUDP : MonoBehaviour
 		IPEndPoint ep = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 9091);
 		byte[] sendbuf = Encoding.ASCII.GetBytes(param != string.Empty ? command + " " + param : command);
 		client.Send(sendbuf, sendbuf.Length, ep);
+		client.Close();
 
 
 	}
