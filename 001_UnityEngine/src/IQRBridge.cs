@@ -177,5 +177,9 @@ public class IQRBridge : MonoBehaviour
         {
             IqrUdpReciever.Stop();
         }
+        if (IqrUdpSender != null)
+        {
+            IqrUdpSender.Close();
+        }
     }
 }

@@ -48,7 +48,7 @@ public class UdpSender
         return true; 
     }
 
-    void OnDestroy()
+    public void Close()
     {
           
         udpClient.Close();
