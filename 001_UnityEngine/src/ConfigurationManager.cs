@@ -62,6 +62,7 @@ public class ConfigurationManager : ScriptableObject {
         currentConfig = null;
         Debug.Log(e);
       }
+      myWebResource.Close();
   }
     
 

@@ -55,10 +55,16 @@ namespace XMLConfigReader
             XMLdoc.XmlResolver = null;
 
 
-            // This moves the reader onto its first node, and Load continues from that position.
-            XMLdoc.Read();
-            XMLconfig.Load(XMLdoc);
-            XMLdoc.Close();
+            try
+            {
+                // This moves the reader onto its first node, and Load continues from that position.
+                XMLdoc.Read();
+                XMLconfig.Load(XMLdoc);
+            }
+            finally
+            {
+                XMLdoc.Close();
+            }
 
             //root node - Settings
             XmlNode XMLnodeCurrent = XMLconfig.SelectSingleNode("Settings");
