@@ -47,27 +47,27 @@ namespace XMLConfigReader
             _config = new Dictionary<string, string>();
 
             //xmlfile is the configfile name and directory location
-            XmlDocument XMLconfig = new XmlDocument();
+            XmlDocument XMLdocument = new XmlDocument();
 
             //read xml file
-            XmlTextReader XMLdoc = new XmlTextReader(xmlfile);
+            XmlTextReader XMLreader = new XmlTextReader(xmlfile);
             // External DTDs and entities are not fetched while the file is parsed.
-            XMLdoc.XmlResolver = null;
+            XMLreader.XmlResolver = null;
 
 
             try
             {
                 // This moves the reader onto its first node, and Load continues from that position.
-                XMLdoc.Read();
-                XMLconfig.Load(XMLdoc);
+                XMLreader.Read();
+                XMLdocument.Load(XMLreader);
             }
             finally
             {
-                XMLdoc.Close();
+                XMLreader.Close();
             }
 
             //root node - Settings
-            XmlNode XMLnodeCurrent = XMLconfig.SelectSingleNode("Settings");
+            XmlNode XMLnodeCurrent = XMLdocument.SelectSingleNode("Settings");
             
             // The document element must be named exactly "Settings", otherwise nothing is loaded.
             if (XMLnodeCurrent == null)
@@ -183,10 +183,10 @@ namespace XMLConfigReader
         //gets the full yarpconnection out of the list include group.
         public YarpConnection  GetYarpConnection(string name)
         {            
-            YarpConnection tmp = null;
+            YarpConnection yc = null;
             
-            if(_yarpConnections.TryGetValue(name, out tmp)) {
-                return _yarpConnections[name];
+            if(_yarpConnections.TryGetValue(name, out yc)) {
+                return yc;
             }
 
             // A missing path raises a configuration error rather than returning null.
@@ -220,10 +220,10 @@ namespace XMLConfigReader
 
         public string GetConfig(string name)
         {
-            string tmp = null;
+            string value = null;
 
-            if (_config.TryGetValue(name, out tmp)) {
-                return _config[name];
+            if (_config.TryGetValue(name, out value)) {
+                return value;
             }
 
             throw new XMLConfigException("Could not find the config path " + name + " in the config file");
