@@ -14,7 +14,6 @@ using System.Net.Sockets;
 public class MatlabListenerUDP : MonoBehaviour
 {
 	Thread matlabThread;
-	[System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)] private MatlabEventHandlerUDP dc;
 	UdpClient client;
 	IPEndPoint remoteIpEndPoint;
 
@@ -22,24 +21,7 @@ public class MatlabListenerUDP : MonoBehaviour
 
 	public int recievePortUDP=9092;
 
-	/// <summary>
-	/// Subscription uses a compare-and-swap loop so handlers added or removed from several threads
-	/// are never lost; the loop retries until no other thread changed the delegate in between.
-	/// </summary>
-	public event MatlabEventHandlerUDP MatlabData {
-		add { MatlabEventHandlerUDP handler = dc; MatlabEventHandlerUDP assumed;
-			do {
-				assumed = handler;
-				handler = System.Threading.Interlocked.CompareExchange<MatlabEventHandlerUDP> (ref dc, (System.Delegate.Combine (assumed, value) as MatlabEventHandlerUDP), assumed);
-			} while (handler != assumed);
-		}
-		remove { MatlabEventHandlerUDP handler2 = dc; MatlabEventHandlerUDP assumed2;
-			do {
-				assumed2 = handler2;
-				handler2 = System.Threading.Interlocked.CompareExchange<MatlabEventHandlerUDP> (ref dc, (System.Delegate.Remove (assumed2, value) as MatlabEventHandlerUDP), assumed2);
-			} while (handler2 != assumed2);
-		}
-	}
+	public event MatlabEventHandlerUDP MatlabData;
 
 	void Start ()
 	{
@@ -93,8 +75,8 @@ public class MatlabListenerUDP : MonoBehaviour
 				if(recieveBytes!=null && recieveBytes.Length >0){
 
 					string returnData=ExtractString(recieveBytes,0,recieveBytes.Length);
-					if(dc!=null)
-						dc(returnData);
+					if(MatlabData!=null)
+						MatlabData(returnData);
 				}
 			}
 			catch(System.Exception e){

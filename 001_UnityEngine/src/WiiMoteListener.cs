@@ -36,8 +36,6 @@ public class WiiMoteControlls
 public class WiiMoteListener: MonoBehaviour
 {
 	Thread WiiMoteThread;
-	[System.Diagnostics.DebuggerBrowsableAttribute (System.Diagnostics.DebuggerBrowsableState.Never)]
-	WiiMoteControlEventHandlerUDP df;
 	UdpClient client;
 	IPEndPoint remoteIpEndPoint;
 	
@@ -48,28 +46,7 @@ public class WiiMoteListener: MonoBehaviour
 	/// </summary>
 	int receivePortUDP=6909;
 	
-	/// <summary>
-	/// The compare-and-swap loop keeps concurrent subscribe and unsubscribe calls from overwriting
-	/// each other.
-	/// </summary>
-	public event WiiMoteControlEventHandlerUDP WiiMoteData {
-		add {
-			WiiMoteControlEventHandlerUDP handler = df;
-			WiiMoteControlEventHandlerUDP assumed;
-			do {
-				assumed = handler;
-				handler = System.Threading.Interlocked.CompareExchange<WiiMoteControlEventHandlerUDP> (ref df, (System.Delegate.Combine (assumed, value) as WiiMoteControlEventHandlerUDP), assumed);
-			} while (handler != assumed);
-		}
-		remove {
-			WiiMoteControlEventHandlerUDP handler2 = df;
-			WiiMoteControlEventHandlerUDP assumed2;
-			do {
-				assumed2 = handler2;
-				handler2 = System.Threading.Interlocked.CompareExchange<WiiMoteControlEventHandlerUDP> (ref df, (System.Delegate.Remove (assumed2, value) as WiiMoteControlEventHandlerUDP), assumed2);
-			} while (handler2 != assumed2);
-		}
-	}
+	public event WiiMoteControlEventHandlerUDP WiiMoteData;
 	
 	void Start ()
 	{
@@ -112,8 +89,8 @@ public class WiiMoteListener: MonoBehaviour
 					string returnData = ExtractString (recieveBytes, 0, recieveBytes.Length);
 					// Handlers run on this background thread, so they must not touch Unity objects
 					// directly.
-					if (df != null)
-						df (returnData);
+					if (WiiMoteData != null)
+						WiiMoteData (returnData);
 				}
 			} catch (System.Exception e) {
 				// Exceptions, including those raised when the socket closes, are logged and the
