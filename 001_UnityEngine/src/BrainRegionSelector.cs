@@ -38,7 +38,7 @@ public class BrainRegionSelector : MonoBehaviour {
 
 		// The button is anchored at the screen's horizontal centre using the width at start, so it
 		// does not follow later resizes.
-		button_pos = new Rect(((float)(Screen.width/2)), 5, 141,40);
+		button_pos = new Rect(Screen.width/2, 5, 141,40);
 
 
 		//turn off the mesh at start

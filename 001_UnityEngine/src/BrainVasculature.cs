@@ -81,7 +81,7 @@ public class BrainVasculature : MonoBehaviour {
 
 		connections[connections.Count-1].Draw3D();
 
-		MenuVisibility visibility = FindObjectOfType<MenuVisibility>() as MenuVisibility;
+		MenuVisibility visibility = FindObjectOfType<MenuVisibility>();
 		visibility.vasculature = GameObject.Find("vasculature");
 
 		RectTransform r = visibility.vasculature.GetComponent<RectTransform>();
@@ -100,7 +100,7 @@ public class BrainVasculature : MonoBehaviour {
 	/// </summary>
 	public void Show(bool show)
 	{
-		MenuVisibility visibility = FindObjectOfType<MenuVisibility>() as MenuVisibility;
+		MenuVisibility visibility = FindObjectOfType<MenuVisibility>();
 		RectTransform r = visibility.vasculature.GetComponent<RectTransform>();
 
 		if(show)

@@ -755,7 +755,7 @@ public class CompositionEngine : MonoBehaviour
 
 	public void SendActivityToSonification(float activity)
 	{
-        if ((UnityEngine.Object)sonification != (UnityEngine.Object)null)
+        if (sonification != null)
         {
             sonification.SetSonificationController("activity", activity);
         }
@@ -1061,7 +1061,7 @@ public class CompositionEngine : MonoBehaviour
     {
         if ((skeleton.HIP_CENTER.x > 0.5f || skeleton.HIP_CENTER.x < -0.5f) && receivingKinect)
         {
-            x = (float)skeleton.HIP_CENTER.x;
+            x = skeleton.HIP_CENTER.x;
 		}
 		else
 		{
@@ -1070,7 +1070,7 @@ public class CompositionEngine : MonoBehaviour
 
         if (skeleton.HIP_CENTER.z > 0.5f && receivingKinect)
         {
-            z = (float)skeleton.HIP_CENTER.z;
+            z = skeleton.HIP_CENTER.z;
         }
         else
         {
@@ -1079,14 +1079,14 @@ public class CompositionEngine : MonoBehaviour
 
         if (skeleton.WRIST_RIGHT.y > 0.5f && receivingKinect)
         {
-            y = (float)skeleton.WRIST_RIGHT.y;
+            y = skeleton.WRIST_RIGHT.y;
         }
         else
         {
             y = 0;
         }
 
-		w = (float)(skeleton.WRIST_RIGHT.x - skeleton.HIP_CENTER.x);
+		w = skeleton.WRIST_RIGHT.x - skeleton.HIP_CENTER.x;
         float fTmp = 0;
 		fTmp = UnityEngine.Mathf.Min(UnityEngine.Mathf.Max(x, -kinectXLimit), kinectXLimit) / kinectXLimit;
 

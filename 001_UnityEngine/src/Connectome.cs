@@ -103,7 +103,7 @@ public class Connectome : MonoBehaviour {
 		// found first.
 		if (nogp == null)
         {
-			nogp = (NeuroscienceOldGeometryProvider)GameObject.Find("ConnectomeRoot").GetComponent("NeuroscienceOldGeometryProvider") as NeuroscienceOldGeometryProvider;
+			nogp = GameObject.Find("ConnectomeRoot").GetComponent("NeuroscienceOldGeometryProvider") as NeuroscienceOldGeometryProvider;
 		}
 	}
     

@@ -21,7 +21,7 @@ public class ConnectomeHeatMap : MonoBehaviour {
 
 	void Awake ()
 	{
-		gl = GameObject.Find("Sensors").GetComponent<GazeListener>() as GazeListener;
+		gl = GameObject.Find("Sensors").GetComponent<GazeListener>();
 		gl.gazeRegion += HandlegazeRegion;
 
 		gv = gameObject.AddComponent<GraphMLView>();

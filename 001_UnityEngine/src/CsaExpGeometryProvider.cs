@@ -462,7 +462,7 @@ public partial class CsaExpGeometryProvider :
 			int edgeCount = csaexp.CsaPath.Count;
 			// Counts path nodes, not edges; it only guards the last-node lookup below.
 			if(edgeCount <= 0) {return;}
-			int s = (int)csaexp.CsaPath [csaexp.CsaPath.Count - 1];
+			int s = csaexp.CsaPath [csaexp.CsaPath.Count - 1];
 			foreach(int i in (int[])csaexp.CsaNodes[s]){
 				if(s > csaexp.n_end || i > csaexp.n_end){continue;}
 				if(s == csaexp.n_end - 1 || i == csaexp.n_end - 1){continue;}

@@ -138,7 +138,7 @@ public class DataBaseParser : MonoBehaviour
 		case JSONObject.Type.OBJECT:
 			for(int i = 0; i < obj.list.Count; i++){
 				string key = obj.keys[i];
-    			JSONObject j = (JSONObject) obj.list[i];
+    			JSONObject j = obj.list[i];
 				accessData(j);
 			}
 			break;

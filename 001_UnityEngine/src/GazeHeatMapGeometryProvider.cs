@@ -189,7 +189,7 @@ public class GazeHeatMapGeometryProvider : MonoBehaviour, IGeometryProvider
 			go.transform.parent = gameObject.transform;
 			go.transform.localPosition = Vector3.zero;
 
-			MeshFilter m = go.AddComponent<MeshFilter>() as MeshFilter;
+			MeshFilter m = go.AddComponent<MeshFilter>();
 			
 			go.AddComponent<MeshRenderer>();
 
@@ -271,7 +271,7 @@ public class GazeHeatMapGeometryProvider : MonoBehaviour, IGeometryProvider
 		go.transform.parent = gameObject.transform;
 		go.transform.localPosition = Vector3.zero;
 
-		MeshFilter m = go.AddComponent<MeshFilter>() as MeshFilter;
+		MeshFilter m = go.AddComponent<MeshFilter>();
 		
 		go.AddComponent<MeshRenderer>();
 
@@ -301,7 +301,7 @@ public class GazeHeatMapGeometryProvider : MonoBehaviour, IGeometryProvider
 			Vector3 tovec  = transform.TransformPoint( gm.Nodes[edge.NodeTo].currentCoordinates);
 			
 			// Tube width grows with weight: weight 0 gives 0.5 and weight 1 gives 2.0.
-			StandardGeometryProvider.instanceEdge(fromvec , tovec, ((float)edge.Weight*1.5f)+0.5f, i, ref newVertices, ref newUV, ref newTriangles, ref newNormals);
+			StandardGeometryProvider.instanceEdge(fromvec , tovec, (edge.Weight*1.5f)+0.5f, i, ref newVertices, ref newUV, ref newTriangles, ref newNormals);
 			i++;
 		}
 		

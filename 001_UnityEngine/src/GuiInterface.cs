@@ -37,12 +37,12 @@ public class GuiInterface : MonoBehaviour
 
         // Headers are redrawn each OnGUI with fixed text, so anything typed into these fields is
         // overwritten next frame.
-        cognitiveColumn = GUI.TextField(new Rect( Screen.width/1.8f, (float)(Screen.height/3), guiWidth, guiHeight ), "Detected State");
-        GUI.Label(new Rect( Screen.width/1.8f, (float)(Screen.height/3) + rowsOffset, guiWidth, guiHeight ), saStates);
+        cognitiveColumn = GUI.TextField(new Rect( Screen.width/1.8f, Screen.height/3, guiWidth, guiHeight ), "Detected State");
+        GUI.Label(new Rect( Screen.width/1.8f, Screen.height/3 + rowsOffset, guiWidth, guiHeight ), saStates);
 
         // Second column sits one column width plus the gap to the right of the first.
-        decisionsColumn = GUI.TextField(new Rect( Screen.width/1.8f + guiWidth + columnsOffset, (float)(Screen.height/3), guiWidth, guiHeight ), "Effector Decision");
-        GUI.Label(new Rect( Screen.width/1.8f + guiWidth + columnsOffset, (float)(Screen.height/3) + rowsOffset, guiWidth, guiHeight ), saDecisions);
+        decisionsColumn = GUI.TextField(new Rect( Screen.width/1.8f + guiWidth + columnsOffset, Screen.height/3, guiWidth, guiHeight ), "Effector Decision");
+        GUI.Label(new Rect( Screen.width/1.8f + guiWidth + columnsOffset, Screen.height/3 + rowsOffset, guiWidth, guiHeight ), saDecisions);
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ public class NetworkMap : MonoBehaviour
 
 	public void destroyMap (string _queryName)
 	{
-		NetworkMap[] map = (NetworkMap[])gameObject.GetComponents<NetworkMap> ();
+		NetworkMap[] map = gameObject.GetComponents<NetworkMap> ();
 
 		foreach (NetworkMap item in map) {
 			if (item.queryName == _queryName) {
@@ -182,7 +182,7 @@ public class NetworkMap : MonoBehaviour
 	/// </summary>
 	void getConnections ()
 	{
-		NetworkMapLabel[] labels = (NetworkMapLabel[])gameObject.GetComponents<NetworkMapLabel> ();
+		NetworkMapLabel[] labels = gameObject.GetComponents<NetworkMapLabel> ();
 
 		for (int i = 0; i < labels.Length; i++) {
 			lab1 = labels [i];

@@ -94,7 +94,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
             // gm.Nodes keys are passed as strings to getNodeByIndex. The returned object must
             // exist, since it becomes the parent.
             GameObject obj = gv.getNodeByIndex("" + item.Key);
-            GameObject nodeToInstantiate = (GameObject)Instantiate((GameObject)Resources.Load("node", typeof(GameObject)));
+            GameObject nodeToInstantiate = Instantiate((GameObject)Resources.Load("node", typeof(GameObject)));
 
             nodeToInstantiate.layer = 21;
             nodeToInstantiate.name = "node_" + item.Key;
@@ -182,9 +182,9 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                  int auxMapColor = (int)Map(Mathf.Clamp(timeStamp[i], 0, 100), 0, 100, 1, 790);
                  // Each ramp channel is lifted from 0..1 into 0.05..1, so these steps never
                  // produce pure black. For example, r = 0.5 becomes 0.525.
-                 float aux_color_r = Map(colorSample.GetPixel(16, (int)auxMapColor).r, 0f, 1f, 0.05f, 1f);
-                 float aux_color_g = Map(colorSample.GetPixel(16, (int)auxMapColor).g, 0f, 1f, 0.05f, 1f);
-                 float aux_color_b = Map(colorSample.GetPixel(16, (int)auxMapColor).b, 0f, 1f, 0.05f, 1f);
+                 float aux_color_r = Map(colorSample.GetPixel(16, auxMapColor).r, 0f, 1f, 0.05f, 1f);
+                 float aux_color_g = Map(colorSample.GetPixel(16, auxMapColor).g, 0f, 1f, 0.05f, 1f);
+                 float aux_color_b = Map(colorSample.GetPixel(16, auxMapColor).b, 0f, 1f, 0.05f, 1f);
                  gm.Nodes[i + 1].myColor = new Color(aux_color_r, aux_color_g, aux_color_b, 1);
 
              }
@@ -203,9 +203,9 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                  // 100 maps to row 790 and 25 maps to 25/100*789 + 1 = 198.25, giving row 198.
                  int auxMapColor = (int)Map(Mathf.Clamp(timeStamp[i],0,100), 0, 100, 1, 790);
 
-                 float aux_color_r = Map(colorSample.GetPixel(16, (int)auxMapColor).r, 0f, 1f, 0.05f, 1f);
-                 float aux_color_g = Map(colorSample.GetPixel(16, (int)auxMapColor).g, 0f, 1f, 0.05f, 1f);
-                 float aux_color_b = Map(colorSample.GetPixel(16, (int)auxMapColor).b, 0f, 1f, 0.05f, 1f);
+                 float aux_color_r = Map(colorSample.GetPixel(16, auxMapColor).r, 0f, 1f, 0.05f, 1f);
+                 float aux_color_g = Map(colorSample.GetPixel(16, auxMapColor).g, 0f, 1f, 0.05f, 1f);
+                 float aux_color_b = Map(colorSample.GetPixel(16, auxMapColor).b, 0f, 1f, 0.05f, 1f);
                  gm.Nodes[i + 1].myColor = new Color(aux_color_r, aux_color_g, aux_color_b, 1);
              }
             // Edge materials copy the node colours, so edges must be rebuilt after recolouring for
@@ -234,9 +234,9 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                 // giving row 395. Values above 100 map past row 790.
                 int auxMapColor = (int)Map(timeStamp[i], 0, 100, 1, 790);
 
-                aux_color_r = Map(colorSample.GetPixel(16, (int)auxMapColor).r, 0f, 1f, 0.01f, 1f);
-                aux_color_g = Map(colorSample.GetPixel(16, (int)auxMapColor).g, 0f, 1f, 0.01f, 1f);
-                aux_color_b = Map(colorSample.GetPixel(16, (int)auxMapColor).b, 0f, 1f, 0.00f, 1f);
+                aux_color_r = Map(colorSample.GetPixel(16, auxMapColor).r, 0f, 1f, 0.01f, 1f);
+                aux_color_g = Map(colorSample.GetPixel(16, auxMapColor).g, 0f, 1f, 0.01f, 1f);
+                aux_color_b = Map(colorSample.GetPixel(16, auxMapColor).b, 0f, 1f, 0.00f, 1f);
                  // Values below 0.001 are drawn pure black rather than taken from the ramp. This
                  // marks silent nodes, since the ramp colours above never fall below 0.01 in red
                  // and green.
@@ -720,7 +720,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
 
     public void AddWeights()
     {
-        atlasType at = (atlasType)gm.Atlases["Freesurfer"];
+        atlasType at = gm.Atlases["Freesurfer"];
         foreach (nodeGroupType aux_nodes in at.nodelist.nodegroup)
         {
             foreach (nodeType node in aux_nodes.node)
@@ -731,7 +731,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                 {
                     // Edge weight is mapped from 0.0001..0.75 into 1..5 without clamping. For
                     // example, 0.75 gives 5 and 0.375 gives about 3.0.
-                    float newWeight = Map((float)edge.Weight, 0.0001f, 0.75f, 1, 5);
+                    float newWeight = Map(edge.Weight, 0.0001f, 0.75f, 1, 5);
 
                     // weight_node is overwritten per edge, so the node keeps the value from its
                     // last edge. mass adds 1.2 per edge, so 5 edges add 6.0.
@@ -745,7 +745,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
 
     public void paintAllRegions()
     {
-        atlasType at = (atlasType)gm.Atlases["Freesurfer"];
+        atlasType at = gm.Atlases["Freesurfer"];
         foreach (nodeGroupType aux_nodes in at.nodelist.nodegroup)
         {
             foreach (nodeType node in aux_nodes.node)
@@ -1057,7 +1057,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
             if (gm.Nodes[i].weight_node > supWeightUpdate)
             {
                 GameObject go = new GameObject("Text_" + i);
-                TextMesh tm = go.AddComponent<TextMesh>() as TextMesh;
+                TextMesh tm = go.AddComponent<TextMesh>();
                 tm.font = newFont;
                 go.transform.parent = gameObject.transform;
                 go.GetComponent<Renderer>().material = tm.font.material;
@@ -1133,7 +1133,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
 
 
         GameObject go = new GameObject("Hand_" + node);
-        TextMesh tm = go.AddComponent<TextMesh>() as TextMesh;
+        TextMesh tm = go.AddComponent<TextMesh>();
 
         tm.font = newFont;
         go.transform.parent = gameObject.transform;

@@ -2009,7 +2009,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
                 // strips before the lookup.
                 foreach (GraphModel.Edge e in gm.Nodes[System.Convert.ToInt32(item.id.Remove(0, 1))].EdgesTo)
                 {
-                    float w = (float)e.Weight;
+                    float w = e.Weight;
                     // Maps an edge weight of 0.001..0.1 to 0.75..3. Example: 0.05 gives about
                     // 1.86. Each edge overwrites weight_node, so the node keeps the value of its
                     // last edge, while mass grows by 1.2 per edge.

@@ -329,7 +329,7 @@ public class PathGeometryProvider : MonoBehaviour, IGeometryProvider
             Vector3 destCoord = transform.TransformPoint(gm.Nodes[edge.NodeTo].currentCoordinates);
             // Tube radius scales with weight: a weight of 1 gives 1 * 1.5 + 0.5 = 2, and 0 gives
             // 0.5.
-            StandardGeometryProvider.instanceEdge(orgCoord, destCoord, (float)edge.Weight * 1.5f + 0.5f, eIndex, ref vertices, ref uvs, ref triangles, ref normals);
+            StandardGeometryProvider.instanceEdge(orgCoord, destCoord, edge.Weight * 1.5f + 0.5f, eIndex, ref vertices, ref uvs, ref triangles, ref normals);
             eIndex++;
         }
         mf.mesh.vertices = vertices;

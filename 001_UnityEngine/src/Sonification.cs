@@ -96,7 +96,7 @@ public class Sonification : MonoBehaviour
 		// OSC must be initialised before the first SetSonificationController call below.
 		OSCHandler.Instance.Init ();
 
-        Connectome connectome  = GameObject.Find("ConnectomeRoot").GetComponent<Connectome> () as Connectome;
+        Connectome connectome  = GameObject.Find("ConnectomeRoot").GetComponent<Connectome> ();
         if (connectome != null)
 			gv = connectome.cc;
 

@@ -10,7 +10,7 @@ public class TaskPath : MonoBehaviour {
         // path must exist before ReloadModel, which iterates its nodes.
         Clear();
 
-        pathRenderer = gameObject.AddComponent<GraphMLView>() as GraphMLView;
+        pathRenderer = gameObject.AddComponent<GraphMLView>();
         pathRenderer.ReloadModel(path, true);
 
     }
@@ -52,6 +52,6 @@ public class TaskPath : MonoBehaviour {
 
     public void Clear()
     {
-        path = ScriptableObject.CreateInstance<GraphModel>() as GraphModel;
+        path = ScriptableObject.CreateInstance<GraphModel>();
     }
 }
