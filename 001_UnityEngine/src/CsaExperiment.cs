@@ -159,8 +159,7 @@ public class CsaExperiment : MonoBehaviour {
 
     private int chooseTrialType()
     {
-        int newChoice = 0;
-        return newChoice;
+        return 0;
     }
 
     /// <summary>

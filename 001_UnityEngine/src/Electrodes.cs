@@ -108,8 +108,7 @@ public class Electrodes : MonoBehaviour {
 			float r = colorSample.GetPixel(16, yPos).r;
 			float g = colorSample.GetPixel(16, yPos).g;
 			float b = colorSample.GetPixel(16, yPos).b;
-			Color _color = new Color(r, g, b, 1f);
-			return _color;
+			return new Color(r, g, b, 1f);
 		}
 
 		float Map(float value, float from1, float to1, float from2, float to2) {

@@ -285,8 +285,7 @@ public class GrapherSignals : MonoBehaviour
             minmaxDif = 1.0f;
         }
 
-        float outputVal = ((_input - minIn) * (_maxGraph - _minGraph) / minmaxDif) + _minGraph;
-        return outputVal;
+        return ((_input - minIn) * (_maxGraph - _minGraph) / minmaxDif) + _minGraph;
     }
 
 

@@ -121,8 +121,7 @@ public class Legend : MonoBehaviour {
     {
         public static Tuple<T1, T2> New<T1, T2>(T1 first, T2 second)
         {
-            var tuple = new Tuple<T1, T2>(first, second);
-            return tuple;
+            return new Tuple<T1, T2>(first, second);
         }
     }
 
@@ -2237,10 +2236,9 @@ public class Legend : MonoBehaviour {
         for (int i = 0; i < dataList.Count; i++)
         {
             Debug.Log("info: "+dataList[i].IntegerData+" "+dataList[i].StringData + " factor: "+dataList[i].getFactor());
-            string dataString = totalConnectionString;
             // Each line reads "region: A --> connected to: B = P%". P is the capped percentage;
             // for example, 3 edges into an 8-node region gives 3 × 12.5 = 37.5.
-            totalConnectionString = dataString+"region: " + inName + " --> connected to: " + dataList[i].StringData + " = " + dataList[i].getFactor() + "%\n";
+            totalConnectionString = totalConnectionString+"region: " + inName + " --> connected to: " + dataList[i].StringData + " = " + dataList[i].getFactor() + "%\n";
            
         }
 

@@ -223,8 +223,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
     {
         public static Tuple<T1, T2> New<T1, T2>(T1 first, T2 second)
         {
-            var tuple = new Tuple<T1, T2>(first, second);
-            return tuple;
+            return new Tuple<T1, T2>(first, second);
         }
     }
     private Dictionary<string, int> nodeCount_7_regions;

@@ -53,8 +53,7 @@ public class Sonification : MonoBehaviour
 			return null;
 		else
 		{
-			AudioSource asource = obj.GetComponent("AudioSource") as AudioSource;
-			return asource;
+			return obj.GetComponent("AudioSource") as AudioSource;
 		}
 	}
 

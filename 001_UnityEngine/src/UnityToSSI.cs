@@ -32,9 +32,7 @@ public class UnityToSSI : MonoBehaviour
 
 	public float FakeCallSsi(float minRange, float maxRange){
 
-		float response=UnityEngine.Random.Range(minRange,maxRange);
-
-		return response;
+		return UnityEngine.Random.Range(minRange,maxRange);
 
 	}
 	void OnDestroy ()
