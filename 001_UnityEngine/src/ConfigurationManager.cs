@@ -52,17 +52,17 @@ public class ConfigurationManager : ScriptableObject {
   settings.IgnoreProcessingInstructions = true;
 
   XmlSerializer mySerializer = new XmlSerializer(typeof(ConfigMl));
-  XmlReader myWebResource = XmlReader.Create(("./Assets/Resources/Config.xml"), settings);
+  XmlReader configReader = XmlReader.Create(("./Assets/Resources/Config.xml"), settings);
 
       try
       {
-        currentConfig = (ConfigMl)mySerializer.Deserialize( myWebResource);
+        currentConfig = (ConfigMl)mySerializer.Deserialize( configReader);
       }
       catch (Exception e) { 
         currentConfig = null;
         Debug.Log(e);
       }
-      myWebResource.Close();
+      configReader.Close();
   }
     
 

@@ -41,9 +41,9 @@ public class ImplicitSignalMapping : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		GameObject buzz = GameObject.Find("dome");
-		if (buzz != null) {
-			DomeMaterial = buzz.GetComponent<MeshRenderer> ().materials [0];			
+		GameObject domeGO = GameObject.Find("dome");
+		if (domeGO != null) {
+			DomeMaterial = domeGO.GetComponent<MeshRenderer> ().materials [0];			
 		}
 		
 		GameObject CEGO = GameObject.Find("CE");
@@ -108,7 +108,7 @@ public class ImplicitSignalMapping : MonoBehaviour {
 
         textureMultiplierCurrent = Mathf.Max(Mathf.Min(textureMultiplierCurrent, textureMultiplierHigh), textureMultiplierLow);
 
-        float timeSinceLastUpdate = Time.timeSinceLevelLoad;
+        float currentTime = Time.timeSinceLevelLoad;
         
         float HR_Time;
         if (ce != null && ce.HRvalue != 0)
@@ -121,10 +121,10 @@ public class ImplicitSignalMapping : MonoBehaviour {
         {
             HR_Time = 60 / 60;
         }
-        if (timeSinceLastUpdate - lastBeatTime > HR_Time)
+        if (currentTime - lastBeatTime > HR_Time)
         {
             textureMultiplierCurrent = textureMultiplierHigh;
-            lastBeatTime = timeSinceLastUpdate;
+            lastBeatTime = currentTime;
         }
 
         if (textureMultiplierCurrent > textureMultiplierLow)

@@ -107,7 +107,7 @@ public class IntroGeometryProvider : MonoBehaviour, IGeometryProvider
                 
                 // A modulation of 1 gives each state's own fill, with the outline scaled by
                 // Clamp01(1.8 - 1) = 0.8.
-                float time = 1;
+                float modulation = 1;
                 visualStates = SphereVisualStates.NORMAL; 
                 // Each sphere is rerolled on every frame with a 15% chance of EXCITED, which gives
                 // the flicker; no state carries over between frames.
@@ -119,7 +119,7 @@ public class IntroGeometryProvider : MonoBehaviour, IGeometryProvider
                 Color _color = gm.Nodes[nodeId].DefaultColor;
                 float _outlineThickness = 0;
                 Color _outlineColor = gm.Nodes[nodeId].DefaultColor;
-                ApplyVisualState(visualStates, ref _color, ref _outlineThickness, ref _outlineColor, time);
+                ApplyVisualState(visualStates, ref _color, ref _outlineThickness, ref _outlineColor, modulation);
 
                 sphere.GetComponent<Renderer>().material.color = _color;
                 sphere.GetComponent<Renderer>().material.SetColor("_OutlineColor", _outlineColor);

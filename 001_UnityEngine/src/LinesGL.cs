@@ -113,15 +113,15 @@ public class LinesGL : MonoBehaviour
 
         return l;
     }
-    private Vector3[] resizeVertices(Vector3[] ovs, int ns)
+    private Vector3[] resizeVertices(Vector3[] oldVertices, int extraCount)
     {
         // The array grows by two each time, so adding n lines copies O(n²) elements.
-        Vector3[] nvs = new Vector3[ovs.Length + ns];
-        for (int i = 0; i < ovs.Length; i++)
+        Vector3[] newVertices = new Vector3[oldVertices.Length + extraCount];
+        for (int i = 0; i < oldVertices.Length; i++)
         {
-            nvs[i] = ovs[i];
+            newVertices[i] = oldVertices[i];
         }
-        return nvs;
+        return newVertices;
     }
     private Vector3 GetNewPoint()
     {

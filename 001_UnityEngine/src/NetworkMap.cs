@@ -165,15 +165,15 @@ public class NetworkMap : MonoBehaviour
 	{
 		float i = _matches;
 		float outNum;
-		float outMax = 17.0f;
-		float outMin = 24.0f;
+		float outMin = 17.0f;
+		float outMax = 24.0f;
 		float max = 15.0f;
 		float min = 1.0f;
 
 		if (i > max) {
 			i = max;
 		}
-		outNum = outMax + (i - min) * ((outMin - outMax) / (max - min));
+		outNum = outMin + (i - min) * ((outMax - outMin) / (max - min));
 		return ((int)Mathf.Floor (outNum));        
 	}
 

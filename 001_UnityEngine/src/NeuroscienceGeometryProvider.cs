@@ -51,7 +51,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
     public string[] allFiles = new string[5] { "Noise_01", "LesionNoise_01",
                                                             "Noise_07", "LesionNoise_07", "TMS_test" };
     public string[] linesInFile = new string[10000];
-    private static Dictionary<string, int> bq;
+    private static Dictionary<string, int> regionSwitchMap;
 
 
     public float connection_threshold = 2.2f;
@@ -152,7 +152,7 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
     {
         // A scene object named "Point_light" must exist. The light follows the camera every frame.
         GameObject.Find("Point_light").transform.localPosition = Camera.main.transform.position;
-        int seed = 1;
+        int nodeKey = 1;
         foreach (Transform child in transform)
         {
             if (child.gameObject.name.Length >= 5)
@@ -161,8 +161,8 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
                 {
                     // Label objects carry their node key after the 5-character prefix. A
                     // non-numeric suffix throws FormatException and stops this frame's Render.
-                    seed = Convert.ToInt32(child.gameObject.name.Substring(5, child.gameObject.name.Length - 5));
-                    child.transform.localPosition = Vector3.SmoothDamp(child.transform.localPosition, gm.Nodes[seed].currentCoordinates, ref localVelocity, smoothTime);
+                    nodeKey = Convert.ToInt32(child.gameObject.name.Substring(5, child.gameObject.name.Length - 5));
+                    child.transform.localPosition = Vector3.SmoothDamp(child.transform.localPosition, gm.Nodes[nodeKey].currentCoordinates, ref localVelocity, smoothTime);
                     // Copying the camera rotation keeps labels facing the viewer.
                     child.rotation = Camera.main.transform.rotation;
                 }
@@ -660,14 +660,14 @@ public class NeuroscienceGeometryProvider : MonoBehaviour, IGeometryProvider
         if (regionIndex != null)
         {
             // The map is static, so it is built once and shared by every instance.
-            if (bq == null)
-                bq = new Dictionary<string,int>(10) { {"frontal_right", 0},{"frontal_left", 1},{"parietal_right", 2},{"parietal_left", 3}, {"occipital_right", 4},
+            if (regionSwitchMap == null)
+                regionSwitchMap = new Dictionary<string,int>(10) { {"frontal_right", 0},{"frontal_left", 1},{"parietal_right", 2},{"parietal_left", 3}, {"occipital_right", 4},
                                {"occipital_left", 5},
                                {"cingulate_right", 6}, {"cingulate_left", 7}, {"temporal_right", 8}, {"temporal_left", 9} };
             int num;
             // state changes only for a known region name. Null or unknown names leave it as passed
             // in.
-            if (bq.TryGetValue(regionIndex, out num))
+            if (regionSwitchMap.TryGetValue(regionIndex, out num))
             {
                 switch (num)
                 {

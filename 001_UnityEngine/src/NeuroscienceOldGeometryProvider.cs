@@ -1674,7 +1674,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
             mat5.SetFloat("_Mode", 0f);
             mat5.SetFloat("_ZWrite", 1f);
             mat5.SetFloat("_Shininess", 0.05f);
-            float subtraction = Mathf.Cos(phase) + Mathf.Cos(gm.Nodes[i].iPhase);
+            float cosSum = Mathf.Cos(phase) + Mathf.Cos(gm.Nodes[i].iPhase);
             float sum = Mathf.Sin(phase) + Mathf.Sin(gm.Nodes[i].iPhase);
             // Phases are compared as raw numbers within ±0.2, with no wrap-around, so 3.1 and -3.1
             // do not match.

@@ -287,16 +287,16 @@ public class SemanticQuery : MonoBehaviour{
 		// Eases tp toward textPos by a quarter of the gap per frame: a 100 pixel gap becomes 75,
 		// then 56.25.
 		tp += (textPos-tp)*smoothTime;	
-		Vector3 tmp3 =  new Vector3(tp.x+50, tp.y+50, 0);	
-		float flippedY = tmp3.y;
+		Vector3 markerScreenPos =  new Vector3(tp.x+50, tp.y+50, 0);	
+		float flippedY = markerScreenPos.y;
 	    // GUI coordinates run from the top while screen and mouse coordinates run from the bottom,
 	    // so y is flipped before casting the ray.
 	    flippedY =  Screen.height - flippedY;
-	    tmp3.y = flippedY;
+	    markerScreenPos.y = flippedY;
 
-	    Ray ray = Camera.main.ScreenPointToRay(tmp3);
-	    Vector3 cameraRelativeDistance = ray.GetPoint(0);
-	    Vector3 diffVector = tmp3 - Input.mousePosition;
+	    Ray ray = Camera.main.ScreenPointToRay(markerScreenPos);
+	    Vector3 markerWorldPos = ray.GetPoint(0);
+	    Vector3 diffVector = markerScreenPos - Input.mousePosition;
 		distance = diffVector.magnitude;
 
 		if(linePositions.Count>0){
@@ -304,7 +304,7 @@ public class SemanticQuery : MonoBehaviour{
 			// Only even entries, the marker end of each pair, follow the marker; odd entries keep
 			// the node positions.
 			for (int i = 0; i < linePositions.Count; i += 1){
-		        linePositions[next] = cameraRelativeDistance;
+		        linePositions[next] = markerWorldPos;
 		        next += 2;
 		        next %= linePositions.Count;
 			}

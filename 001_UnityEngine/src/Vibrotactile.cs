@@ -16,9 +16,9 @@ public class Vibrotactile : MonoBehaviour {
 		vPort = new Port();
 		// Open and connect share one try block, so an exception from open skips the connect.
 		try {
-			bool flag = vPort.open("/unity/out/vibrotactile");
+			bool opened = vPort.open("/unity/out/vibrotactile");
 			//YARP PORT INITIALISATION SELECT OUTPUT PORT
-			if (flag) {
+			if (opened) {
 				Debug.Log ("Opened port for sending messages: /unity/out/vibrotactile");
 				
 				 
