@@ -1305,7 +1305,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
     {
         Debug.Log("file 1: " + inFile1);
         Debug.Log("file 2: " + inFile2);
-        string[] dataValues = new string[998];
+        string[] dataValues = new string[nNodes];
         string[] linesInFile1 = new string[1000];
         string[] linesInFile2 = new string[1000];
         // Subtracts file 2 from file 1 row by row and column by column. File 2 needs at least as
@@ -1710,8 +1710,8 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
             List<Vector3> vList = new List<Vector3>();
             list2generate.Add(vList);
         }
-        Debug.Log("mapped max: " + (int)Map(maxValue, minValue, maxValue, 1f, 1024));
-        Debug.Log("mapped min: " + (int)Map(minValue, minValue, maxValue, 1f, 1024));
+        Debug.Log("mapped max: " + (int)Map(maxValue, minValue, maxValue, 1f, maxPixel));
+        Debug.Log("mapped min: " + (int)Map(minValue, minValue, maxValue, 1f, maxPixel));
         Debug.Log("gm.Edges.Count " + gm.Edges.Count);
         for (int s = 0; s < gm.Edges.Count; s++)
         {
@@ -2532,7 +2532,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 	{
 		var results = new Dictionary<string, float>();
 		regionActivity = new Dictionary<string, float>();
-		float[] data = new float[998];
+		float[] data = new float[nNodes];
 
 		// Only the first line of the simulation is used.
 		string[] values = simulation [0].Split (new char[] { ',' }); // 998 values
@@ -2658,7 +2658,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 	/// </summary>
 	float[] diff (string[] values1, string[] values2)
 	{//STEP 6
-		float[] returnDiff = new float[998];
+		float[] returnDiff = new float[nNodes];
 		string[] data1 = values1 [0].Split (new char[] { ',' });
 		string[] data2 = values2 [0].Split (new char[] { ',' });
 		for (int i = 0; i < data1.Length; i++) {
@@ -2669,7 +2669,7 @@ public partial class NeuroscienceOldGeometryProvider : MonoBehaviour, IGeometryP
 
 	float[] diff_percent (string[] values1, string[] values2)
 	{//STEP 6
-		float[] returnDiff = new float[998];
+		float[] returnDiff = new float[nNodes];
 		string[] data1 = values1 [0].Split (new char[] { ',' });
 		string[] data2 = values2 [0].Split (new char[] { ',' });
 		for (int i = 0; i < data1.Length; i++) //nodes of the first file
