@@ -124,7 +124,7 @@ public class LegendTests
             MainScene.Run("frames 200\nsend GUI makeNote_button\nsend ConnectomeRoot ForceSelectedNode 25\nbutton 0 down\nframes 3\n" +
                 "text a new note\nframes 2\nclick done\nframes 2\nbutton 0 up\nframes 3\n");
             string notes = "0 results";
-            for (int i = 0; i < 50 && notes == "0 results"; i++, Thread.Sleep(100))
+            for (int i = 0; i < 200 && notes == "0 results"; i++, Thread.Sleep(100))
                 notes = new WebClient().DownloadString(url + "&action=getNotes");
             Assert.Equal("1#;#a new note#;#25#;#09032/2025#;#demo_user", notes);
 

@@ -2,8 +2,9 @@ using System;
 using System.IO;
 using Xunit;
 
-// The engine stand-in's scene is static, so the tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
+// The engine stand-in's scene is static, so the tests run one at a time, in one collection,
+// whose order stays the same from run to run.
+[assembly: CollectionBehavior(CollectionBehavior.CollectionPerAssembly, DisableTestParallelization = true)]
 
 /// <summary>The Unity project folder, where the start runs and ./Assets resolves.</summary>
 static class ProjectFolder

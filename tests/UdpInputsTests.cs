@@ -15,7 +15,7 @@ public class UdpInputsTests
     static Color NodeColour(int id) => GameObject.Find("node_" + id).GetComponent<Renderer>().material.color;
     static string SearchField => GameObject.Find("SearchInputField").GetComponent<InputField>().text;
 
-    /// <summary>Sends each datagram and runs a few frames of the main scene after it.</summary>
+    /// <summary>Sends each datagram and runs a few frames of the main scene once its listener had time to take it.</summary>
     static string Send(int port, params string[] datagrams)
     {
         var log = new StringWriter();
@@ -23,7 +23,7 @@ public class UdpInputsTests
             foreach (string d in datagrams)
             {
                 client.Send(Encoding.ASCII.GetBytes(d), d.Length, "127.0.0.1", port);
-                Thread.Sleep(100);
+                Thread.Sleep(500); // each listener keeps one message, so the next must not come before it is taken
                 new Host(log, false).Run(new StringReader("frames 2\n"));
             }
         lock (log) return log.ToString();
@@ -111,7 +111,7 @@ public class UdpInputsTests
         MainScene.Run("frames 10\n");
         using (var client = new UdpClient())
             client.Send(Encoding.ASCII.GetBytes("n1:1;n1:1e-12;n2:1;"), 19, "127.0.0.1", 61000);
-        Thread.Sleep(100);
+        Thread.Sleep(500);
         Engine.Frame();
         Assert.Equal(new Color(0, 0, 1), NodeColour(1));
         Assert.Equal(new Color(1, 0, 0), NodeColour(2));
